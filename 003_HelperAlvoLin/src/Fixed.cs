@@ -1,0 +1,13 @@
+namespace Helper.AlvoLin
+{
+    /// <summary>
+    /// Fixed class.
+    /// </summary>
+    public class Fixed
+    {
+        /// <summary>
+        /// Zyyy .
+        /// </summary>
+        public Zyyy Zyyy { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Helper.AlvoLin
+{
+    /// <summary>
+    /// Sansserif Class.
+    /// </summary>
+    public class Sansserif
+    {
+        /// <summary>
+        /// Zyyy .
+        /// </summary>
+        public Zyyy Zyyy { get; set; }
+    }
+}

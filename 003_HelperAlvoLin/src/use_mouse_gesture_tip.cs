@@ -1,0 +1,17 @@
+namespace Helper.AlvoLin
+{
+    /// <summary>
+    /// Use_mouse_gesture_tip Class.
+    /// </summary>
+    public class Use_mouse_gesture_tip
+    {
+        /// <summary>
+        /// disabled .
+        /// </summary>
+        public bool disabled { get; set; }
+        /// <summary>
+        /// value .
+        /// </summary>
+        public bool value { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Helper.AlvoLin
+{
+    /// <summary>
+    /// Webkit Class.
+    /// </summary>
+    public class Webkit
+    {
+        /// <summary>
+        /// webprefs .
+        /// </summary>
+        public Webprefs webprefs { get; set; }
+    }
+}
