@@ -1,8 +1,7 @@
 using System;
 using Helper;
-using Helper.HttpHelper;
 using Helper.AlvoLin;
-using Helper.Properties;
+using Settings = Helper.Properties.Settings;
 
 namespace Helper
 {

@@ -1,5 +1,5 @@
 using Helper.AlvoLin;
-using Helper.Properties;
+using Settings = Helper.Properties.Settings;
 using Helper.SimpleHelpers;
 using System;
 using System.Diagnostics;
@@ -846,9 +846,9 @@ namespace Helper
         public static string GetFileNameNoExtension(string filePath)
         {
             FileInfo fileInfo = new FileInfo(filePath);
-            // The name is split at the first dot: "archive.tar.gz" gives "archive", and
+            // Only the last extension is cut: "archive.tar.gz" gives "archive.tar", and
             // ".gitignore" gives "".
-            return fileInfo.Name.Split('.')[0];
+            return Path.GetFileNameWithoutExtension(fileInfo.Name);
         }
 
         /// <summary>

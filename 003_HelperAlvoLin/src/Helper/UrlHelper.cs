@@ -58,8 +58,8 @@ namespace Helper
                 if (url?.Contains(fn) == true)
                 {
                     Uri uri = new Uri(url);
-                    name = name.Replace('"', ' ');
                     name = uri.Query.Substring(uri.Query.IndexOf(fn) + fn.Length);
+                    name = name.Replace("%22", "");
                     name = name.Trim();
                 }
                 // Path.GetFileName throws on characters that are illegal in paths. That failure is

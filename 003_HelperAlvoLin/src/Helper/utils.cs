@@ -32,6 +32,7 @@ namespace Helper
         }
 
         private static Dictionary<int, Timer> timers = new Dictionary<int, Timer>();
+        private static readonly object timersLock = new object();
         /// <summary>
         /// Timers are keyed by the delegate method's hash, so actions that share a method share a
         /// slot. A later call replaces the entry without stopping the earlier timer unless
@@ -52,7 +53,7 @@ namespace Helper
                 DisposeTimer(hash);
             }, key, millisecond, Timeout.Infinite);
 
-            lock (timers)
+            lock (timersLock)
             {
                 if (timers != null)
                     timers[key] = timer;

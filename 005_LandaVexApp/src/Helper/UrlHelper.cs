@@ -23,12 +23,12 @@ namespace LandaVex.App.Helper
                     // Everything after the first "filename=" is taken, so a query like
                     // "?filename=a.zip&x=1" starts as "a.zip&x=1" before trimming.
                     fileName = uri.Query.Substring(uri.Query.IndexOf("filename=") + "filename=".Length);
-                    fileName = HttpUtility.UrlDecode(fileName).Replace("/", "\\");
-
                     if (fileName.Contains("&"))
                     {
                         fileName = fileName.Substring(0, fileName.IndexOf("&"));
                     }
+
+                    fileName = HttpUtility.UrlDecode(fileName).Replace("/", "\\");
 
                     if (fileName.Contains(";"))
                     {
@@ -54,9 +54,8 @@ namespace LandaVex.App.Helper
 
                     fileName = fileName.Trim();
                 }
-
-                // This decodes a second time, so a name already decoded above is decoded twice.
-                fileName = HttpUtility.UrlDecode(fileName).Replace("/", "\\");
+                else
+                    fileName = HttpUtility.UrlDecode(fileName).Replace("/", "\\");
             }
             catch (Exception)
             {

@@ -54,12 +54,12 @@ namespace Helper.Extensions
         /// <returns></returns>
         public static T GetValue<T>(this string path, T defaultVal = default(T))
         {
-            // The file is read only once. Later calls use the cache, so edits made to the file
-            // afterwards are not seen.
+            // The file is read again on each call unless SetValue(bSave false) left unsaved
+            // changes in the cache, so edits made to the file by other writers are seen.
             T result = defaultVal;
             try
             {
-                if (settingJson.isEmpty())
+                if (settingJson.isEmpty() || !unsaved)
                 {
                     settingJson = FileHelper.FileToString(settingFile);
                 }
@@ -90,11 +90,12 @@ namespace Helper.Extensions
         {
             try
             {
-                if (settingJson.isEmpty())
+                if (settingJson.isEmpty() || !unsaved)
                 {
                     settingJson = FileHelper.FileToString(settingFile);
                 }
                 settingJson = settingJson.ReplacePath(path, value);
+                unsaved = !bSave;
                 // False only updates the cache, so several changes can be written by one
                 // SaveSettingFile.
                 if(bSave)
@@ -117,5 +118,6 @@ namespace Helper.Extensions
         }
         private static string settingFile = FileHelper.SettingsPath + "\\Preferences.prefsFetchedCallback.json";
         private static string settingJson=null;
+        private static bool unsaved = false;
     }
 }

@@ -1,0 +1,20 @@
+using System;
+using System.Windows.Forms;
+
+namespace Helper
+{
+    public static class ControlExtensions
+    {
+        /// <summary>
+        /// Runs action on the control's UI thread: through Invoke when called from another
+        /// thread, directly otherwise.
+        /// </summary>
+        public static void InvokeEx(this Control control, Action action)
+        {
+            if (control.InvokeRequired)
+                control.Invoke(action);
+            else
+                action();
+        }
+    }
+}

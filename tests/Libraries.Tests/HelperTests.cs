@@ -1,0 +1,118 @@
+using System;
+using System.Collections.Specialized;
+using System.IO;
+using System.Text;
+using System.Threading;
+using Helper;
+using Helper.AlvoLin;
+using Xunit;
+
+namespace Libraries.Tests
+{
+    public class HelperTests
+    {
+        [Fact]
+        public void FileHelper_ReadsAndRewritesAFileInItsDetectedEncoding()
+        {
+            var gbk = Encoding.GetEncoding("GB18030");
+            var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".txt");
+            string text = "浏览器的设置页面保存下载目录和字体大小，书签与历史记录同步到服务器。";
+            File.WriteAllBytes(file, gbk.GetBytes(text));
+            Assert.Equal(text, FileHelper.FileToString(file));
+            FileHelper.WriteText(file, text + "完成", null);
+            Assert.Equal(gbk.GetBytes(text + "完成"), File.ReadAllBytes(file));
+            File.Delete(file);
+        }
+
+        [Theory]
+        [InlineData("my.report.pdf", "my.report")]
+        [InlineData(".gitignore", "")]
+        public void FileHelper_GetFileNameNoExtension_CutsOnlyTheLastExtension(string name, string expected)
+        {
+            Assert.Equal(expected, FileHelper.GetFileNameNoExtension(Path.Combine(Path.GetTempPath(), name)));
+        }
+
+        [Theory]
+        [InlineData("http://h.example/dl/setup.exe?v=1", null, "setup.exe")]
+        [InlineData("http://h.example/dl?id=3&filename=%22report.pdf%22", null, "report.pdf")]
+        [InlineData("http://h.example/dl?filename=a%20b.zip&x=1", null, "a b.zip")]
+        [InlineData("http://h.example/img/photo", ".png", "photo.png")]
+        public void UrlHelper_GetFileName(string url, string ext, string expected)
+        {
+            Assert.Equal(expected, url.GetFileName(ext));
+        }
+
+        [Fact]
+        public void UrlHelper_GetFileName_FallsBackToAGuidName()
+        {
+            Assert.Matches("^[0-9a-f]{32}$", "http://h.example/%3Cx%3E".GetFileName());
+        }
+
+        [Fact]
+        public void UrlHelper_ParseUrl_SplitsBaseAndParameters()
+        {
+            UrlHelper.ParseUrl("http://h.example/p?a=1&b=&c=x%20y&a=2", out string baseUrl, out NameValueCollection nvc);
+            Assert.Equal("http://h.example/p", baseUrl);
+            Assert.Equal(new[] { "1", "2" }, nvc.GetValues("a"));
+            Assert.Null(nvc["b"]);
+            Assert.Equal("x%20y", nvc["c"]);
+            Assert.Equal("http://h.example/p?c=3", UrlHelper.RemoveParamToUrl(UrlHelper.AddParamToUrl("http://h.example/p", "c", "3") + "&d=4", "d"));
+        }
+
+        [Fact]
+        public void SettingHelper_GetsAndSetsThroughThePrefsJson_KeepingOtherWritersChanges()
+        {
+            var file = FileHelper.SettingsPath + "\\Preferences.prefsFetchedCallback.json";
+            var saved = File.Exists(file) ? File.ReadAllText(file) : null;
+            try
+            {
+                File.WriteAllText(file, "{\"Common\":{\"DownloadDefaultDirectory\":{\"disabled\":false,\"value\":\"/tmp/dl\"}},\"webkit\":{\"webprefs\":{\"default_font_size\":{\"disabled\":false,\"value\":16}}}}");
+                Assert.Equal("/tmp/dl", SettingHelper.DefaultSavePath);
+                SettingHelper.DefaultSavePath = "/tmp/dl2";
+                // Another writer (the settings page) changes the file directly.
+                File.WriteAllText(file, File.ReadAllText(file).Replace("16", "18"));
+                Assert.Equal(18, SettingHelper.default_font_size);
+                SettingHelper.default_font_size = 20;
+                SettingHelper.DisposeEntity();
+                Assert.Equal("/tmp/dl2", SettingHelper.Entity.Common.DownloadDefaultDirectory.value);
+                Assert.Equal(20, SettingHelper.Entity.webkit.webprefs.default_font_size.value);
+            }
+            finally
+            {
+                if (saved == null) File.Delete(file); else File.WriteAllText(file, saved);
+                SettingHelper.DisposeEntity();
+            }
+        }
+
+        [Fact]
+        public void EncrypHelper_RoundTripsThroughAnEncryptedFile()
+        {
+            var json = "{\"name\":\"软件\",\"size\":12}";
+            var file = Path.GetTempFileName();
+            File.WriteAllText(file, EncrypHelper.Encrypt(json));
+            Assert.Equal(json, FileHelper.EncrypFileToString(file));
+            Assert.NotEqual(json, File.ReadAllText(file));
+            File.Delete(file);
+        }
+
+        [Fact]
+        public void Utils_RunOnceAfter_RunsTheActionOnce()
+        {
+            int n = 0;
+            var ev = new ManualResetEventSlim();
+            utils.RunOnceAfter(50, () => { Interlocked.Increment(ref n); ev.Set(); });
+            Assert.True(ev.Wait(5000));
+            Thread.Sleep(100);
+            Assert.Equal(1, n);
+        }
+
+        [Fact]
+        public void Utils_RunOnceAfter_StillRunsAfterDisposeAllTimer()
+        {
+            var ev = new ManualResetEventSlim();
+            utils.DisposeAllTimer();
+            utils.RunOnceAfter(10, () => ev.Set());
+            Assert.True(ev.Wait(5000));
+        }
+    }
+}
