@@ -1,0 +1,332 @@
+// Stands in for CefSharp.WinForms.ChromiumWebBrowser (Chromium, not served): a plain WinForms control that keeps the
+// address, back/forward list, zoom level and bound JS objects, raises a load's events through the handlers the browser
+// sets on it, and paints only the address. What only a real engine starts (popup, download, context menu, a page calling
+// a bound object) happens through the Raise... methods below.
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+
+namespace CefSharp
+{
+    internal class CefBrowser : IBrowser, IBrowserHost
+    {
+        private static int lastId;
+        internal readonly WinForms.ChromiumWebBrowser Control;
+        internal readonly List<string> History = new List<string>();
+        internal int Index = -1;
+        internal double Zoom;
+        public CefBrowser(WinForms.ChromiumWebBrowser control, bool popup, string url)
+        {
+            Control = control; IsPopup = popup; Identifier = ++lastId; MainFrame = new CefFrame(this, url);
+        }
+        public int Identifier { get; }
+        public bool IsPopup { get; }
+        public bool IsDisposed { get; private set; }
+        public bool IsLoading { get; internal set; }
+        public bool CanGoBack => Index > 0;
+        public bool CanGoForward => Index < History.Count - 1;
+        public IFrame MainFrame { get; }
+        public IBrowserHost GetHost() => this;
+        public void GoBack() { if (CanGoBack) Control?.Navigate(History[--Index]); }
+        public void GoForward() { if (CanGoForward) Control?.Navigate(History[++Index]); }
+        public void Reload(bool ignoreCache = false) { if (Index >= 0) Control?.Navigate(History[Index]); }
+        public void StopLoad() => IsLoading = false;
+        public void SetZoomLevel(double zoomLevel) { Zoom = zoomLevel; Control?.Invalidate(); }
+        public Task<double> GetZoomLevelAsync() => Task.FromResult(Zoom);
+        public void Find(int identifier, string searchText, bool forward, bool matchCase, bool findNext)
+            => Control?.FindHandler?.OnFindResult(Control, this, identifier, 0, Rectangle.Empty, 0, true);
+        public void StopFinding(bool clearSelection) { }
+        public bool DevToolsShown { get; private set; }
+        public void ShowDevTools() => DevToolsShown = true;
+        public void CloseDevTools() => DevToolsShown = false;
+        public IntPtr GetWindowHandle() => Control != null && Control.IsHandleCreated ? Control.Handle : IntPtr.Zero;
+        private static readonly RequestContext global = new RequestContext();
+        public IRequestContext RequestContext => Control?.RequestContext ?? global;
+        public void Print() { }
+        public void Dispose() => IsDisposed = true;
+    }
+
+    internal class CefFrame : IFrame
+    {
+        private static long lastId;
+        internal readonly List<string> Scripts = new List<string>();
+        public CefFrame(CefBrowser browser, string url) { Browser = browser; Url = url; Identifier = ++lastId; }
+        public long Identifier { get; }
+        public bool IsMain => true;
+        public string Name => "";
+        public string Url { get; internal set; }
+        public IBrowser Browser { get; }
+        public void ExecuteJavaScriptAsync(string code, string scriptUrl = "about:blank", int startLine = 1) { lock (Scripts) Scripts.Add(code); }
+        public Task<JavascriptResponse> EvaluateScriptAsync(string script, TimeSpan? timeout = null)
+        {
+            ExecuteJavaScriptAsync(script);
+            return Task.FromResult(new JavascriptResponse { Success = true });
+        }
+        public Task<string> GetSourceAsync() => Task.FromResult("<html><head><title>" + Url + "</title></head><body></body></html>");
+        public void GetSource(IStringVisitor visitor) => visitor.Visit(GetSourceAsync().Result);
+        public void Dispose() { }
+    }
+
+    internal class DownloadCallback : IBeforeDownloadCallback, IDownloadItemCallback
+    {
+        public string Path; public bool Continued, Cancelled;
+        public bool IsDisposed { get; private set; }
+        public void Continue(string downloadPath, bool showDialog) { Path = downloadPath; Continued = true; }
+        public void Cancel() => Cancelled = true;
+        public void Pause() { }
+        public void Resume() { }
+        public void Dispose() => IsDisposed = true;
+    }
+
+    public class PopupFeatures : IPopupFeatures { public int X { get; set; } public int Y { get; set; } public int Width { get; set; } public int Height { get; set; } }
+    public class WindowInfo : IWindowInfo
+    {
+        public IntPtr ParentWindowHandle { get; private set; }
+        public Rectangle Bounds { get; private set; }
+        public void SetAsChild(IntPtr parentHandle, int left, int top, int right, int bottom) { ParentWindowHandle = parentHandle; Bounds = Rectangle.FromLTRB(left, top, right, bottom); }
+    }
+}
+
+namespace CefSharp.WinForms
+{
+    public class ChromiumWebBrowser : Control, IWebBrowser
+    {
+        private static int lastDownloadId;
+        private CefBrowser browser;
+        private readonly Dictionary<string, Tuple<object, bool>> jsObjects = new Dictionary<string, Tuple<object, bool>>();
+
+        public ChromiumWebBrowser(string address = "about:blank", IRequestContext requestContext = null)
+        {
+            Address = address; RequestContext = requestContext;
+            BackColor = Color.White;
+        }
+        public string Address { get; private set; }
+        public string Title { get; private set; }
+        public IRequestContext RequestContext { get; private set; }
+        public IBrowserSettings BrowserSettings { get; set; } = new BrowserSettings();
+        public IDisplayHandler DisplayHandler { get; set; }
+        public IDownloadHandler DownloadHandler { get; set; }
+        public IFindHandler FindHandler { get; set; }
+        public IKeyboardHandler KeyboardHandler { get; set; }
+        public ILifeSpanHandler LifeSpanHandler { get; set; }
+        public ILoadHandler LoadHandler { get; set; }
+        public IContextMenuHandler MenuHandler { get; set; }
+        public IRequestHandler RequestHandler { get; set; }
+        public bool IsBrowserInitialized => browser != null;
+        public bool IsLoading => browser?.IsLoading ?? false;
+        public bool CanGoBack => browser?.CanGoBack ?? false;
+        public bool CanGoForward => browser?.CanGoForward ?? false;
+        public bool CanExecuteJavascriptInMainFrame => browser != null;
+        public IReadOnlyDictionary<string, object> BoundObjects => jsObjects.ToDictionary(p => p.Key, p => p.Value.Item1);
+        public IReadOnlyList<string> ExecutedScripts { get { var f = (CefFrame)browser?.MainFrame; if (f == null) return new string[0]; lock (f.Scripts) return f.Scripts.ToArray(); } }
+
+        public event EventHandler<AddressChangedEventArgs> AddressChanged;
+        public event EventHandler<TitleChangedEventArgs> TitleChanged;
+        public event EventHandler<LoadingStateChangedEventArgs> LoadingStateChanged;
+        public event EventHandler<FrameLoadStartEventArgs> FrameLoadStart;
+        public event EventHandler<FrameLoadEndEventArgs> FrameLoadEnd;
+        public event EventHandler<LoadErrorEventArgs> LoadError;
+        public event EventHandler<StatusMessageEventArgs> StatusMessage;
+        public event EventHandler<IsBrowserInitializedChangedEventArgs> IsBrowserInitializedChanged;
+
+        public IBrowser GetBrowser() => browser;
+        public IFrame GetMainFrame() => browser?.MainFrame;
+        public IFrame MainFrame => browser?.MainFrame;
+        public Task<double> GetZoomLevelAsync() => Task.FromResult(browser?.Zoom ?? 0);
+        public void RegisterAsyncJsObject(string name, object objectToBind, bool camelCaseJavascriptNames = true)
+        {
+            if (jsObjects.ContainsKey(name)) throw new ArgumentException("Object already bound: " + name);
+            jsObjects[name] = Tuple.Create(objectToBind, camelCaseJavascriptNames);
+        }
+
+        // The browser is made once the control has a window, after the caller has set its handlers (the engine does this
+        // asynchronously too); call CreateBrowser() to make it at once.
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            BeginInvoke(new Action(CreateBrowser));
+        }
+        public void CreateBrowser()
+        {
+            if (browser != null || IsDisposed) return;
+            browser = new CefBrowser(this, false, Address);
+            LifeSpanHandler?.OnAfterCreated(this, browser);
+            IsBrowserInitializedChanged?.Invoke(this, new IsBrowserInitializedChangedEventArgs(true));
+            if (!string.IsNullOrEmpty(Address)) Load(Address);
+        }
+
+        public void Load(string url)
+        {
+            if (browser == null) { Address = url; return; }
+            browser.History.RemoveRange(browser.Index + 1, browser.History.Count - browser.Index - 1);
+            browser.History.Add(url);
+            browser.Index = browser.History.Count - 1;
+            Navigate(url);
+        }
+        public void Reload() => browser?.Reload();
+
+        internal void Navigate(string url)
+        {
+            var b = browser;
+            var frame = (CefFrame)b.MainFrame;
+            Address = url; frame.Url = url;
+            lock (frame.Scripts) frame.Scripts.Clear();
+            b.IsLoading = true;
+            var loading = new LoadingStateChangedEventArgs(b, b.CanGoBack, b.CanGoForward, true);
+            LoadingStateChanged?.Invoke(this, loading);
+            LoadHandler?.OnLoadingStateChange(this, loading);
+            var start = new FrameLoadStartEventArgs(b, frame);
+            LoadHandler?.OnFrameLoadStart(this, start);
+            FrameLoadStart?.Invoke(this, start);
+            var address = new AddressChangedEventArgs(b, url);
+            AddressChanged?.Invoke(this, address);
+            DisplayHandler?.OnAddressChanged(this, address);
+            Title = url;
+            var title = new TitleChangedEventArgs(url);
+            TitleChanged?.Invoke(this, title);
+            DisplayHandler?.OnTitleChanged(this, title);
+            var end = new FrameLoadEndEventArgs(b, frame, 200);
+            LoadHandler?.OnFrameLoadEnd(this, end);
+            FrameLoadEnd?.Invoke(this, end);
+            b.IsLoading = false;
+            var loaded = new LoadingStateChangedEventArgs(b, b.CanGoBack, b.CanGoForward, false);
+            LoadingStateChanged?.Invoke(this, loaded);
+            LoadHandler?.OnLoadingStateChange(this, loaded);
+            if (IsHandleCreated) Invalidate();
+        }
+
+        // A page that cannot be loaded: the engine reports it through LoadError and the LoadHandler.
+        public void RaiseLoadError(string failedUrl, CefErrorCode errorCode, string errorText)
+        {
+            var e = new LoadErrorEventArgs(browser, browser?.MainFrame, errorCode, errorText, failedUrl);
+            LoadHandler?.OnLoadError(this, e);
+            LoadError?.Invoke(this, e);
+        }
+
+        // A page's status text (a hovered link) as the engine reports it.
+        public void RaiseStatusMessage(string value)
+        {
+            var e = new StatusMessageEventArgs(browser, value);
+            DisplayHandler?.OnStatusMessage(this, e);
+            StatusMessage?.Invoke(this, e);
+        }
+
+        // A page opening a window: the LifeSpanHandler decides; unless it cancels, a popup browser is made and reported
+        // through OnAfterCreated. Returns true when the handler cancelled the popup.
+        public bool RaisePopup(string targetUrl, WindowOpenDisposition disposition = WindowOpenDisposition.NewForegroundTab, bool userGesture = true, IPopupFeatures features = null)
+        {
+            bool noJs = false;
+            IWebBrowser newBrowser = null;
+            bool cancel = LifeSpanHandler?.OnBeforePopup(this, browser, browser?.MainFrame, targetUrl, "", disposition, userGesture, features ?? new PopupFeatures(), new WindowInfo(), BrowserSettings, ref noJs, out newBrowser) ?? false;
+            if (!cancel) LifeSpanHandler?.OnAfterCreated(newBrowser ?? this, new CefBrowser(newBrowser as ChromiumWebBrowser, true, targetUrl));
+            return cancel;
+        }
+
+        // A download the page starts: OnBeforeDownload, then (when the handler continued it with a path) OnDownloadUpdated
+        // while in progress and once complete; content, if given, is written to the chosen path.
+        public DownloadItem RaiseDownload(string url, string suggestedFileName = null, byte[] content = null, string mimeType = null)
+        {
+            var item = new DownloadItem { Id = ++lastDownloadId, Url = url, OriginalUrl = url, SuggestedFileName = suggestedFileName ?? Path.GetFileName(new Uri(url).LocalPath), MimeType = mimeType, IsValid = true, IsInProgress = true, TotalBytes = content?.Length ?? 0 };
+            var cb = new DownloadCallback();
+            DownloadHandler?.OnBeforeDownload(this, browser, item, cb);
+            if (!cb.Continued || string.IsNullOrEmpty(cb.Path)) return item;
+            item.FullPath = cb.Path;
+            DownloadHandler?.OnDownloadUpdated(this, browser, item, cb);
+            if (cb.Cancelled) { item.IsInProgress = false; item.IsCancelled = true; }
+            else
+            {
+                if (content != null) File.WriteAllBytes(cb.Path, content);
+                item.ReceivedBytes = item.TotalBytes; item.PercentComplete = 100; item.IsInProgress = false; item.IsComplete = true;
+            }
+            DownloadHandler?.OnDownloadUpdated(this, browser, item, cb);
+            return item;
+        }
+
+        // A right click in the page: the MenuHandler fills the menu; with a command the choice is made at once, else the
+        // menu is shown at the params' coordinates. Returns the menu as filled.
+        public IMenuModel RaiseContextMenu(IContextMenuParams parameters, CefMenuCommand? command = null, CefEventFlags flags = CefEventFlags.None)
+        {
+            var model = new MenuModel();
+            var h = MenuHandler;
+            h?.OnBeforeContextMenu(this, browser, browser?.MainFrame, parameters, model);
+            if (command != null)
+            {
+                h?.OnContextMenuCommand(this, browser, browser?.MainFrame, parameters, command.Value, flags);
+                h?.OnContextMenuDismissed(this, browser, browser?.MainFrame);
+            }
+            else if (model.Count > 0)
+            {
+                var menu = new ContextMenuStrip();
+                Fill(menu.Items, model, parameters);
+                menu.Closed += (s, e) => h?.OnContextMenuDismissed(this, browser, browser?.MainFrame);
+                menu.Show(this, new Point(parameters.XCoord, parameters.YCoord));
+            }
+            return model;
+        }
+        private void Fill(ToolStripItemCollection items, MenuModel model, IContextMenuParams p)
+        {
+            foreach (var i in model.Items)
+            {
+                if (i.Item2 == null) { items.Add(new ToolStripSeparator()); continue; }
+                var m = new ToolStripMenuItem(i.Item2) { Enabled = !model.Disabled.Contains(i.Item1) };
+                if (i.Item3 != null) Fill(m.DropDownItems, i.Item3, p);
+                else { var id = i.Item1; m.Click += (s, e) => MenuHandler?.OnContextMenuCommand(this, browser, browser?.MainFrame, p, id, CefEventFlags.None); }
+                items.Add(m);
+            }
+        }
+
+        // A page calling a bound object: objectName.methodName(args) as script would, with camelCase names when the object
+        // was registered so; arguments are converted to the parameter types, missing optional ones take their defaults.
+        public object RaiseJsObjectCall(string objectName, string methodName, params object[] args)
+        {
+            if (!jsObjects.TryGetValue(objectName, out var bound)) throw new ArgumentException("No object bound as " + objectName);
+            var target = bound.Item1;
+            args = args ?? new object[0];
+            var method = target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
+                .Where(m => (bound.Item2 ? char.ToLowerInvariant(m.Name[0]) + m.Name.Substring(1) : m.Name) == methodName || m.Name == methodName)
+                .FirstOrDefault(m => m.GetParameters().Length >= args.Length && m.GetParameters().Skip(args.Length).All(p => p.IsOptional));
+            if (method == null) throw new MissingMethodException(objectName, methodName);
+            var ps = method.GetParameters();
+            var values = ps.Select((p, i) => i < args.Length ? Convert(args[i], p.ParameterType) : p.DefaultValue).ToArray();
+            return method.Invoke(target, values);
+        }
+        private static object Convert(object v, Type t)
+        {
+            if (v == null || t.IsInstanceOfType(v)) return v;
+            var u = Nullable.GetUnderlyingType(t) ?? t;
+            return u.IsEnum ? Enum.ToObject(u, v) : System.Convert.ChangeType(v, u, System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        protected override void OnKeyDown(KeyEventArgs e) { base.OnKeyDown(e); e.Handled |= Key(KeyType.RawKeyDown, e); }
+        protected override void OnKeyUp(KeyEventArgs e) { base.OnKeyUp(e); e.Handled |= Key(KeyType.KeyUp, e); }
+        private bool Key(KeyType type, KeyEventArgs e)
+        {
+            var h = KeyboardHandler;
+            if (h == null || browser == null) return false;
+            var mods = (e.Shift ? CefEventFlags.ShiftDown : 0) | (e.Control ? CefEventFlags.ControlDown : 0) | (e.Alt ? CefEventFlags.AltDown : 0);
+            bool shortcut = false;
+            return h.OnPreKeyEvent(this, browser, type, e.KeyValue, e.KeyValue, mods, e.Alt, ref shortcut) || h.OnKeyEvent(this, browser, type, e.KeyValue, e.KeyValue, mods, e.Alt);
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            TextRenderer.DrawText(e.Graphics, Address ?? "", Font, new Point(8, 8), Color.Gray);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && browser != null)
+            {
+                LifeSpanHandler?.OnBeforeClose(this, browser);
+                browser.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+    }
+}

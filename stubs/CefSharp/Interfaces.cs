@@ -1,0 +1,360 @@
+// Stands in for CefSharp (Chromium, not served): the interfaces, enums and event args the browser uses and its own
+// handler classes implement. A plain stand-in for a renderer; see ChromiumWebBrowser.cs for what it does.
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.IO;
+using System.Threading.Tasks;
+
+namespace CefSharp
+{
+    public enum CefState { Default, Enabled, Disabled }
+    public enum CefReturnValue { Cancel, Continue, ContinueAsync }
+    public enum LogSeverity { Default, Verbose, Info, Warning, Error, Disable = 99 }
+    public enum ContextMenuMediaType { None, Image, Video, Audio, File, Plugin }
+    public enum UrlRequestStatus { Unknown, Success, IoPending, Canceled, Failed }
+    public enum KeyType { RawKeyDown, KeyDown, KeyUp, Char }
+    public enum WindowOpenDisposition { Unknown, CurrentTab, SingletonTab, NewForegroundTab, NewBackgroundTab, NewPopup, NewWindow }
+    [Flags] public enum CefEventFlags { None = 0, ShiftDown = 2, ControlDown = 4, AltDown = 8, LeftMouseButton = 16 }
+    public enum CefErrorCode { None = 0, Aborted = -3, FileNotFound = -6, AccessDenied = -10, ConnectionTimedOut = -7, NameNotResolved = -105, NameResolutionFailed = -137, InvalidUrl = -300, UnknownUrlScheme = -302 }
+    public enum CefMenuCommand
+    {
+        NotFound = -1, Copy = 111, ViewSource = 132,
+        OpenDevTools = 26500, CloseDevTools, SaveVideoAs, OpenByIE, SaveImageAs, CopyPicUrl, OpenImageInNewTab, SaveLinkAs,
+        DownloadSave, PrintOut, CopyLink, CopyImageLink, CopyPic, BaiduSearch, Refresh, Collections, AutoCacheFillForm
+    }
+
+    public interface IWebBrowser : IDisposable
+    {
+        string Address { get; }
+        bool IsBrowserInitialized { get; }
+        bool IsLoading { get; }
+        bool CanGoBack { get; }
+        bool CanGoForward { get; }
+        bool CanExecuteJavascriptInMainFrame { get; }
+        void Load(string url);
+        void Reload();
+        IBrowser GetBrowser();
+        IFrame GetMainFrame();
+        Task<double> GetZoomLevelAsync();
+        void RegisterAsyncJsObject(string name, object objectToBind, bool camelCaseJavascriptNames = true);
+    }
+
+    public interface IBrowser : IDisposable
+    {
+        int Identifier { get; }
+        bool IsPopup { get; }
+        bool IsDisposed { get; }
+        bool IsLoading { get; }
+        bool CanGoBack { get; }
+        bool CanGoForward { get; }
+        IFrame MainFrame { get; }
+        IBrowserHost GetHost();
+        void GoBack();
+        void GoForward();
+        void Reload(bool ignoreCache = false);
+        void StopLoad();
+        void SetZoomLevel(double zoomLevel);
+        Task<double> GetZoomLevelAsync();
+        void Find(int identifier, string searchText, bool forward, bool matchCase, bool findNext);
+        void StopFinding(bool clearSelection);
+        void ShowDevTools();
+        void CloseDevTools();
+    }
+
+    public interface IBrowserHost
+    {
+        IntPtr GetWindowHandle();
+        IRequestContext RequestContext { get; }
+        void Print();
+    }
+
+    public interface IFrame : IDisposable
+    {
+        long Identifier { get; }
+        bool IsMain { get; }
+        string Name { get; }
+        string Url { get; }
+        IBrowser Browser { get; }
+        void ExecuteJavaScriptAsync(string code, string scriptUrl = "about:blank", int startLine = 1);
+        Task<JavascriptResponse> EvaluateScriptAsync(string script, TimeSpan? timeout = null);
+        Task<string> GetSourceAsync();
+        void GetSource(IStringVisitor visitor);
+    }
+
+    public interface IStringVisitor : IDisposable { void Visit(string str); }
+
+    public class JavascriptResponse
+    {
+        public bool Success { get; set; }
+        public string Message { get; set; }
+        public object Result { get; set; }
+    }
+
+    public interface IJavascriptCallback : IDisposable
+    {
+        bool CanExecute { get; }
+        Task<JavascriptResponse> ExecuteAsync(params object[] parms);
+    }
+
+    // What a page hands a bound object's method as a callback; it keeps the arguments it is run with.
+    public class JavascriptCallback : IJavascriptCallback
+    {
+        public List<object[]> Calls { get; } = new List<object[]>();
+        public bool CanExecute => true;
+        public Task<JavascriptResponse> ExecuteAsync(params object[] parms) { lock (Calls) Calls.Add(parms); return Task.FromResult(new JavascriptResponse { Success = true }); }
+        public void Dispose() { }
+    }
+
+    public interface IRequestContext
+    {
+        IDictionary<string, object> GetAllPreferences(bool includeDefaults);
+        bool SetPreference(string name, object value, out string error);
+    }
+
+    public interface IBrowserSettings
+    {
+        string AcceptLanguageList { get; set; }
+        CefState ApplicationCache { get; set; }
+        CefState FileAccessFromFileUrls { get; set; }
+        CefState JavascriptCloseWindows { get; set; }
+        CefState Plugins { get; set; }
+        CefState UniversalAccessFromFileUrls { get; set; }
+        CefState WebGl { get; set; }
+        CefState WebSecurity { get; set; }
+    }
+
+    public interface IPopupFeatures { int X { get; } int Y { get; } int Width { get; } int Height { get; } }
+    public interface IWindowInfo { IntPtr ParentWindowHandle { get; } void SetAsChild(IntPtr parentHandle, int left, int top, int right, int bottom); }
+
+    public interface IRequest
+    {
+        string Url { get; set; }
+        string Method { get; set; }
+        string ReferrerUrl { get; }
+        NameValueCollection Headers { get; set; }
+        IPostData PostData { get; }
+    }
+    public interface IPostData { IList<IPostDataElement> Elements { get; } }
+    public interface IPostDataElement { byte[] Bytes { get; } string GetBody(string charSet = null); }
+    public interface IResponse
+    {
+        int StatusCode { get; set; }
+        string MimeType { get; set; }
+        NameValueCollection Headers { get; set; }
+    }
+
+    public interface ICallback : IDisposable { bool IsDisposed { get; } void Continue(); void Cancel(); }
+    public interface IRequestCallback : IDisposable { bool IsDisposed { get; } void Continue(bool allow); void Cancel(); }
+    public interface IBeforeDownloadCallback : IDisposable { bool IsDisposed { get; } void Continue(string downloadPath, bool showDialog); }
+    public interface IDownloadItemCallback : IDisposable { bool IsDisposed { get; } void Cancel(); void Pause(); void Resume(); }
+
+    public interface IResourceHandler : IDisposable { CefReturnValue ProcessRequestAsync(IRequest request, ICallback callback); }
+    public interface ISchemeHandlerFactory { IResourceHandler Create(IBrowser browser, IFrame frame, string schemeName, IRequest request); }
+
+    public interface ILifeSpanHandler
+    {
+        bool OnBeforePopup(IWebBrowser browserControl, IBrowser browser, IFrame frame, string targetUrl, string targetFrameName, WindowOpenDisposition targetDisposition, bool userGesture, IPopupFeatures popupFeatures, IWindowInfo windowInfo, IBrowserSettings browserSettings, ref bool noJavascriptAccess, out IWebBrowser newBrowser);
+        void OnAfterCreated(IWebBrowser browserControl, IBrowser browser);
+        bool DoClose(IWebBrowser browserControl, IBrowser browser);
+        void OnBeforeClose(IWebBrowser browserControl, IBrowser browser);
+    }
+
+    public interface IDownloadHandler
+    {
+        void OnBeforeDownload(IWebBrowser chromiumWebBrowser, IBrowser browser, DownloadItem downloadItem, IBeforeDownloadCallback callback);
+        void OnDownloadUpdated(IWebBrowser chromiumWebBrowser, IBrowser browser, DownloadItem downloadItem, IDownloadItemCallback callback);
+    }
+
+    public interface ILoadHandler
+    {
+        void OnLoadingStateChange(IWebBrowser browserControl, LoadingStateChangedEventArgs loadingStateChangedArgs);
+        void OnFrameLoadStart(IWebBrowser browserControl, FrameLoadStartEventArgs frameLoadStartArgs);
+        void OnFrameLoadEnd(IWebBrowser browserControl, FrameLoadEndEventArgs frameLoadEndArgs);
+        void OnLoadError(IWebBrowser browserControl, LoadErrorEventArgs loadErrorArgs);
+    }
+
+    public interface IDisplayHandler
+    {
+        void OnAddressChanged(IWebBrowser browserControl, AddressChangedEventArgs addressChangedArgs);
+        void OnTitleChanged(IWebBrowser browserControl, TitleChangedEventArgs titleChangedArgs);
+        void OnFaviconUrlChange(IWebBrowser browserControl, IBrowser browser, IList<string> urls);
+        void OnFullscreenModeChange(IWebBrowser browserControl, IBrowser browser, bool fullscreen);
+        void OnStatusMessage(IWebBrowser browserControl, StatusMessageEventArgs statusMessageArgs);
+    }
+
+    public interface IRequestHandler
+    {
+        bool OnBeforeBrowse(IWebBrowser browserControl, IBrowser browser, IFrame frame, IRequest request, bool userGesture, bool isRedirect);
+        CefReturnValue OnBeforeResourceLoad(IWebBrowser browserControl, IBrowser browser, IFrame frame, IRequest request, IRequestCallback callback);
+        void OnResourceRedirect(IWebBrowser browserControl, IBrowser browser, IFrame frame, IRequest request, IResponse response, ref string newUrl);
+        bool OnResourceResponse(IWebBrowser browserControl, IBrowser browser, IFrame frame, IRequest request, IResponse response);
+        void OnResourceLoadComplete(IWebBrowser browserControl, IBrowser browser, IFrame frame, IRequest request, IResponse response, UrlRequestStatus status, long receivedContentLength);
+    }
+
+    public interface IKeyboardHandler
+    {
+        bool OnPreKeyEvent(IWebBrowser browserControl, IBrowser browser, KeyType type, int windowsKeyCode, int nativeKeyCode, CefEventFlags modifiers, bool isSystemKey, ref bool isKeyboardShortcut);
+        bool OnKeyEvent(IWebBrowser browserControl, IBrowser browser, KeyType type, int windowsKeyCode, int nativeKeyCode, CefEventFlags modifiers, bool isSystemKey);
+    }
+
+    public interface IFindHandler
+    {
+        void OnFindResult(IWebBrowser browserControl, IBrowser browser, int identifier, int count, System.Drawing.Rectangle selectionRect, int activeMatchOrdinal, bool finalUpdate);
+    }
+
+    public interface IContextMenuHandler
+    {
+        void OnBeforeContextMenu(IWebBrowser browserControl, IBrowser browser, IFrame frame, IContextMenuParams parameters, IMenuModel model);
+        bool OnContextMenuCommand(IWebBrowser browserControl, IBrowser browser, IFrame frame, IContextMenuParams parameters, CefMenuCommand commandId, CefEventFlags eventFlags);
+        void OnContextMenuDismissed(IWebBrowser browserControl, IBrowser browser, IFrame frame);
+    }
+
+    public interface IContextMenuParams
+    {
+        int XCoord { get; }
+        int YCoord { get; }
+        string LinkUrl { get; }
+        string SourceUrl { get; }
+        string PageUrl { get; }
+        string FrameUrl { get; }
+        string SelectionText { get; }
+        bool IsEditable { get; }
+        ContextMenuMediaType MediaType { get; }
+    }
+
+    public class ContextMenuParams : IContextMenuParams
+    {
+        public int XCoord { get; set; }
+        public int YCoord { get; set; }
+        public string LinkUrl { get; set; }
+        public string SourceUrl { get; set; }
+        public string PageUrl { get; set; }
+        public string FrameUrl { get; set; }
+        public string SelectionText { get; set; }
+        public bool IsEditable { get; set; }
+        public ContextMenuMediaType MediaType { get; set; }
+    }
+
+    public interface IMenuModel
+    {
+        int Count { get; }
+        bool AddItem(CefMenuCommand commandId, string label);
+        bool AddSeparator();
+        IMenuModel AddSubMenu(CefMenuCommand commandId, string label);
+        bool Clear();
+        CefMenuCommand GetCommandIdAt(int index);
+        string GetLabelAt(int index);
+        IMenuModel GetSubMenuAt(int index);
+        bool Remove(CefMenuCommand commandId);
+        bool SetEnabled(CefMenuCommand commandId, bool enabled);
+    }
+
+    public class MenuModel : IMenuModel
+    {
+        internal readonly List<Tuple<CefMenuCommand, string, MenuModel>> Items = new List<Tuple<CefMenuCommand, string, MenuModel>>();
+        internal readonly HashSet<CefMenuCommand> Disabled = new HashSet<CefMenuCommand>();
+        public int Count => Items.Count;
+        public bool AddItem(CefMenuCommand commandId, string label) { Items.Add(Tuple.Create(commandId, label, (MenuModel)null)); return true; }
+        public bool AddSeparator() { Items.Add(Tuple.Create(CefMenuCommand.NotFound, (string)null, (MenuModel)null)); return true; }
+        public IMenuModel AddSubMenu(CefMenuCommand commandId, string label) { var m = new MenuModel(); Items.Add(Tuple.Create(commandId, label, m)); return m; }
+        public bool Clear() { Items.Clear(); return true; }
+        public CefMenuCommand GetCommandIdAt(int index) => Items[index].Item1;
+        public string GetLabelAt(int index) => Items[index].Item2;
+        public IMenuModel GetSubMenuAt(int index) => Items[index].Item3;
+        public bool Remove(CefMenuCommand commandId) => Items.RemoveAll(i => i.Item1 == commandId) > 0;
+        public bool SetEnabled(CefMenuCommand commandId, bool enabled) => enabled ? Disabled.Remove(commandId) : Disabled.Add(commandId);
+    }
+
+    public interface ICookieManager
+    {
+        bool SetCookie(string url, Cookie cookie);
+        bool DeleteCookies(string url = null, string name = null);
+        Task<List<Cookie>> VisitUrlCookiesAsync(string url, bool includeHttpOnly);
+        Task<List<Cookie>> VisitAllCookiesAsync();
+    }
+
+    public class Cookie
+    {
+        public string Name { get; set; }
+        public string Value { get; set; }
+        public string Domain { get; set; }
+        public string Path { get; set; } = "/";
+        public bool Secure { get; set; }
+        public bool HttpOnly { get; set; }
+        public DateTime? Expires { get; set; }
+    }
+
+    public class DownloadItem
+    {
+        public int Id { get; set; }
+        public string Url { get; set; }
+        public string OriginalUrl { get; set; }
+        public string SuggestedFileName { get; set; }
+        public string FullPath { get; set; }
+        public string MimeType { get; set; }
+        public bool IsValid { get; set; }
+        public bool IsInProgress { get; set; }
+        public bool IsComplete { get; set; }
+        public bool IsCancelled { get; set; }
+        public int PercentComplete { get; set; }
+        public long TotalBytes { get; set; }
+        public long ReceivedBytes { get; set; }
+        public long CurrentSpeed { get; set; }
+    }
+
+    public class AddressChangedEventArgs : EventArgs
+    {
+        public AddressChangedEventArgs(IBrowser browser, string address) { Browser = browser; Address = address; }
+        public IBrowser Browser { get; }
+        public string Address { get; }
+    }
+    public class TitleChangedEventArgs : EventArgs
+    {
+        public TitleChangedEventArgs(string title) { Title = title; }
+        public string Title { get; }
+    }
+    public class StatusMessageEventArgs : EventArgs
+    {
+        public StatusMessageEventArgs(IBrowser browser, string value) { Browser = browser; Value = value; }
+        public IBrowser Browser { get; }
+        public string Value { get; }
+    }
+    public class IsBrowserInitializedChangedEventArgs : EventArgs
+    {
+        public IsBrowserInitializedChangedEventArgs(bool isBrowserInitialized) { IsBrowserInitialized = isBrowserInitialized; }
+        public bool IsBrowserInitialized { get; }
+    }
+    public class LoadingStateChangedEventArgs : EventArgs
+    {
+        public LoadingStateChangedEventArgs(IBrowser browser, bool canGoBack, bool canGoForward, bool isLoading) { Browser = browser; CanGoBack = canGoBack; CanGoForward = canGoForward; IsLoading = isLoading; }
+        public IBrowser Browser { get; }
+        public bool CanGoBack { get; }
+        public bool CanGoForward { get; }
+        public bool IsLoading { get; }
+    }
+    public class FrameLoadStartEventArgs : EventArgs
+    {
+        public FrameLoadStartEventArgs(IBrowser browser, IFrame frame) { Browser = browser; Frame = frame; Url = frame.Url; }
+        public IBrowser Browser { get; }
+        public IFrame Frame { get; }
+        public string Url { get; }
+    }
+    public class FrameLoadEndEventArgs : EventArgs
+    {
+        public FrameLoadEndEventArgs(IBrowser browser, IFrame frame, int httpStatusCode) { Browser = browser; Frame = frame; Url = frame.Url; HttpStatusCode = httpStatusCode; }
+        public IBrowser Browser { get; }
+        public IFrame Frame { get; }
+        public string Url { get; }
+        public int HttpStatusCode { get; }
+    }
+    public class LoadErrorEventArgs : EventArgs
+    {
+        public LoadErrorEventArgs(IBrowser browser, IFrame frame, CefErrorCode errorCode, string errorText, string failedUrl) { Browser = browser; Frame = frame; ErrorCode = errorCode; ErrorText = errorText; FailedUrl = failedUrl; }
+        public IBrowser Browser { get; }
+        public IFrame Frame { get; }
+        public CefErrorCode ErrorCode { get; }
+        public string ErrorText { get; }
+        public string FailedUrl { get; }
+    }
+}

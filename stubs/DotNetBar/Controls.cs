@@ -1,0 +1,457 @@
+// Stands in for DevComponents DotNetBar (not served): the bars, tab strip and controls as a small working replacement
+// on plain WinForms. Items are laid out as ordinary controls; no custom drawing beyond the tab buttons.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevComponents.DotNetBar
+{
+    public class ItemHost : Control, ISupportInitialize
+    {
+        internal static readonly ToolTip Tips = new ToolTip();
+        private int init;
+        private HashSet<Control> shown = new HashSet<Control>();
+        public ItemHost() { Items = new SubItemsCollection(null); Items.Changed += OnItemsChanged; }
+        public SubItemsCollection Items { get; }
+        public ElementStyle BackgroundStyle { get; } = new ElementStyle();
+        public eDotNetBarStyle Style { get; set; }
+        public bool AntiAlias { get; set; }
+        public bool ContainerControlProcessDialogKey { get; set; }
+        public int PaddingLeft { get; set; }
+        public int PaddingRight { get; set; }
+        public int PaddingTop { get; set; }
+        public int PaddingBottom { get; set; }
+        protected virtual bool Vertical => false;
+        protected virtual bool Wrap => false;
+        protected virtual int Spacing => 1;
+        public void BeginInit() => init++;
+        public void EndInit() { if (--init <= 0) { init = 0; Relayout(); } }
+        public void BeginUpdate() => init++;
+        public void EndUpdate() => EndInit();
+        public void RecalcLayout() => Relayout();
+        public void RecalcSize() => Relayout();
+        protected virtual void OnItemsChanged() { foreach (BaseItem i in Items) i.ContainerControl = this; Relayout(); }
+        protected override void OnResize(EventArgs e) { base.OnResize(e); Relayout(); }
+        protected virtual System.Collections.Generic.IEnumerable<BaseItem> LaidOut() => Items.Cast<BaseItem>();
+        public override Size GetPreferredSize(Size proposed)
+        {
+            int w = PaddingLeft + PaddingRight, h = 0;
+            foreach (var i in LaidOut().Where(i => i.Visible)) { var s = ItemSize(i); w += s.Width + Spacing; h = Math.Max(h, s.Height); }
+            return new Size(w, h + PaddingTop + PaddingBottom);
+        }
+        protected virtual Size ItemSize(BaseItem i) => i.PreferredSize();
+        internal virtual void Relayout()
+        {
+            if (init > 0 || IsDisposed) return;
+            SuspendLayout();
+            var items = LaidOut().ToList();
+            var views = new HashSet<Control>(items.Select(i => i.GetView()));
+            foreach (var v in shown.Where(v => !views.Contains(v)).ToList()) if (v.Parent == this) Controls.Remove(v);
+            shown = views;
+            foreach (var i in items) { var v = i.GetView(); i.ContainerControl = this; if (v.Parent != this) Controls.Add(v); }
+            int x = PaddingLeft, y = PaddingTop, right = Width - PaddingRight, line = 0;
+            foreach (var i in items.Where(i => i.Visible && i.ItemAlignment != eItemAlignment.Far))
+            {
+                var s = ItemSize(i);
+                if (Vertical) { i.GetView().SetBounds(x, y, i.Stretch || s.Width < 10 ? Math.Max(s.Width, Width - x - PaddingRight) : s.Width, s.Height); y += s.Height + Spacing; continue; }
+                if (Wrap && x + s.Width > right && x > PaddingLeft) { x = PaddingLeft; y += line + Spacing; line = 0; }
+                i.GetView().SetBounds(x, y + Math.Max(0, (Height - PaddingTop - PaddingBottom - s.Height) / 2) * (Wrap ? 0 : 1), s.Width, s.Height);
+                x += s.Width + Spacing; line = Math.Max(line, s.Height);
+            }
+            foreach (var i in items.Where(i => i.Visible && i.ItemAlignment == eItemAlignment.Far).Reverse())
+            {
+                var s = ItemSize(i); right -= s.Width;
+                i.GetView().SetBounds(right, PaddingTop + Math.Max(0, (Height - PaddingTop - PaddingBottom - s.Height) / 2), s.Width, s.Height);
+                right -= Spacing;
+            }
+            ResumeLayout(false);
+        }
+    }
+
+    public class Bar : ItemHost
+    {
+        public eBarType BarType { get; set; }
+        public int DockLine { get; set; }
+        public eDockSide DockSide { get; set; }
+        public bool IsMaximized { get; set; }
+        public Color SingleLineColor { get; set; }
+        public bool Stretch { get; set; }
+        public bool WrapItemsDock { get; set; }
+        public bool RoundCorners { get; set; }
+        public event EventHandler<BarStateChangedEventArgs> BarStateChanged;
+    }
+
+    // The context menus of DotNetBar live on a hidden bar; each of its ButtonItems pops its SubItems.
+    public class ContextMenuBar : Bar
+    {
+        public ContextMenuBar() { Visible = false; }
+    }
+
+    public class ItemPanel : ItemHost
+    {
+        public bool DragDropSupport { get; set; }
+        public int ItemSpacing { get; set; }
+        public eOrientation LayoutOrientation { get; set; }
+        public bool MultiLine { get; set; }
+        protected override bool Vertical => LayoutOrientation == eOrientation.Vertical;
+        protected override bool Wrap => MultiLine;
+        protected override int Spacing => ItemSpacing;
+    }
+
+    public class SuperTabItem : BaseItem
+    {
+        private Image image;
+        public SuperTabStrip TabStrip => ContainerControl as SuperTabStrip;
+        public Control AttachedControl { get; set; }
+        public Image Image { get => image; set { image = value; if (view is Button b) b.Image = value; } }
+        public bool EnableImageAnimation { get; set; }
+        public eTabItemColor PredefinedColor { get; set; }
+        public Icon Icon { get; set; }
+        public bool CloseButtonVisible { get; set; } = true;
+        public Size FixedTabSize { get; set; }
+        public eItemAlignment TextAlignment { get; set; }
+        public bool IsSelected => TabStrip?.SelectedTab == this;
+        public void ResetTabColor() => PredefinedColor = eTabItemColor.Default;
+        protected override Control CreateView()
+        {
+            var b = new Button { FlatStyle = FlatStyle.Flat, TextAlign = ContentAlignment.MiddleLeft, AutoEllipsis = true, UseMnemonic = false, TextImageRelation = TextImageRelation.ImageBeforeText };
+            b.Image = Image;
+            var close = new Label { Text = "×", AutoSize = false, Size = new Size(16, 16), Dock = DockStyle.Right, TextAlign = ContentAlignment.MiddleCenter, Cursor = Cursors.Hand };
+            close.Click += (s, e) => TabStrip?.CloseTab(this);
+            b.Controls.Add(close);
+            b.MouseDown += (s, e) => { if (e.Button == MouseButtons.Left && TabStrip != null) { TabStrip.SelectedTab = this; TabStrip.BeginDrag(this); } };
+            b.MouseUp += (s, e) => TabStrip?.EndDrag(b.PointToScreen(e.Location));
+            b.Click += (s, e) => RaiseClick();
+            return b;
+        }
+        internal void UpdateLook(bool closeVisible, Font font, Font selFont)
+        {
+            var b = (Button)GetView();
+            b.Image = Image ?? Icon?.ToBitmap(); b.Text = Text;
+            b.Controls[0].Visible = closeVisible && CloseButtonVisible;
+            b.BackColor = IsSelected ? SystemColors.Window : SystemColors.Control;
+            b.Font = IsSelected ? selFont ?? font ?? b.Font : font ?? b.Font;
+            if (!string.IsNullOrEmpty(Tooltip)) Tips.SetToolTip(b, Tooltip);
+        }
+        private static ToolTip Tips => ItemHost.Tips;
+    }
+
+    public class SuperTabControlBox : BaseItem
+    {
+        public ButtonItem MenuBox { get; } = new ButtonItem("menuBox", "▾") { Visible = false };
+        public ButtonItem CloseBox { get; } = new ButtonItem("closeBox", "×") { Visible = false };
+    }
+
+    public class SuperTabStrip : ItemHost
+    {
+        private BaseItem selected;
+        private BaseItem dragged;
+        public SuperTabStrip()
+        {
+            ControlBox.SubItems.Changed += () => { foreach (BaseItem i in ControlBox.SubItems) i.ItemAlignment = eItemAlignment.Far; Relayout(); };
+        }
+        public SubItemsCollection Tabs => Items;
+        public SuperTabControlBox ControlBox { get; } = new SuperTabControlBox();
+        public bool AutoCloseTabs { get; set; } = true;
+        public bool AutoSelectAttachedControl { get; set; } = true;
+        public bool CloseButtonOnTabsAlwaysDisplayed { get; set; }
+        public bool CloseButtonOnTabsVisible { get; set; }
+        public Size FixedTabSize { get; set; }
+        public bool ReorderTabsEnabled { get; set; }
+        public Font SelectedTabFont { get; set; }
+        public Font TabFont { get; set; }
+        public Image TabCloseButtonHot { get; set; }
+        public Rendering.SuperTabColorTable TabStripColor { get; set; } = new Rendering.SuperTabColorTable();
+        public eSuperTabStyle TabStyle { get; set; }
+        public int TabVerticalSpacing { get; set; }
+        public event EventHandler<SuperTabMeasureTabItemEventArgs> MeasureTabItem;
+        public event EventHandler<SuperTabStripSelectedTabChangedEventArgs> SelectedTabChanged;
+        public event EventHandler<SuperTabStripSelectedTabChangingEventArgs> SelectedTabChanging;
+        public event EventHandler<SuperTabStripTabItemCloseEventArgs> TabItemClose;
+        public event EventHandler<SuperTabStripTabMovedEventArgs> TabMoved;
+        public event EventHandler<SuperTabStripTabRemovedEventArgs> TabRemoved;
+        public void ResetTabStripColor() => TabStripColor = new Rendering.SuperTabColorTable();
+
+        public SuperTabItem SelectedTab { get => selected as SuperTabItem; set => SelectTab(value); }
+        public int SelectedTabIndex { get => selected == null ? -1 : Tabs.IndexOf(selected); set { if (value >= 0 && value < Tabs.Count) SelectTab(Tabs[value]); } }
+        private void SelectTab(BaseItem tab)
+        {
+            if (tab == selected || (tab != null && !Tabs.Contains(tab))) return;
+            SelectTab(tab, selected);
+        }
+        private void SelectTab(BaseItem tab, BaseItem old)
+        {
+            if (tab != null && !(tab is SuperTabItem)) return;
+            var e = new SuperTabStripSelectedTabChangingEventArgs(old, tab, eEventSource.Code);
+            SelectedTabChanging?.Invoke(this, e);
+            if (e.Cancel) return;
+            selected = tab;
+            if (AutoSelectAttachedControl)
+            {
+                if ((old as SuperTabItem)?.AttachedControl != null) ((SuperTabItem)old).AttachedControl.Visible = false;
+                if ((tab as SuperTabItem)?.AttachedControl != null) ((SuperTabItem)tab).AttachedControl.Visible = true;
+            }
+            Relayout();
+            SelectedTabChanged?.Invoke(this, new SuperTabStripSelectedTabChangedEventArgs(old, tab, eEventSource.Code));
+        }
+        public bool CloseTab() => SelectedTab != null && CloseTab(SelectedTab);
+        public bool CloseTab(SuperTabItem tab)
+        {
+            var e = new SuperTabStripTabItemCloseEventArgs(tab);
+            TabItemClose?.Invoke(this, e);
+            if (e.Cancel || !AutoCloseTabs) return false;
+            Tabs.Remove(tab);
+            return true;
+        }
+        private BaseItem[] last = new BaseItem[0];
+        protected override void OnItemsChanged()
+        {
+            var now = Tabs.Cast<BaseItem>().ToArray();
+            foreach (var t in last.Except(now))
+            {
+                t.view?.Parent?.Controls.Remove(t.view);
+                if (t == selected)
+                {
+                    selected = null;
+                    int at = Array.IndexOf(last, t);
+                    var next = last.Take(at).Reverse().Concat(last.Skip(at + 1)).OfType<SuperTabItem>().FirstOrDefault(n => now.Contains(n));
+                    if (next != null) SelectTab(next, t); else SelectedTabChanged?.Invoke(this, new SuperTabStripSelectedTabChangedEventArgs(t, null, eEventSource.Code));
+                }
+                if (dragged == null) TabRemoved?.Invoke(this, new SuperTabStripTabRemovedEventArgs(t));
+            }
+            last = now;
+            if (selected == null && now.OfType<SuperTabItem>().Any()) { base.OnItemsChanged(); SelectTab(now.OfType<SuperTabItem>().First()); return; }
+            base.OnItemsChanged();
+        }
+        internal void BeginDrag(BaseItem t) { if (ReorderTabsEnabled) dragged = t; }
+        internal void EndDrag(Point screen)
+        {
+            var t = dragged;
+            if (t == null) return;
+            var p = PointToClient(screen);
+            var target = Tabs.Cast<BaseItem>().FirstOrDefault(i => i is SuperTabItem && i != t && i.view != null && i.view.Bounds.Contains(p.X, i.view.Top + 1));
+            if (target != null) MoveTab(t, Tabs.IndexOf(target));
+            dragged = null;
+        }
+        public void MoveTab(BaseItem tab, int index)
+        {
+            var old = Tabs.IndexOf(tab);
+            if (old < 0 || old == index) return;
+            dragged = tab;
+            Tabs.Move(tab, index);
+            dragged = null;
+            TabMoved?.Invoke(this, new SuperTabStripTabMovedEventArgs(tab, old, index));
+        }
+        protected override System.Collections.Generic.IEnumerable<BaseItem> LaidOut() => Tabs.Cast<BaseItem>().Concat(ControlBox.SubItems.Cast<BaseItem>());
+        protected override Size ItemSize(BaseItem i)
+        {
+            if (!(i is SuperTabItem t)) return base.ItemSize(i);
+            MeasureTabItem?.Invoke(this, new SuperTabMeasureTabItemEventArgs(t));
+            t.UpdateLook(CloseButtonOnTabsVisible, TabFont, SelectedTabFont);
+            var f = t.FixedTabSize.Width > 0 ? t.FixedTabSize : FixedTabSize;
+            int w = f.Width > 0 ? f.Width : Math.Min(200, t.GetView().PreferredSize.Width + 20);
+            return new Size(w, t.FixedTabSize.Height > 0 ? t.FixedTabSize.Height : FixedTabSize.Height > 0 ? FixedTabSize.Height : Math.Max(24, Height - PaddingTop - PaddingBottom - 2));
+        }
+    }
+
+    public class ButtonX : Button
+    {
+        private readonly ButtonItem popup = new ButtonItem();
+        public ButtonX() { FlatStyle = FlatStyle.Flat; }
+        public eButtonColor ColorTable { get; set; }
+        public bool FadeEffect { get; set; }
+        public bool FocusCuesEnabled { get; set; }
+        public Image HoverImage { get; set; }
+        public ShapeDescriptor Shape { get; set; }
+        public eDotNetBarStyle Style { get; set; }
+        public string Symbol { get; set; }
+        public Color SymbolColor { get; set; }
+        public float SymbolSize { get; set; }
+        public bool AutoExpandOnClick { get; set; }
+        public SubItemsCollection SubItems => popup.SubItems;
+        public event EventHandler PopupOpen;
+        private string tip;
+        public string Tooltip { get => tip; set { tip = value; ItemHost.Tips.SetToolTip(this, value); } }
+        public bool IsPulsing { get; private set; }
+        public void Pulse() => IsPulsing = true;
+        public void StopPulse() => IsPulsing = false;
+        public void MoveToRightTop() { if (Parent != null) Location = new Point(Parent.ClientSize.Width - Width, 0); }
+        protected override void OnClick(EventArgs e)
+        {
+            base.OnClick(e);
+            if (SubItems.Count == 0) return;
+            PopupOpen?.Invoke(this, e);
+            popup.Popup(PointToScreen(new Point(0, Height)));
+        }
+    }
+
+    public class LabelX : Label
+    {
+        private string markup;
+        public override string Text { get => markup ?? base.Text; set { markup = value; base.Text = System.Text.RegularExpressions.Regex.Replace(value ?? "", "<[^>]+>", ""); } }
+        public ElementStyle BackgroundStyle { get; } = new ElementStyle();
+        public bool TextMarkupEnabled { get; set; }
+        public string Symbol { get; set; }
+        public Color SymbolColor { get; set; }
+    }
+
+    public class PanelEx : Panel
+    {
+        public ItemStyle Style { get; } = new ItemStyle();
+        public Color CanvasColor { get; set; }
+        public eDotNetBarStyle ColorSchemeStyle { get; set; }
+        public Color DisabledBackColor { get; set; }
+        public eScrollBarAppearance ScrollBarAppearance { get; set; }
+        public bool TextMarkupEnabled { get; set; }
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            var img = Style.BackgroundImage;
+            if (img != null) e.Graphics.DrawImage(img, Style.BackgroundImagePosition == eBackgroundImagePosition.Stretch ? ClientRectangle : new Rectangle(Width - img.Width, 0, img.Width, img.Height));
+        }
+    }
+
+    public class StyleManager : Component
+    {
+        public StyleManager() { }
+        public StyleManager(IContainer container) { container?.Add(this); }
+        public Color ManagerColorTint { get; set; }
+        public eStyle ManagerStyle { get; set; }
+        public Metro.ColorTables.MetroColorGeneratorParameters MetroColorParameters { get; set; }
+    }
+
+    public class SuperTooltip : Component { }
+
+    public class BalloonTip : Component
+    {
+        public eAlertAnimation AlertAnimation { get; set; }
+        public int AlertAnimationDuration { get; set; }
+        public int DefaultBalloonWidth { get; set; }
+        public bool ShowCloseButton { get; set; }
+    }
+
+    // A small borderless form showing its caption and text near the control or item it points at; it closes on a click
+    // or after AutoCloseTimeOut seconds.
+    public class Balloon : Form
+    {
+        private readonly Timer timer = new Timer();
+        public Balloon()
+        {
+            FormBorderStyle = FormBorderStyle.None; ShowInTaskbar = false; TopMost = true; StartPosition = FormStartPosition.Manual;
+            BackColor = SystemColors.Info; Size = new Size(220, 80);
+            timer.Tick += (s, e) => { timer.Stop(); Close(); };
+        }
+        public bool AutoClose { get; set; }
+        public int AutoCloseTimeOut { get; set; }
+        public eAlertAnimation AlertAnimation { get; set; }
+        public int AlertAnimationDuration { get; set; }
+        public Color BackColor2 { get; set; }
+        public Color BorderColor { get; set; }
+        public Font CaptionFont { get; set; }
+        public Image CaptionImage { get; set; }
+        public string CaptionText { get; set; }
+        public bool ShowCloseButton { get; set; }
+        public eBallonStyle Style { get; set; }
+        public override string Text { get => base.Text; set { base.Text = value; Invalidate(); } }
+        private int CaptionHeight => string.IsNullOrEmpty(CaptionText) && CaptionImage == null ? 0 : 24;
+        public void AutoResize()
+        {
+            var s = TextRenderer.MeasureText(Text ?? "", Font, new Size(300, 0), TextFormatFlags.WordBreak);
+            Size = new Size(Math.Max(s.Width, TextRenderer.MeasureText(CaptionText ?? "", CaptionFont ?? Font).Width + 24) + 16, s.Height + CaptionHeight + 16);
+        }
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            int x = 6;
+            if (CaptionImage != null) { e.Graphics.DrawImage(CaptionImage, 4, 4, 16, 16); x = 24; }
+            TextRenderer.DrawText(e.Graphics, CaptionText ?? "", CaptionFont ?? new Font(Font, FontStyle.Bold), new Point(x, 6), ForeColor);
+            TextRenderer.DrawText(e.Graphics, Text ?? "", Font, new Rectangle(6, CaptionHeight + 6, Width - 12, Height - CaptionHeight - 12), ForeColor, TextFormatFlags.WordBreak);
+            ControlPaint.DrawBorder(e.Graphics, ClientRectangle, BorderColor.IsEmpty ? SystemColors.ControlDark : BorderColor, ButtonBorderStyle.Solid);
+        }
+        protected override void OnClick(EventArgs e) { base.OnClick(e); Close(); }
+        public void Show(Control c) => Show(c, true);
+        public void Show(Control c, bool focus) => ShowAt(c == null ? Rectangle.Empty : c.RectangleToScreen(c.ClientRectangle));
+        public void Show(BaseItem item, bool focus)
+        {
+            var v = item?.view;
+            ShowAt(v != null && v.Parent != null ? v.RectangleToScreen(v.ClientRectangle) : Rectangle.Empty);
+        }
+        private void ShowAt(Rectangle r)
+        {
+            if (StartPosition == FormStartPosition.Manual) Location = r.IsEmpty ? Cursor.Position : new Point(r.Left, r.Bottom);
+            if (AutoClose && AutoCloseTimeOut > 0) { timer.Interval = AutoCloseTimeOut * 1000; timer.Start(); }
+            base.Show();
+        }
+        protected override void Dispose(bool disposing) { if (disposing) timer.Dispose(); base.Dispose(disposing); }
+    }
+
+    public class ExpandableSplitter : Splitter
+    {
+        public Control ExpandableControl { get; set; }
+        public bool Expandable { get; set; } = true;
+        public bool Expanded { get => ExpandableControl?.Visible ?? true; set { if (ExpandableControl != null) ExpandableControl.Visible = value; } }
+    }
+}
+
+namespace DevComponents.DotNetBar.Controls
+{
+    public class TabParentForm : Form { }
+
+    public class GroupPanel : GroupBox
+    {
+        public ElementStyle Style { get; } = new ElementStyle();
+        public ElementStyle StyleMouseDown { get; } = new ElementStyle();
+        public ElementStyle StyleMouseOver { get; } = new ElementStyle();
+        public Color CanvasColor { get; set; }
+        public eDotNetBarStyle ColorSchemeStyle { get; set; }
+        public Color DisabledBackColor { get; set; }
+    }
+
+    public class ReflectionImage : PictureBox
+    {
+        public ElementStyle BackgroundStyle { get; } = new ElementStyle();
+    }
+
+    public class TextBoxX : TextBox
+    {
+        public TextBoxX()
+        {
+            ButtonCustom.Clicked += () => ButtonCustomClick?.Invoke(this, EventArgs.Empty);
+            ButtonCustom2.Clicked += () => ButtonCustom2Click?.Invoke(this, EventArgs.Empty);
+        }
+        public ElementStyle Border { get; } = new ElementStyle();
+        public InputButtonSettings ButtonCustom { get; } = new InputButtonSettings();
+        public InputButtonSettings ButtonCustom2 { get; } = new InputButtonSettings();
+        public Color DisabledBackColor { get; set; }
+        public bool PreventEnterBeep { get; set; }
+        public Image WatermarkImage { get; set; }
+        public string WatermarkText { get; set; }
+        public Color WatermarkColor { get; set; }
+        public event EventHandler ButtonCustomClick, ButtonCustom2Click;
+        protected override void OnCreateControl()
+        {
+            base.OnCreateControl();
+            foreach (var b in new[] { ButtonCustom2, ButtonCustom }) Controls.Add(b.Button);
+        }
+    }
+
+    public class InputButtonSettings
+    {
+        internal readonly Button Button = new Button { Dock = DockStyle.Right, Width = 22, FlatStyle = FlatStyle.Flat, Visible = false, Cursor = Cursors.Hand };
+        internal event Action Clicked;
+        public InputButtonSettings() { Button.FlatAppearance.BorderSize = 0; Button.Click += (s, e) => { if (Button.Enabled) Clicked?.Invoke(); }; }
+        public bool Enabled { get => Button.Enabled; set => Button.Enabled = value; }
+        public bool Visible { get => Button.Visible; set { Button.Visible = value; if (value && Button.Width < 22) Button.Width = 22; } }
+        public string Text { get => Button.Text; set { Button.Text = value; if (!string.IsNullOrEmpty(value)) Button.Width = Math.Max(22, TextRenderer.MeasureText(value, Button.Font).Width + 8); } }
+        public Image Image { get => Button.Image; set => Button.Image = value; }
+        public string Symbol { get; set; }
+        public Color SymbolColor { get; set; }
+        public BaseItem ItemReference { get; set; }
+        public string Tooltip { get => tip; set { tip = value; ItemHost.Tips.SetToolTip(Button, value); } }
+        private string tip;
+        public void PerformClick() => Clicked?.Invoke();
+    }
+}
