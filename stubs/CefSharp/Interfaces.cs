@@ -20,8 +20,11 @@ namespace CefSharp
     public enum CefMenuCommand
     {
         NotFound = -1, Copy = 111, ViewSource = 132,
-        OpenDevTools = 26500, CloseDevTools, SaveVideoAs, OpenByIE, SaveImageAs, CopyPicUrl, OpenImageInNewTab, SaveLinkAs,
-        DownloadSave, PrintOut, CopyLink, CopyImageLink, CopyPic, BaiduSearch, Refresh, Collections, AutoCacheFillForm
+        // the browser's own commands carry its CefMenuCommandEx ids
+        Collections = 220, PrintOut = 221, BaiduSearch = 224, CopyLink = 225, OpenByIE = 228, SaveLinkAs = 229,
+        OpenImageInNewTab = 230, SaveImageAs = 232, CopyPic = 234, CopyPicUrl = 235, SaveVideoAs = 237,
+        OpenDevTools = 239, CloseDevTools = 240, AutoCacheFillForm = 250, DownloadSave = 251,
+        CopyImageLink = 26500, Refresh
     }
 
     public interface IWebBrowser : IDisposable
