@@ -48,6 +48,13 @@ namespace CefSharp
         private static readonly RequestContext global = new RequestContext();
         public IRequestContext RequestContext => Control?.RequestContext ?? global;
         public void Print() { }
+        // no page is drawn: the PDF holds one blank page
+        public Task<bool> PrintToPdfAsync(string path)
+        {
+            File.WriteAllText(path, "%PDF-1.4\n1 0 obj<</Type/Catalog/Pages 2 0 R>>endobj 2 0 obj<</Type/Pages/Kids[3 0 R]/Count 1>>endobj " +
+                "3 0 obj<</Type/Page/Parent 2 0 R/MediaBox[0 0 595 842]>>endobj\ntrailer<</Root 1 0 R>>\n%%EOF\n");
+            return Task.FromResult(true);
+        }
         public void Dispose() => IsDisposed = true;
     }
 

@@ -70,6 +70,7 @@ namespace CefSharp
         IntPtr GetWindowHandle();
         IRequestContext RequestContext { get; }
         void Print();
+        Task<bool> PrintToPdfAsync(string path);
     }
 
     public interface IFrame : IDisposable

@@ -372,6 +372,7 @@ namespace DevComponents.DotNetBar
             ControlPaint.DrawBorder(e.Graphics, ClientRectangle, BorderColor.IsEmpty ? SystemColors.ControlDark : BorderColor, ButtonBorderStyle.Solid);
         }
         protected override void OnClick(EventArgs e) { base.OnClick(e); Close(); }
+        public void Show(bool focus) => ShowAt(Rectangle.Empty);
         public void Show(Control c) => Show(c, true);
         public void Show(Control c, bool focus) => ShowAt(c == null ? Rectangle.Empty : c.RectangleToScreen(c.ClientRectangle));
         public void Show(BaseItem item, bool focus)

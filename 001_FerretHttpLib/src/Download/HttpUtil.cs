@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Net.Http;
+using System.Threading.Tasks;
 
 using Ferret.HttpLib;
 
@@ -159,6 +160,17 @@ namespace Ferret.HttpLib.Download
                             OnCompleted?.Invoke(img);
                         });
             req.Go();
+        }
+
+        /// <summary>
+        /// 下载图片到文件: true when the file was written and holds an image.
+        /// </summary>
+        public static Task<bool> DownloadImageFileAsync(string url, string FileName, string referer = null)
+        {
+            var tcs = new TaskCompletionSource<bool>();
+            DownloadFile(url, FileName, false, (u, f, s) => tcs.TrySetResult(FileHelper.IsImage(f)), referer,
+                ex => tcs.TrySetResult(false));
+            return tcs.Task;
         }
 
         /// <summary>

@@ -16,5 +16,12 @@ namespace Helper
             else
                 action();
         }
+        /// <summary>
+        /// The control or one of its children has the keyboard focus.
+        /// </summary>
+        public static bool IsFocussed(this Control control)
+        {
+            return control.ContainsFocus;
+        }
     }
 }

@@ -1093,6 +1093,27 @@ namespace Helper
                 return path;
             }
         }
+        public static string TempFile => TempFileName;
+        /// <summary>
+        /// 读入图片后不占用文件(随后可删); width、height 大于 0 时缩放; 读不出时为 null
+        /// </summary>
+        public static Image FileToImage(string filePath, int width = 0, int height = 0)
+        {
+            try
+            {
+                var img = Image.FromStream(new MemoryStream(File.ReadAllBytes(filePath)));
+                return width > 0 && height > 0 ? new Bitmap(img, width, height) : img;
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+        public static bool TryDeleteFile(string filePath)
+        {
+            DeleteFile(filePath);
+            return !File.Exists(filePath);
+        }
         public static string RandFileName
         {
             get
@@ -1238,7 +1259,7 @@ namespace Helper
         }
 
         // 判断文件是否是图片
-        public static  bool IsImage(string path)
+        public static  bool IsImage(this string path)
         {
             try
             {

@@ -40,7 +40,10 @@ namespace Helper
         UpdateTask = 1134,
         DownloadPathChanged = 1135,
         CloseApp = 1136,
-        OutSideTask = 1137
+        OutSideTask = 1137,
+        // 浏览器消息
+        OpenNormalBrowser = 1138,
+        SetDefaultSavePath = 1139
     }
 
     public enum BackgroundMode

@@ -49,6 +49,35 @@ namespace Helper
             return Uri.TryCreate(str?.Trim(), UriKind.Absolute, out Uri uri)
                 && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps || uri.Scheme == Uri.UriSchemeFtp);
         }
+        public static bool BeginsWith(this string str, string prefix, bool ignoreCase = false)
+        {
+            return str != null && str.StartsWith(prefix, ignoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal);
+        }
+        public static string RemovePrefix(this string str, string prefix, bool ignoreCase = false)
+        {
+            return str.BeginsWith(prefix, ignoreCase) ? str.Substring(prefix.Length) : str;
+        }
+        /// <summary>
+        /// From the first start to the last end, both included: all the tables of a page with
+        /// ("&lt;table", "&lt;/table&gt;"). "" when either is missing.
+        /// </summary>
+        public static string GetCenter(this string str, string start, string end)
+        {
+            int i = str?.IndexOf(start, StringComparison.OrdinalIgnoreCase) ?? -1;
+            int j = i < 0 ? -1 : str.LastIndexOf(end, StringComparison.OrdinalIgnoreCase);
+            return i < 0 || j < i ? "" : str.Substring(i, j + end.Length - i);
+        }
+        public static bool IsAboutBlank(this string url)
+        {
+            return string.Equals(url?.Trim(), "about:blank", StringComparison.OrdinalIgnoreCase);
+        }
+        /// <summary>
+        /// A mainland mobile number: 11 digits starting 13-19.
+        /// </summary>
+        public static bool IsPhoneNumber(this string str)
+        {
+            return str != null && Regex.IsMatch(str, @"^1[3-9][0-9]{9}$");
+        }
         public static string UrlDecode(this string str)
         {
             return HttpUtility.UrlDecode(str);

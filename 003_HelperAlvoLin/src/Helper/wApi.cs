@@ -24,6 +24,7 @@ namespace Helper
             [DllImport("user32.dll")] public static extern IntPtr SetWindowsHookEx(int idHook, HookProc lpfn, IntPtr hInstance, int threadId);
             [DllImport("user32.dll")] public static extern bool UnhookWindowsHookEx(IntPtr idHook);
             [DllImport("user32.dll")] public static extern IntPtr CallNextHookEx(IntPtr idHook, int nCode, IntPtr wParam, IntPtr lParam);
+            [DllImport("user32.dll")] public static extern bool MoveWindow(IntPtr hWnd, int x, int y, int width, int height, bool repaint);
         }
 
         static T Call<T>(Func<T> f)
@@ -56,6 +57,7 @@ namespace Helper
         public static IntPtr SetWindowsHookEx(int idHook, HookProc lpfn, IntPtr hInstance, int threadId) => Call(() => Native.SetWindowsHookEx(idHook, lpfn, hInstance, threadId));
         public static bool UnhookWindowsHookEx(IntPtr idHook) => Call(() => Native.UnhookWindowsHookEx(idHook));
         public static IntPtr CallNextHookEx(IntPtr idHook, int nCode, IntPtr wParam, IntPtr lParam) => Call(() => Native.CallNextHookEx(idHook, nCode, wParam, lParam));
+        public static bool MoveWindow(IntPtr hWnd, int x, int y, int width, int height, bool repaint) => Call(() => Native.MoveWindow(hWnd, x, y, width, height, repaint));
     }
 
     /// <summary>
