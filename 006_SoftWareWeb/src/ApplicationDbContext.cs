@@ -19,7 +19,7 @@ namespace SoftWareWeb
         /// </summary>
         public ApplicationDbContext()
             : base("DefaultConnection")
-        { Database.SetInitializer(new MySqlInitializer()); }
+        { Database.SetInitializer<ApplicationDbContext>(new MySqlInitializer()); }
         public static ApplicationDbContext Create()
         {
             return new ApplicationDbContext();

@@ -48,11 +48,11 @@ namespace SoftWareWeb.Common
         {
             var context = SoftWareWebContext.GetContext();
 
-            var appList = CallContext.GetData("categoryList") as IQueryable<Categoryinfo>;
+            var appList = System.Web.HttpContext.Current.Items["categoryList"] as IQueryable<Categoryinfo>;
             if (appList == null)
             {
                 appList = context.Categoryinfos;
-                CallContext.SetData("categoryList", appList);
+                System.Web.HttpContext.Current.Items["categoryList"] = appList;
             }
 
             return appList;

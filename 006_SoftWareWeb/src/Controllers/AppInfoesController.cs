@@ -345,7 +345,7 @@ namespace SoftWareWeb.Controllers
             if (itemTemplate == null && !isSoft)
             {
                 itemTemplatePth = System.Web.Hosting.HostingEnvironment.MapPath(@"/.");
-                itemTemplatePth = System.IO.Path.Combine(itemTemplatePth, @"soft_files\itemTemplate.html");
+                itemTemplatePth = System.IO.Path.Combine(itemTemplatePth, @"soft_files/itemTemplate.html");
                 itemTemplate = System.IO.File.ReadAllText(itemTemplatePth, System.Text.Encoding.UTF8);
             }
 
@@ -423,7 +423,7 @@ namespace SoftWareWeb.Controllers
             if (itemTemplate == null)
             {
                 itemTemplatePth = System.Web.Hosting.HostingEnvironment.MapPath(@"/.");
-                itemTemplatePth = System.IO.Path.Combine(itemTemplatePth, @"soft_files\itemTemplate.html");
+                itemTemplatePth = System.IO.Path.Combine(itemTemplatePth, @"soft_files/itemTemplate.html");
                 itemTemplate = System.IO.File.ReadAllText(itemTemplatePth, System.Text.Encoding.UTF8);
             }
 

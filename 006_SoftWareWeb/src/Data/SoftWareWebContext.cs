@@ -9,16 +9,16 @@ namespace SoftWareWeb.Data
         public SoftWareWebContext()
             : base("DefaultConnection")
         {
-            Database.SetInitializer<ApplicationDbContext>(new MySqlInitializer());
+            Database.SetInitializer<SoftWareWebContext>(new MySqlInitializer());
         }
 
         public static SoftWareWebContext GetContext()
         {
-            SoftWareWebContext appContext = CallContext.GetData("dbContext") as SoftWareWebContext;
+            SoftWareWebContext appContext = System.Web.HttpContext.Current.Items["dbContext"] as SoftWareWebContext;
             if (appContext == null)
             {
                 appContext = new SoftWareWebContext();
-                CallContext.SetData("dbContext", appContext);
+                System.Web.HttpContext.Current.Items["dbContext"] = appContext;
             }
             return appContext;
         }

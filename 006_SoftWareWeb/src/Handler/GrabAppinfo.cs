@@ -22,20 +22,30 @@ namespace SoftWareWeb.Handler
 {
     public class GrabAppinfo
     {
-        static string appSoftList = "http://cdn.soft.360.cn/static/json/baoku/list_1_0/0_{0}_50.json";
+        static string appSoftList = ApiUrl("http://cdn.soft.360.cn/static/json/baoku/list_1_0/0_{0}_50.json");
         //https://bapi.safe.360.cn/soft/parentsoftlist?cid=1&page=1&sort=1
-        static string parentSoftList = "https://bapi.safe.360.cn/soft/parentSoftList?cid={0}&page={1}&sort={2}";
+        static string parentSoftList = ApiUrl("https://bapi.safe.360.cn/soft/parentSoftList?cid={0}&page={1}&sort={2}");
 
         //https://bapi.safe.360.cn/soft/childSoftList?cid=5&pid=36&page=1
-        static string childSoftList = "https://bapi.safe.360.cn/soft/childSoftList?cid={0}&pid={1}&page={2}";
+        static string childSoftList = ApiUrl("https://bapi.safe.360.cn/soft/childSoftList?cid={0}&pid={1}&page={2}");
 
         //https://bapi.safe.360.cn/soft/getCategoryList
-        static string getCategoryListUrl = "https://bapi.safe.360.cn/soft/getCategoryList";
+        static string getCategoryListUrl = ApiUrl("https://bapi.safe.360.cn/soft/getCategoryList");
 
         //https://bapi.safe.360.cn/soft/recentUpdateList
-        static string recentUpdateListUrl = "https://bapi.safe.360.cn/soft/recentUpdateList";
+        static string recentUpdateListUrl = ApiUrl("https://bapi.safe.360.cn/soft/recentUpdateList");
 
         static bool bGrabAppinfo = true;
+
+        /// <summary>
+        /// The AppSetting CatalogueApiHost (e.g. http://127.0.0.1:8091) sends the catalogue API's requests to
+        /// that host instead; unset, the URLs stay as written.
+        /// </summary>
+        static string ApiUrl(string url)
+        {
+            var host = ConfigurationManager.AppSettings["CatalogueApiHost"];
+            return string.IsNullOrEmpty(host) ? url : System.Text.RegularExpressions.Regex.Replace(url, @"^https?://[^/]+", host.TrimEnd('/'));
+        }
 
         static Dictionary<string, string> dic = new Dictionary<string, string>
         {
@@ -80,7 +90,7 @@ namespace SoftWareWeb.Handler
             var sleepTime = infterval;
             Task.Factory.StartNew(() =>
             {
-                while (RecentUpdate)
+                while (RecentUpdate && bGrabAppinfo)
                 {
 
                     if (DateTime.Now.Hour >= 7)
@@ -160,7 +170,7 @@ namespace SoftWareWeb.Handler
 
         private static void Grab360RecentSoftListAsync(string val)
         {
-            var url = "http://cx.soft.360.cn/soft/getinfo?info=" + val;
+            var url = ApiUrl("http://cx.soft.360.cn/soft/getinfo?info=") + val;
 
             HttpUtil.DownloadToText(url, json =>
             {
@@ -176,6 +186,7 @@ namespace SoftWareWeb.Handler
         private static int Parse360RecentAppInfo(string json)
         {
             int counts = 0;
+            lock (objLock)
             try
             {
                 JObject o = (JObject)JsonConvert.DeserializeObject(json);
@@ -374,6 +385,7 @@ namespace SoftWareWeb.Handler
 
         private static void SaveToDb(List<AppInfoDetail> details, List<Logo> logos)
         {
+            lock (objLock)
             try
             {
                 var infos = new List<AppInfo>();
@@ -478,6 +490,7 @@ namespace SoftWareWeb.Handler
         /// </summary>
         private static void GrabAllAppinfoByCategoryAsync()
         {
+            lock (objLock)
             try
             {
                 var db = SoftWareWebContext.GetBgAppContext();
@@ -503,6 +516,7 @@ namespace SoftWareWeb.Handler
         /// </summary>
         private static void GrabAllChildAppinfoAsync()
         {
+            lock (objLock)
             try
             {
                 var db = SoftWareWebContext.GetBgAppContext();
@@ -570,6 +584,7 @@ namespace SoftWareWeb.Handler
 
             var pagenow = (page - 1) * 50;
             var db = SoftWareWebContext.GetBgAppContext();
+            lock (objLock)
             try
             {
                 var appdata = JsonHelper.JsonStringToObj<SoftWareWeb.Models.AppData>(json);
@@ -683,6 +698,7 @@ namespace SoftWareWeb.Handler
             }
         }
 
+        // The download callbacks run on pool threads and share one background context: one at a time.
         private static object objLock = new object();
 
         private static int ParseAppInfo(string json, string cid, string ctagid, bool isRecentUpdate = false, Action<List<long>> onComplete = null)
@@ -691,6 +707,7 @@ namespace SoftWareWeb.Handler
 
             List<long> ids = new List<long>();
 
+            lock (objLock)
             try
             {
                 var appdata = JsonHelper.JsonStringToObj<SoftWareWeb.Models.AppData>(json);
@@ -859,6 +876,7 @@ namespace SoftWareWeb.Handler
 
         private static void ParseCategoryList(string json)
         {
+            lock (objLock)
             try
             {
                 var result = JsJsonHelper.JSONToObject<dynamic>(json);
