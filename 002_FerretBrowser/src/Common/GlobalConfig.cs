@@ -1,9 +1,9 @@
 using Ferret.HttpLib.Download;
-using Ferret.HttpLib.Param;
 using FerretBrowser.Common;
 using FerretBrowser.entity;
 using FerretBrowser.LxEntity;
 using FerretBrowser.LxModals;
+using NaviStation = FerretBrowser.LxModals.NaviStation;
 using FerretBrowser.MyHelper;
 using HelperUser;
 using Newtonsoft.Json;
@@ -598,7 +598,8 @@ namespace FerretBrowser.Common
             try {
                 // Only the \Data\ segment is swapped, e.g. X\Data\ferretdb.fb becomes
                 // X\Backup\ferretdb.fb. The Backup folder is not created here.
-                return GetDataBasePath(miniDb).Replace(@"\Data\", @"\Backup\");
+                var sep = System.IO.Path.DirectorySeparatorChar;
+                return GetDataBasePath(miniDb).Replace(sep + "Data" + sep, sep + "Backup" + sep);
             }
             catch (Exception ex) {
                 return ".\\Backup\\ferretdb.fb";
@@ -634,13 +635,13 @@ namespace FerretBrowser.Common
         {
             //Key 003 当前新增的数据文件名称修改
             var DataBaseFile = "ferretdb.fb";
-            string path = System.IO.Path.Combine(FileHelper.AppDataPath, "data");
+            string path = System.IO.Path.Combine(FileHelper.AppDataPath, "Data");
             UpgradDataBase(path, DataBaseFile);
         }
         /// <summary>
         /// The template is copied from .\data, which resolves against the current working
-        /// directory. A fresh copy does not write 003.flag, so the next call still replaces the
-        /// file once and only then writes the flag.
+        /// directory. Both a fresh copy and a replacement write 003.flag, so later calls keep the
+        /// file.
         /// </summary>
         public static void UpgradDataBase(string DbPath, string DbFile)
         {
@@ -655,6 +656,7 @@ namespace FerretBrowser.Common
                 if (!File.Exists(dbfileX))
                 {
                     File.Copy(@".\data\ferretdb.fb", dbfileX);
+                    FileHelper.WriteText(flag003, System.DateTime.Now.ToString());
                 }
                 else if (!File.Exists(flag003))
                 {//0版本到1版本的升级 直接新增一个文件

@@ -8,7 +8,7 @@ using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
 using FerretBrowser.entity;
 using FerretBrowser.MyHelper;
-using static HelperBean;
+using HelperBean;
 using FerretBrowser.Common;
 
 

@@ -63,7 +63,7 @@ namespace FerretBrowser.SyncData
 
                     // Batches hold ten rows each. For example, 23 pending rows give batches 0–9,
                     // 10–19 and 20–22.
-                    for (var i = 0; i <= table.Count / 10; i++)
+                    for (var i = 0; i * 10 < table.Count; i++)
                     {
                         b.bookmarks = new List<Bookmark>();
                         for (var j = i * 10; b.bookmarks.Count < 10 && j < table.Count; j++)

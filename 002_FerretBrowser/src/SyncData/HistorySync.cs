@@ -51,7 +51,7 @@ namespace FerretBrowser.SyncData
                     b.UserGuid = GlobalConfig.apiUserId;
 
                     // Batches hold ten rows each, the same as for bookmarks.
-                    for (var i = 0; i <= table.Count / 10; i++)
+                    for (var i = 0; i * 10 < table.Count; i++)
                     {
                         b.historys = new List<History>();
                         var k = i * 10;

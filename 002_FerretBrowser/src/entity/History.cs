@@ -5,7 +5,6 @@ using System;
 using System.Data;
 using System.Data.SQLite;
 using System.Collections.Generic;
-using ADODB;
 using System.Threading.Tasks;
 using System.Reflection;
 using System.Threading;
@@ -205,7 +204,7 @@ namespace FerretBrowser.entity
         /// The optional parameter is attached only when given. Returns rows affected, or 0 when the
         /// command throws.
         /// </summary>
-        public int Delete(string where, Parameter p = null)
+        public int Delete(string where, SQLiteParameter p = null)
         {
             SQLiteCommand cmd = null;
             SQLiteDataReader reader = null;

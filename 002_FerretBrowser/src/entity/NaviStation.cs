@@ -1,8 +1,5 @@
 using DevComponents.DotNetBar;
-using FerretBrowser.Browser.Controls;
 using FerretBrowser.Common;
-using FerretBrowser.controls;
-using FerretBrowser.Dialogs;
 using FerretBrowser.MyHelper;
 using Helper;
 using System;
@@ -11,7 +8,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Reflection;
 using System.Windows.Forms;
-using FerretBrowser.Browser.Models;
 using System.Data.SQLite;
 
 namespace FerretBrowser.entity

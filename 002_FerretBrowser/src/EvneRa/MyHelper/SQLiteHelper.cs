@@ -8,11 +8,11 @@ using System.Text.RegularExpressions;
 using System.Xml;
 using Helper;
 using System.Windows.Forms;
-using EvneRa.Common;
-using EvneRa.Properties;
+using FerretBrowser.Common;
+using FerretBrowser.Properties;
 using System.IO;
 
-namespace EvneRa.MyHelper
+namespace FerretBrowser.MyHelper
 {
     /// <summary>
     /// All connections and type maps are static fields, one connection per database file.
@@ -32,15 +32,15 @@ namespace EvneRa.MyHelper
         /// These strings are built once when the type initializes, so a later change to the
         /// GlobalConfig paths is not picked up.
         /// </summary>
-        private static string dbMainPath = "Data Source=" + GlobalConfig.GetDataBasePath() + ";Version=3;PWD=YOUR_DB_PASSWORD";
-        private static string dbMiniPath = "Data Source=" + GlobalConfig.GetDataBasePath(true) + ";Version=3;PWD=YOUR_DB_PASSWORD";
-        private static string dbBookMarkPath_Backup = "Data Source=" + GlobalConfig.GetBackupDataBasePath() + ";Version=3;PWD=YOUR_DB_PASSWORD";
+        private static string dbMainPath = "Data Source=" + GlobalConfig.GetDataBasePath() + ";Version=3;";
+        private static string dbMiniPath = "Data Source=" + GlobalConfig.GetDataBasePath(true) + ";Version=3;";
+        private static string dbBookMarkPath_Backup = "Data Source=" + GlobalConfig.GetBackupDataBasePath() + ";Version=3;";
         /// <summary>
         /// The Fx path is quoted and carries no password, so that file is opened unencrypted.
         /// </summary>
         private static string dbBookMarkPathFx = "Data Source=\"" + GlobalConfig.GetDataBasePathFx() + "\";Version=3;";
 
-        private static string pwd = "YOUR_DB_PASSWORD";
+        private static string pwd = null; // no served SQLite build encrypts: the databases open unencrypted
 
 
         private SQLiteHelper() { }
@@ -200,7 +200,7 @@ namespace EvneRa.MyHelper
         /// so callers must check for null. Callers close the reader (FreeDbMem), never the
         /// connection, which stays shared.
         /// </summary>
-        public static SQLiteDataReader GetReader(string SQL, SQLiteParameter p )
+        public static SQLiteDataReader GetReader(string SQL, SQLiteParameter p = null)
         {
             SQLiteCommand cmd = null;
             SQLiteDataReader reader = null;
@@ -756,9 +756,9 @@ namespace EvneRa.MyHelper
                 }
 
 
-                // Sets the key of the freshly opened database to pwd. This throws if the open
+                // Sets the key of the freshly opened database to pwd, when there is one. This throws if the open
                 // above failed, because OpenDb returns a closed connection instead of throwing.
-                m_conn.ChangePassword(pwd);
+                if (!pwd.isEmpty()) m_conn.ChangePassword(pwd);
 
             }
 

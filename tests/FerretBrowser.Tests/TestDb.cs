@@ -1,0 +1,61 @@
+using FerretBrowser.Common;
+using System;
+using System.Data.SQLite;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+
+namespace FerretBrowser.Tests
+{
+    /// <summary>
+    /// Starts the program's data as Program.Main does, in a fresh user folder: the main database is
+    /// copied from the built template (.\data\ferretdb.fb), and the sync stand-in listens on
+    /// 127.0.0.1 with RemoteConfig pointing at it.
+    /// </summary>
+    static class TestDb
+    {
+        public static readonly string Url;
+
+        static TestDb()
+        {
+            var home = Path.Combine(Path.GetTempPath(), "ferret-tests");
+            if (Directory.Exists(home))
+                Directory.Delete(home, true);
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", home);
+            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            GlobalConfig.UpgradDataBase();
+            // SQLiteHelper.CheckDataBase takes the mini template from the program's folder
+            // (Application.StartupPath), which here is the test runner's.
+            File.Copy("ferretdb_mini.fb", GlobalConfig.GetDataBasePath(true));
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            var port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            Url = SyncServer.Program.Start(port);
+        }
+
+        public static void Init() { }
+
+        /// <summary>
+        /// Runs a scalar query on a database file through a connection of its own.
+        /// </summary>
+        public static object Scalar(string sql, bool miniDb = false, params object[] args)
+        {
+            using (var cn = new SQLiteConnection("Data Source=" + GlobalConfig.GetDataBasePath(miniDb)))
+            {
+                cn.Open();
+                var cmd = new SQLiteCommand(sql, cn);
+                for (int i = 0; i < args.Length; i++)
+                    cmd.Parameters.AddWithValue("@p" + i, args[i]);
+                return cmd.ExecuteScalar();
+            }
+        }
+
+        public static void WaitFor(Func<bool> done)
+        {
+            for (int i = 0; i < 200 && !done(); i++)
+                Thread.Sleep(100);
+        }
+    }
+}
