@@ -1,0 +1,27 @@
+using FerretBrowser.Common;
+using Newtonsoft.Json;
+
+namespace FerretBrowser.LxAccount
+{
+    /// <summary>
+    /// 内部页的JS对象 "account"：登录状态和当前用户。
+    /// </summary>
+    public class Account
+    {
+        /// <summary>
+        /// loginStatu 的值：1 已登录，2 未登录。
+        /// </summary>
+        public int getLoginStatus()
+        {
+            return (int)(GlobalConfig.IsLogin ? loginStatu.LOGIN_ON : loginStatu.LOGIN_OFF);
+        }
+
+        /// <summary>
+        /// 已登录时为 {"Id":"..","UserName":".."}，否则 null。
+        /// </summary>
+        public string getUser()
+        {
+            return JsonConvert.SerializeObject(GlobalConfig.IsLogin ? GlobalConfig.AppUser : null);
+        }
+    }
+}
