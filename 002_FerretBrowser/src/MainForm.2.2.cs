@@ -1,11 +1,8 @@
-using FerretBrowser.Bean;
 using FerretBrowser.Common;
 using FerretBrowser.Controls;
-using FerretBrowser.dao;
 using FerretBrowser.entity;
 using FerretBrowser.Handlers;
 using FerretBrowser.MyHelper;
-using FerretBrowser.Utils;
 using Ferret.HttpLib;
 using FerretBrowser.Forms;
 using DevComponents.DotNetBar;
@@ -23,7 +20,6 @@ using System.Net;
 using System.Text.RegularExpressions;
 using System.Timers;
 using System.Windows.Forms;
-using FerretBrowser.Common.i18n;
 using CefSharp;
 using CefSharp.WinForms;
 
@@ -711,7 +707,7 @@ namespace FerretBrowser
             mBrowserSettings.JavascriptCloseWindows = CefState.Disabled;
         }
 
-        private void SetFormTitle(string tabName)
+        private void SetFormTitle(string tabName = null)
         {
             if (tabName.CheckIfValid())
                 currentTitle = tabName;

@@ -14,7 +14,6 @@ using FerretBrowser.Common;
 using FerretBrowser.Controls;
 using FerretBrowser.Forms;
 using FerretBrowser.Handlers;
-using FerretBrowser.LxJson;
 using FerretBrowser.LxModals;
 using FerretBrowser.MyHelper;
 using FerretBrowser.Properties;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DevComponents.DotNetBar;
-using DevComponents.Schedule.Model;
 using System.Drawing;
 using CefSharp.WinForms;
 using System.Windows.Forms;
@@ -11,12 +10,8 @@ using CefSharp;
 using FerretBrowser.Handlers;
 using FerretBrowser.Controls;
 using Helper;
-using Helper.WinApi;
-using CefSharp.Internals;
 using System.Security.Cryptography;
 using System.Collections.Concurrent;
-using FerretBrowser.Dialog;
-using System.Web.Security;
 using Ferret.HttpLib.Download;
 using FerretBrowser.Common;
 using Ferret.HttpLib;
@@ -26,11 +21,7 @@ using FerretBrowser.LxBookmark;
 using FerretBrowser.entity;
 using System.Threading.Tasks;
 using System.Runtime.CompilerServices;
-using LxCefSharp.Taobao;
-using FerretBrowser.UserScript;
 using System.Collections;
-using FerretBrowser.Extensions;
-using MefControl;
 namespace FerretBrowser
 {
     partial class MainForm : DevComponents.DotNetBar.Controls.TabParentForm, IHostCallBack
@@ -237,7 +228,7 @@ namespace FerretBrowser
             percentage = percentage > 4.0 ? 4.0 : percentage;
             percentage = percentage < .5 ? .5 : percentage;
             double zoomLevel = Math.Log(percentage, 1.2); //CEF正是使用这个公式
-            InvokeEx(() =>
+            this.InvokeEx(() =>
             {
                 if (!delay) browser?.SetZoomLevel(zoomLevel);
                 else
@@ -709,7 +700,7 @@ namespace FerretBrowser
             SuperTabItem tabStrip = GetSuperTabItem((ChromiumWebBrowser)webBrowser); //标签头上Image
             if (tabStrip?.Image == this.mWaitGif)
             {
-                InvokeEx(() =>
+                this.InvokeEx(() =>
                 {
                     tabStrip.Image = FavIconHelper.GetFaviconByUrlFromDb(url, 12, 12) ??
                         FavIconHelper.GetFaviconByUrlFromDb("lxbrowser.com", 12, 12);

@@ -1,19 +1,16 @@
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
-using Dynamic.FerretBrowser;
-using FerretBrowser.Cefsharp;
 using FerretBrowser.Common;
 using FerretBrowser.Controls;
 using FerretBrowser.entity;
-using FerretBrowser.Extensions;
 using FerretBrowser.Handlers;
 using FerretBrowser.LxAccount;
 using FerretBrowser.LxBookmark;
-using FerretBrowser.LxMenu;
 using FerretBrowser.LxSettings;
 using FerretBrowser.SyncData;
 using Helper;
 using Helper.AlvoLin;
+using HelperUser;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -24,8 +21,6 @@ using System.Security.Cryptography;
 using System.Threading;
 using System.Web;
 using System.Windows.Forms;
-using WinSock2;
-using CefCommon = Dynamic.CEF.CefCommon;
 using CefSharp;
 using System.Management;
 using Helper.LxUtil;
@@ -609,6 +604,36 @@ namespace FerretBrowser
                 zoom = await CurBrowser.GetZoomLevelAsync();
                 SetZoomLevel(delta, zoom);
             }
+        }
+        private void SetZoomLevel(int delta, double OldZoomLevel)
+        {
+            double percent = GetPercentByZoomLevel(OldZoomLevel);
+            percent += 0.05 * (delta / 120);
+            percent = SetZoomPercent(CurBrowser, percent, true);
+
+            GlobalConfig.WriteKey("isAllPage", "0", false);
+            GlobalConfig.WriteKey("percentageValue", string.Format("{0}", percent), false);
+
+            //tipsPanel一定要再主线程里处理            
+            this.InvokeEx(() =>
+            {
+                tipsPanel.MoveToCenter();
+                tipsPanel.BackColor = Color.DodgerBlue;
+                tipsPanel.ForeColor = Color.White;
+
+                foreach (var item in tipsPanel.Controls)
+                {
+                    if (item is DevComponents.DotNetBar.LabelX)
+                    {
+                        var lbl = item as DevComponents.DotNetBar.LabelX;
+                        lbl.ForeColor = Color.White;
+                    }
+                }
+                tipsPanel.Text = String.Format("网页缩放:{0}%", (int)(percent * 100));
+                tipsPanel.Show();
+                tipsPanel.AutoHideInterval = 1000;
+                tipsPanel.BringToFront();
+            });
         }
         #endregion
     }

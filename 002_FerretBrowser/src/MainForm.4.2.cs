@@ -1,20 +1,15 @@
 using CefSharp;
-using CefSharp.Handler;
-using CefSharp.MinimalExample.WinForms;
 using CefSharp.WinForms;
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
 using FerretBrowser.Common;
 using FerretBrowser.Controls;
 using FerretBrowser.entity;
-using FerretBrowser.Extensions;
 using FerretBrowser.Handlers;
 using FerretBrowser.LxModals;
 using FerretBrowser.Properties;
 using Helper;
-using LxToolsOrm;
 using Newtonsoft.Json;
-using SiteClient;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -636,7 +631,7 @@ namespace FerretBrowser
             // With no suggested name, the file name is taken from the URL. The default path is
             // LastSavePath joined with that name.
             string suggestedFileName = item.SuggestedFileName != null ? item.SuggestedFileName : UrlUtil.GetFileName(item.Url);
-            string filePath = Helper.FileHelper.GetFullPath(DownloadSetting.LastSavePath, suggestedFileName);
+            string filePath = Helper.FileHelper.GetFullPath(entity.DownloadSetting.LastSavePath, suggestedFileName);
             // A URL registered in mSaveAsUrl shows the dialog once and its entry is then removed.
             // Cancelling returns null instead of a path.
             if (mSaveAsUrl.Contains(item.Url))
@@ -646,7 +641,7 @@ namespace FerretBrowser
                 sfd.Filter = MiscUtils.GetFileFilter(suggestedFileName, info.cmMediaType, info.isWebPage, null);
                 sfd.FileName = item.SuggestedFileName != null ? item.SuggestedFileName : UrlUtil.GetFileName(item.Url);
                 // The first Save As starts in LastSavePath. Later ones reuse saveAsInitDir.
-                saveAsInitDir = saveAsInitDir == null ? DownloadSetting.LastSavePath : saveAsInitDir;
+                saveAsInitDir = saveAsInitDir == null ? entity.DownloadSetting.LastSavePath : saveAsInitDir;
                 sfd.InitialDirectory = saveAsInitDir;
                 filePath = (sfd.ShowDialog() == DialogResult.OK ? sfd.FileName : null);
                 mSaveAsUrl.Remove(item.Url);
@@ -1034,7 +1029,7 @@ namespace FerretBrowser
             var item = (ButtonItem)mCurMenuItem;
             if (item != null)
             {
-                Bookmark curbm = BookmarkOrm.GetEntity((long)item.Tag);
+                LxModals.Bookmark curbm = BookmarkOrm.GetEntity((long)item.Tag);
                 // A missing bookmark copies an empty string.
                 Clipboard.SetDataObject(curbm?.NetAddr ?? "");
                 BalloonUtil.PopupBalloon(this, null, item, this.Icon, "复制链接", curbm?.NetAddr + "\r\n已经复制到粘贴板", 3);

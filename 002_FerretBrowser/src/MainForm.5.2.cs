@@ -5,7 +5,6 @@ namespace FerretBrowser
     using DevComponents.DotNetBar.Metro;
     using FerretBrowser;
     using FerretBrowser.Common;
-    using FerretBrowser.CustomFlash;
     using FerretBrowser.Forms;
     using FerretBrowser.Handlers;
     using FerretBrowser.Properties;
@@ -127,7 +126,7 @@ namespace FerretBrowser
             var zoomLevel = await browser.GetZoomLevelAsync();
             if (Math.Abs(zoomLevel - CefSettingsHelper.ZoomPercent2Level(sliderPageZoom.Value)) > 1e-5)
             {
-                SetZoomPercent(browser, CefSettingsHelper.ZoomLevel2Percent(zoomLevel), false);
+                SetZoomPercent(browser.GetBrowser(), CefSettingsHelper.ZoomLevel2Percent(zoomLevel), false);
             }
         }
 
@@ -330,7 +329,7 @@ namespace FerretBrowser
 
         public void OpenLoginDialog_bak()
         {
-            FerretBrowser.Forms.frmNewLogin frmLogin = new FerretBrowser.Forms.frmNewLogin();
+            FerretBrowser.Forms.frmLogin frmLogin = new FerretBrowser.Forms.frmLogin();
             frmLogin.ShowDialog();
         }
 
@@ -705,6 +704,13 @@ namespace FerretBrowser
 
             utils.AnimateOnControlThread(this.lblDownAnimation, 0.0f, 3000.0f, 100, 
                 p => Animate(lblDownAnimation, pt, pt2, p), () => lblDownAnimation.Hide());
+        }
+
+        private void Animate(Label label, Point from, Point to, float progress)
+        {
+            label.Location = new Point(from.X + (int)((to.X - from.X) * progress), from.Y + (int)((to.Y - from.Y) * progress));
+            label.Visible = true;
+            label.BringToFront();
         }
 
         private void DownloadFlyAnimation(string fileName = null)

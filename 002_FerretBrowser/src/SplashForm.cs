@@ -10,13 +10,9 @@ using System.Windows.Forms;
 
 using DevComponents.DotNetBar;
 using DevComponents.DotNetBar.Controls;
-using DevComponents.Editors;
-using DevComponents.Editors.ComboTree;
 
 using Helper;
 
-using FerretBrowser.clsCommon;
-using FerretBrowser.db;
 using FerretBrowser.Common;
 using FerretBrowser.entity;
 

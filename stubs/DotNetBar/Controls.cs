@@ -14,7 +14,7 @@ namespace DevComponents.DotNetBar
         internal static readonly ToolTip Tips = new ToolTip();
         private int init;
         private HashSet<Control> shown = new HashSet<Control>();
-        public ItemHost() { Items = new SubItemsCollection(null); Items.Changed += OnItemsChanged; }
+        public ItemHost() { SetStyle(ControlStyles.SupportsTransparentBackColor, true); Items = new SubItemsCollection(null); Items.Changed += OnItemsChanged; }
         public SubItemsCollection Items { get; }
         public ElementStyle BackgroundStyle { get; } = new ElementStyle();
         public eDotNetBarStyle Style { get; set; }
@@ -189,11 +189,9 @@ namespace DevComponents.DotNetBar
             SelectedTabChanging?.Invoke(this, e);
             if (e.Cancel) return;
             selected = tab;
-            if (AutoSelectAttachedControl)
-            {
-                if ((old as SuperTabItem)?.AttachedControl != null) ((SuperTabItem)old).AttachedControl.Visible = false;
-                if ((tab as SuperTabItem)?.AttachedControl != null) ((SuperTabItem)tab).AttachedControl.Visible = true;
-            }
+            // the selected tab's page shows (AutoSelectAttachedControl is about focus)
+            if ((old as SuperTabItem)?.AttachedControl != null) ((SuperTabItem)old).AttachedControl.Visible = false;
+            if ((tab as SuperTabItem)?.AttachedControl != null) ((SuperTabItem)tab).AttachedControl.Visible = true;
             Relayout();
             SelectedTabChanged?.Invoke(this, new SuperTabStripSelectedTabChangedEventArgs(old, tab, eEventSource.Code));
         }
@@ -246,10 +244,11 @@ namespace DevComponents.DotNetBar
             TabMoved?.Invoke(this, new SuperTabStripTabMovedEventArgs(tab, old, index));
         }
         protected override System.Collections.Generic.IEnumerable<BaseItem> LaidOut() => Tabs.Cast<BaseItem>().Concat(ControlBox.SubItems.Cast<BaseItem>());
+        private bool measuring;
         protected override Size ItemSize(BaseItem i)
         {
             if (!(i is SuperTabItem t)) return base.ItemSize(i);
-            MeasureTabItem?.Invoke(this, new SuperTabMeasureTabItemEventArgs(t));
+            if (!measuring) { measuring = true; try { MeasureTabItem?.Invoke(this, new SuperTabMeasureTabItemEventArgs(t)); } finally { measuring = false; } }
             t.UpdateLook(CloseButtonOnTabsVisible, TabFont, SelectedTabFont);
             var f = t.FixedTabSize.Width > 0 ? t.FixedTabSize : FixedTabSize;
             int w = f.Width > 0 ? f.Width : Math.Min(200, t.GetView().PreferredSize.Width + 20);
@@ -399,7 +398,7 @@ namespace DevComponents.DotNetBar
 
 namespace DevComponents.DotNetBar.Controls
 {
-    public class TabParentForm : Form { }
+    public class TabParentForm : Form { public bool Sizable { get; set; } }
 
     public class GroupPanel : GroupBox
     {

@@ -2,7 +2,7 @@
 // API (api/Account/SendSms, api/Account/Login), which can't be had. It listens on
 // http://127.0.0.1:PORT/ and keeps what it receives in memory. At start it points the current
 // user's browser at itself: RemoteConfig (key PCActiveConfig of the mini database) gets
-// DataApiUrl http://127.0.0.1:PORT and ApiOnline.
+// DataApiUrl http://127.0.0.1:PORT and ApiOnline, and its pages (home, cannot-connect) where unset.
 // Usage: mono SyncServer.exe [PORT]   (PORT defaults to 8700)
 using FerretBrowser;
 using FerretBrowser.Common;
@@ -41,6 +41,9 @@ namespace SyncServer
             var config = GlobalConfig.RemoteConfig;
             config.DataApiUrl = url;
             config.ApiOnline = true;
+            config.HomePage = config.HomePage ?? url + "/home";
+            config.HomePage2 = config.HomePage2 ?? url + "/home";
+            config.CannotConnectURL = config.CannotConnectURL ?? url + "/cannotconnect";
             GlobalConfig.WriteKey("PCActiveConfig", AesUtils.Encrypt(JsonHelper.ObjToJsonString(config)), true);
             new Thread(() => { while (true) { var ctx = listener.GetContext(); ThreadPool.QueueUserWorkItem(_ => Handle(ctx)); } }) { IsBackground = true }.Start();
             return url;

@@ -1,0 +1,49 @@
+using DevComponents.DotNetBar;
+using FerretBrowser.Controls;
+using System;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace FerretBrowser.Tests
+{
+    public class WindowTests
+    {
+        /// <summary>
+        /// Starts the browser as Program.Main does, types an address into the address bar and presses
+        /// Enter: a tab opens with it, the address bar shows it and history records it.
+        /// </summary>
+        [Fact]
+        public void Start_OpensHomeTab_AndTypedAddressLoadsIntoHistory()
+        {
+            var form = App.Form;
+            Assert.True(App.Field<bool>("isLoadFinish"));
+            var tabs = App.Field<SuperTabStrip>("TabPages");
+            var homeTab = App.Field<LxSuperTabItem>("homeTab");
+            var addr = App.Field<LxTextBox>("mAddrBox").TextBox;
+            App.Ui(() =>
+            {
+                Assert.True(form.Visible);
+                tabs.SelectedTab = homeTab;
+                Assert.NotNull(form.CurWebBrowser);
+            });
+
+            var url = TestDb.Url + "/typed";
+            App.Ui(() =>
+            {
+                addr.Text = url;
+                typeof(Control).GetMethod("OnKeyUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(addr, new object[] { new KeyEventArgs(Keys.Return) });
+            });
+            TestDb.WaitFor(() => Convert.ToInt64(TestDb.Scalar("select count(*) from History where NetAddr = @p0", false, url)) > 0
+                && App.Ui(() => tabs.SelectedTab != homeTab)); // the new tab is selected 150 ms later
+            App.Ui(() =>
+            {
+                Assert.NotSame(homeTab, tabs.SelectedTab);
+                Assert.Equal(url, tabs.SelectedTab.Text);
+                Assert.Equal(url, form.CurTab.CurURL);
+                Assert.Contains("127.0.0.1", addr.Text);
+            });
+            Assert.Equal(1L, Convert.ToInt64(TestDb.Scalar("select count(*) from History where NetAddr = @p0", false, url)));
+        }
+    }
+}
