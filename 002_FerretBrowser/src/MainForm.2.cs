@@ -262,7 +262,7 @@ namespace FerretBrowser
                 {
                     menuBookMark.Popup(Control.MousePosition);
                 }
-                else if (btiTab.Name == "FOLDER")
+                else if (btiTab.Name.StartsWith("I")) // Bookmark.LoadBookmarkToBar names a folder "I" + FatherID
                 {
                     menuFolder.Popup(Control.MousePosition);
                 }

@@ -434,7 +434,8 @@ namespace FerretBrowser
                     }
                 case CefMenuCommand.CloseDevTools:
                     {
-                        browser.CloseDevTools();
+                        // the tools close with the tab's panel that OpenDeveloperTools opened for them
+                        this.InvokeEx(() => GetTabByBrowser(webBrowser, browser)?.SplitContainer.CloseDevTools());
                         handled = true;
                         break;
                     }

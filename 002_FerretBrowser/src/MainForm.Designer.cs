@@ -956,6 +956,7 @@ namespace FerretBrowser
             this.btiStop.Name = "btiStop";
             this.btiStop.Text = "停止加载(&S)";
             this.btiStop.Tooltip = "停止加载(&S)";
+            this.btiStop.Click += new System.EventHandler(this.bStop_Click);
             // 
             // btiHome
             // 

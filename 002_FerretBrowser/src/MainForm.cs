@@ -508,7 +508,7 @@ namespace FerretBrowser
             // the menus.
             SkinControl_ResetTabStripColor();
             TabPages.TabStyle = eSuperTabStyle.Office2007;
-            foreach (SuperTabItem item in TabPages.Tabs)
+            foreach (SuperTabItem item in TabPages.Tabs.OfType<SuperTabItem>())
             {
                 if (item != null)
                 {
@@ -574,7 +574,7 @@ namespace FerretBrowser
         private void SkinControl_TabColorChanged(eTabItemColor color)
         {
             TabPages.BeginUpdate();
-            foreach (SuperTabItem item in TabPages.Tabs)
+            foreach (SuperTabItem item in TabPages.Tabs.OfType<SuperTabItem>())
             {
                 if (item != null)
                 {
@@ -644,7 +644,7 @@ namespace FerretBrowser
                 // Default means no colour was chosen, so tabs keep their current colour.
                 if (lxStyleManager.TabPredefinedColor != eTabItemColor.Default)
                 {
-                    foreach (SuperTabItem tab in TabPages.Tabs)
+                    foreach (SuperTabItem tab in TabPages.Tabs.OfType<SuperTabItem>())
                     {
                         if (tab != null)
                         {

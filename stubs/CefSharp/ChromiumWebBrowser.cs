@@ -1,6 +1,6 @@
 // Stands in for CefSharp.WinForms.ChromiumWebBrowser (Chromium, not served): a plain WinForms control that keeps the
 // address, back/forward list, zoom level and bound JS objects, raises a load's events through the handlers the browser
-// sets on it, and paints only the address. What only a real engine starts (popup, download, context menu, a page calling
+// sets on it, and paints only the address. What only a real engine starts (popup, download, context menu, a response, a loaded resource, a page calling
 // a bound object) happens through the Raise... methods below.
 using System;
 using System.Collections.Generic;
@@ -215,6 +215,15 @@ namespace CefSharp.WinForms
             LoadError?.Invoke(this, e);
         }
 
+        // The main document's response as the engine reports it: OnBeforeBrowse for the navigation, then OnResourceResponse
+        // with the status code (e.g. 502/504 from a proxy that cannot reach the server, 404 for a missing page).
+        public void RaiseResponse(string url, int statusCode)
+        {
+            var request = new Request { Url = url };
+            RequestHandler?.OnBeforeBrowse(this, browser, browser?.MainFrame, request, true, false);
+            RequestHandler?.OnResourceResponse(this, browser, browser?.MainFrame, request, new Response { StatusCode = statusCode });
+        }
+
         // A page's status text (a hovered link) as the engine reports it.
         public void RaiseStatusMessage(string value)
         {
@@ -223,15 +232,27 @@ namespace CefSharp.WinForms
             StatusMessage?.Invoke(this, e);
         }
 
+        // A resource the page loaded (e.g. a call to an API) as the engine reports it, with the response's headers.
+        public void RaiseResourceLoadComplete(string url, System.Collections.Specialized.NameValueCollection headers = null, int statusCode = 200)
+            => RequestHandler?.OnResourceLoadComplete(this, browser, browser?.MainFrame, new Request { Url = url },
+                new Response { StatusCode = statusCode, Headers = headers ?? new System.Collections.Specialized.NameValueCollection() }, UrlRequestStatus.Success, 0);
+
         // A page opening a window: the LifeSpanHandler decides; unless it cancels, a popup browser is made and reported
-        // through OnAfterCreated. Returns true when the handler cancelled the popup.
+        // through OnAfterCreated. Its window is a child of the one the handler named (windowInfo.SetAsChild): a browser
+        // control there hosts it as its own browser and loads the target. Returns true when the handler cancelled the popup.
         public bool RaisePopup(string targetUrl, WindowOpenDisposition disposition = WindowOpenDisposition.NewForegroundTab, bool userGesture = true, IPopupFeatures features = null)
         {
             bool noJs = false;
             IWebBrowser newBrowser = null;
-            bool cancel = LifeSpanHandler?.OnBeforePopup(this, browser, browser?.MainFrame, targetUrl, "", disposition, userGesture, features ?? new PopupFeatures(), new WindowInfo(), BrowserSettings, ref noJs, out newBrowser) ?? false;
-            if (!cancel) LifeSpanHandler?.OnAfterCreated(newBrowser ?? this, new CefBrowser(newBrowser as ChromiumWebBrowser, true, targetUrl));
-            return cancel;
+            var info = new WindowInfo();
+            bool cancel = LifeSpanHandler?.OnBeforePopup(this, browser, browser?.MainFrame, targetUrl, "", disposition, userGesture, features ?? new PopupFeatures(), info, BrowserSettings, ref noJs, out newBrowser) ?? false;
+            if (cancel) return true;
+            var host = info.ParentWindowHandle == IntPtr.Zero ? null : FromChildHandle(info.ParentWindowHandle) as ChromiumWebBrowser;
+            var popup = new CefBrowser(host ?? newBrowser as ChromiumWebBrowser, true, targetUrl);
+            if (host != null) { host.browser?.Dispose(); host.browser = popup; }
+            LifeSpanHandler?.OnAfterCreated(newBrowser ?? this, popup);
+            host?.Load(targetUrl);
+            return false;
         }
 
         // A download the page starts: OnBeforeDownload, then (when the handler continued it with a path) OnDownloadUpdated
@@ -317,7 +338,7 @@ namespace CefSharp.WinForms
             if (h == null || browser == null) return false;
             var mods = (e.Shift ? CefEventFlags.ShiftDown : 0) | (e.Control ? CefEventFlags.ControlDown : 0) | (e.Alt ? CefEventFlags.AltDown : 0);
             bool shortcut = false;
-            return h.OnPreKeyEvent(this, browser, type, e.KeyValue, e.KeyValue, mods, e.Alt, ref shortcut) || h.OnKeyEvent(this, browser, type, e.KeyValue, e.KeyValue, mods, e.Alt);
+            return h.OnPreKeyEvent(this, browser, type, (int)e.KeyCode, (int)e.KeyCode, mods, e.Alt, ref shortcut) || h.OnKeyEvent(this, browser, type, (int)e.KeyCode, (int)e.KeyCode, mods, e.Alt);
         }
 
         protected override void OnPaint(PaintEventArgs e)

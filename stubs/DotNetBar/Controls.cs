@@ -218,7 +218,7 @@ namespace DevComponents.DotNetBar
                     var next = last.Take(at).Reverse().Concat(last.Skip(at + 1)).OfType<SuperTabItem>().FirstOrDefault(n => now.Contains(n));
                     if (next != null) SelectTab(next, t); else SelectedTabChanged?.Invoke(this, new SuperTabStripSelectedTabChangedEventArgs(t, null, eEventSource.Code));
                 }
-                if (dragged == null) TabRemoved?.Invoke(this, new SuperTabStripTabRemovedEventArgs(t));
+                TabRemoved?.Invoke(this, new SuperTabStripTabRemovedEventArgs(t)); // a moved tab is never among the removed
             }
             last = now;
             if (selected == null && now.OfType<SuperTabItem>().Any()) { base.OnItemsChanged(); SelectTab(now.OfType<SuperTabItem>().First()); return; }

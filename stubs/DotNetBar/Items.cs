@@ -75,7 +75,8 @@ namespace DevComponents.DotNetBar
                 view.MouseEnter += (s, e) => MouseEnter?.Invoke(this, e);
                 view.MouseLeave += (s, e) => MouseLeave?.Invoke(this, e);
                 view.MouseUp += (s, e) => MouseUp?.Invoke(this, e);
-                view.MouseDown += (s, e) => MouseDown?.Invoke(this, e);
+                // a button view raises no DoubleClick of its own: its second press stands for it
+                view.MouseDown += (s, e) => { MouseDown?.Invoke(this, e); if (e.Clicks == 2 && view is ButtonBase) DoubleClick?.Invoke(this, e); };
                 view.DoubleClick += (s, e) => DoubleClick?.Invoke(this, e);
                 view.TextChanged += (s, e) => TextChanged?.Invoke(this, e);
                 if (!string.IsNullOrEmpty(tip)) ItemHost.Tips.SetToolTip(view, tip);
@@ -343,6 +344,7 @@ namespace DevComponents.DotNetBar
             var l = new Label { Text = Text, Dock = DockStyle.Left, Width = LabelWidth > 0 ? LabelWidth : 90, TextAlign = ContentAlignment.MiddleLeft };
             t.Scroll += (s, e) => { var v = t.Value; t.Value = value; ChangeValue(v, eEventSource.Mouse); };
             t.Click += (s, e) => RaiseClick();
+            l.Click += (s, e) => RaiseClick();
             var p = new Panel { Size = new Size(l.Width + 120, 26) };
             p.Controls.Add(t); p.Controls.Add(l);
             return p;

@@ -26,11 +26,11 @@ namespace DevComponents.DotNetBar
     public enum eMenuVisibility { VisibleAlways }
     public enum eOrientation { Horizontal, Vertical }
     public enum eScrollBarAppearance { Default, ApplicationScroll }
-    public enum eStyle { Office2007Blue }
+    public enum eStyle { Office2007Blue, Office2007Silver, Office2007Black }
     public enum eStyleBorderType { None, Solid }
     public enum eStyleTextAlignment { Near }
-    public enum eSuperTabStyle { Office2007 }
-    public enum eTabItemColor { Default }
+    public enum eSuperTabStyle { Office2007, Office2010 }
+    public enum eTabItemColor { Default, Blue, Green, Red }
     public enum eWatermarkBehavior { HideOnFocus, HideNonEmpty }
 
     public class ColorEx

@@ -2,7 +2,8 @@
 // API (api/Account/SendSms, api/Account/Login), which can't be had. It listens on
 // http://127.0.0.1:PORT/ and keeps what it receives in memory. At start it points the current
 // user's browser at itself: RemoteConfig (key PCActiveConfig of the mini database) gets
-// DataApiUrl http://127.0.0.1:PORT and ApiOnline, and its pages (home, cannot-connect) where unset.
+// DataApiUrl http://127.0.0.1:PORT and ApiOnline, and its pages (home, cannot-connect, login, office,
+// feeds, help) where unset. It also serves the site sort numbers (UpGradeDataBase/Json/SortNo.json).
 // Usage: mono SyncServer.exe [PORT]   (PORT defaults to 8700)
 using FerretBrowser;
 using FerretBrowser.Common;
@@ -44,6 +45,10 @@ namespace SyncServer
             config.HomePage = config.HomePage ?? url + "/home";
             config.HomePage2 = config.HomePage2 ?? url + "/home";
             config.CannotConnectURL = config.CannotConnectURL ?? url + "/cannotconnect";
+            config.UserLoginUrl = config.UserLoginUrl ?? url + "/account/login";
+            config.OfficeUrl = config.OfficeUrl ?? url + "/office";
+            config.OfficeCorp = config.OfficeCorp ?? url + "/feeds";
+            config.OfficeHelp = config.OfficeHelp ?? url + "/help";
             GlobalConfig.WriteKey("PCActiveConfig", AesUtils.Encrypt(JsonHelper.ObjToJsonString(config)), true);
             new Thread(() => { while (true) { var ctx = listener.GetContext(); ThreadPool.QueueUserWorkItem(_ => Handle(ctx)); } }) { IsBackground = true }.Start();
             return url;
@@ -71,6 +76,9 @@ namespace SyncServer
                         var user = AesUtils.Encrypt(new JObject { ["UserName"] = p["phoneNum"] }.ToString(Formatting.None));
                         reply = JsonConvert.SerializeObject(new ResultBean { resultCode = 200, resultType = 20, user = user });
                         break;
+                    case "/UpGradeDataBase/Json/SortNo.json": // GlobalConfig.UpdateDataBaseBySql: site sort numbers
+                        reply = SortNo;
+                        break;
                     default:
                         ctx.Response.StatusCode = 404;
                         reply = "";
@@ -94,6 +102,11 @@ namespace SyncServer
                 // the listener already answered (e.g. 411) or the client went away
             }
         }
+
+        // two sites by rank (alexaBeans) and one by clicks (clicksBeans)
+        const string SortNo = "{\"Count\":2,\"alexaBeans\":[{\"SortNo\":1,\"data\":{\"domain\":\"sortno-a.example\",\"icp_no\":\"ICP-1\",\"web_name\":\"Sort A\"}}," +
+            "{\"SortNo\":2,\"data\":{\"domain\":\"sortno-b.example\",\"icp_no\":\"ICP-2\",\"web_name\":\"Sort B\"}}]," +
+            "\"clicksBeans\":[{\"domain\":\"www.sortno-c.example\",\"SortNo\":\"3\",\"Times\":\"42\"}]}";
 
         /// <summary>
         /// Unpacks the request as SyncUtil.CreateCommonParamBean packed it and does what pType says.

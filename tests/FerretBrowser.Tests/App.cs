@@ -41,6 +41,8 @@ namespace FerretBrowser.Tests
             ui.Start();
             TestDb.WaitFor(() => MainForm.Instance != null && Field<bool>(MainForm.Instance, "isLoadFinish"));
             form = MainForm.Instance;
+            // the runner unloads the test domain at the end: the window's message loop ends first
+            AppDomain.CurrentDomain.DomainUnload += (s, e) => { try { form.Invoke(new Action(System.Windows.Forms.Application.ExitThread)); } catch (Exception) { } };
         }
 
         public static T Field<T>(object o, string name) =>

@@ -23,7 +23,7 @@ namespace FerretBrowser.Tests
             if (Directory.Exists(home))
                 Directory.Delete(home, true);
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", home);
-            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            Environment.CurrentDirectory = Path.GetDirectoryName(typeof(TestDb).Assembly.Location);
             GlobalConfig.UpgradDataBase();
             // SQLiteHelper.CheckDataBase takes the mini template from the program's folder
             // (Application.StartupPath), which here is the test runner's.

@@ -35,6 +35,7 @@ namespace FerretBrowser
 
                 Application.EnableVisualStyles();
                 GlobalConfig.UpgradDataBase();
+                GlobalConfig.UpdateDataBaseBySql();
                 Application.Run(new MainForm(args));
             }
         }

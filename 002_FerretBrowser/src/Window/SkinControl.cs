@@ -95,7 +95,7 @@ namespace FerretBrowser
 
         private FlowLayoutPanel AddGroup(string title, string[] names, Action<string> onChecked)
         {
-            var flow = new FlowLayoutPanel { AutoSize = true, MaximumSize = new Size(680, 0) };
+            var flow = new FlowLayoutPanel { AutoSize = true, MaximumSize = new Size(680, 0), MinimumSize = new Size(680, 0) };
             foreach (var name in names)
             {
                 var rb = new RadioButton { Text = name, Name = name, AutoSize = true };

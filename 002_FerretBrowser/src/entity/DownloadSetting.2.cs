@@ -151,7 +151,7 @@ namespace FerretBrowser.entity
             DownloadSettingEntity entity = null;
             SQLiteDataReader reader = null;
             // A cached entity with the same ID is returned without querying. The cache is
-            // refreshed by Get and Update(object).
+            // refreshed by Get and Update(object), and dropped by Update of one column.
             if (mEntity != null)
             {
                 if (mEntity.ID == ID) return mEntity;
@@ -369,6 +369,7 @@ namespace FerretBrowser.entity
                 cmd.CommandText = sql;
                 cmd.Parameters.Add(ColName, dbType).Value = ColValue;
                 var res = cmd.ExecuteNonQuery();
+                mEntity = null;
             }
             catch (Exception)
             {

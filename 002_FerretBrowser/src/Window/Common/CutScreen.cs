@@ -39,8 +39,8 @@ namespace FerretBrowser.Common
                 form.MouseUp += (s, e) =>
                 {
                     if (e.Button != MouseButtons.Left || sel.Width < 2 || sel.Height < 2) return;
-                    using (var part = shot.Clone(sel, shot.PixelFormat))
-                        Clipboard.SetImage(part);
+                    // 剪贴板持有这张图(Mono 在取用时才读它), 所以不在这里释放
+                    Clipboard.SetImage(shot.Clone(sel, shot.PixelFormat));
                     form.Close();
                 };
                 form.KeyDown += (s, e) =>

@@ -46,6 +46,9 @@ namespace FerretBrowser.Handlers
                             e.Handled = e.SuppressKeyPress = true;
                     };
                 }
+                // 同一动作同一按键登记两次(如 Ctrl+Shift+X 截图)只算一次
+                if (hotKeys.Any(h => h.Form == form && h.Action == action && h.Key == key && h.Ctrl == ctrl && h.Shift == shift && h.Alt == alt))
+                    return;
                 hotKeys.Add(new HotKey { Form = form, Action = action, Key = key, Ctrl = ctrl, Shift = shift, Alt = alt });
             }
         }
