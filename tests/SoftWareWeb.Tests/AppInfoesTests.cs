@@ -137,7 +137,7 @@ namespace SoftWareWeb.Tests
         public void AppInfoes_delete_removes_the_app()
         {
             const string guid = "deleteme000000000000000000000001";
-            Site.Sql("INSERT INTO AppInfo (Guid, id, name, UpdateTime, CreateTime) VALUES ('" + guid + "', 990001, 'DeleteMe', '2024-01-01', '2024-01-01')");
+            Site.Sql("INSERT OR REPLACE INTO AppInfo (Guid, id, name, UpdateTime, CreateTime) VALUES ('" + guid + "', 990001, 'DeleteMe', '2024-01-01', '2024-01-01')");
             var res = web.PostForm("/appInfoes/Details/" + guid + ".html", "/AppInfoes/Delete/" + guid);
             Assert.Equal(HttpStatusCode.Redirect, res.StatusCode);
             web.Get("/appInfoes/Details/" + guid + ".html", HttpStatusCode.NotFound);
