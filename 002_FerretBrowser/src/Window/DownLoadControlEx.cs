@@ -1,33 +1,23 @@
 using System;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using FerretBrowser.Common;
+using Helper;
 
 namespace FerretBrowser
 {
     /// <summary>
     /// 下载标签页里的控件(按 Constants.DownLoadControlName 查找): 把下载管理器(BriteVo)的主窗口嵌进来并铺满。
-    /// 没有 user32 的系统上(非 Windows)无法嵌入, 控件留空。
+    /// 没有 user32 的系统上(非 Windows)无法嵌入(wApi 的调用什么也不做), 控件留空。
     /// </summary>
     public class DownLoadControlEx : UserControl
     {
         private IntPtr briteVoHandle;
 
-        [DllImport("user32.dll")] private static extern IntPtr SetParent(IntPtr hWndChild, IntPtr hWndNewParent);
-
         public void BindBriteVo()
         {
             briteVoHandle = DLCommon.BriteVoHandle;
             if (briteVoHandle == IntPtr.Zero) return;
-            try
-            {
-                SetParent(briteVoHandle, Handle);
-            }
-            catch (Exception) // DllNotFoundException / EntryPointNotFoundException
-            {
-                briteVoHandle = IntPtr.Zero;
-                return;
-            }
+            wApi.SetParent(briteVoHandle, Handle);
             FitBriteVo();
         }
 

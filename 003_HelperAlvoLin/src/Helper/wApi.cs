@@ -25,6 +25,7 @@ namespace Helper
             [DllImport("user32.dll")] public static extern bool UnhookWindowsHookEx(IntPtr idHook);
             [DllImport("user32.dll")] public static extern IntPtr CallNextHookEx(IntPtr idHook, int nCode, IntPtr wParam, IntPtr lParam);
             [DllImport("user32.dll")] public static extern bool MoveWindow(IntPtr hWnd, int x, int y, int width, int height, bool repaint);
+            [DllImport("user32.dll")] public static extern IntPtr SetParent(IntPtr hWndChild, IntPtr hWndNewParent);
         }
 
         static T Call<T>(Func<T> f)
@@ -58,6 +59,7 @@ namespace Helper
         public static bool UnhookWindowsHookEx(IntPtr idHook) => Call(() => Native.UnhookWindowsHookEx(idHook));
         public static IntPtr CallNextHookEx(IntPtr idHook, int nCode, IntPtr wParam, IntPtr lParam) => Call(() => Native.CallNextHookEx(idHook, nCode, wParam, lParam));
         public static bool MoveWindow(IntPtr hWnd, int x, int y, int width, int height, bool repaint) => Call(() => Native.MoveWindow(hWnd, x, y, width, height, repaint));
+        public static IntPtr SetParent(IntPtr hWndChild, IntPtr hWndNewParent) => Call(() => Native.SetParent(hWndChild, hWndNewParent));
     }
 
     /// <summary>
