@@ -41,9 +41,8 @@ namespace CefSharp
         public void Find(int identifier, string searchText, bool forward, bool matchCase, bool findNext)
             => Control?.FindHandler?.OnFindResult(Control, this, identifier, 0, Rectangle.Empty, 0, true);
         public void StopFinding(bool clearSelection) { }
-        public bool DevToolsShown { get; private set; }
-        public void ShowDevTools() => DevToolsShown = true;
-        public void CloseDevTools() => DevToolsShown = false;
+        public void ShowDevTools() { }
+        public void CloseDevTools() { }
         public IntPtr GetWindowHandle() => Control != null && Control.IsHandleCreated ? Control.Handle : IntPtr.Zero;
         private static readonly RequestContext global = new RequestContext();
         public IRequestContext RequestContext => Control?.RequestContext ?? global;
@@ -75,7 +74,6 @@ namespace CefSharp
             return Task.FromResult(new JavascriptResponse { Success = true });
         }
         public Task<string> GetSourceAsync() => Task.FromResult("<html><head><title>" + Url + "</title></head><body></body></html>");
-        public void GetSource(IStringVisitor visitor) => visitor.Visit(GetSourceAsync().Result);
         public void Dispose() { }
     }
 
@@ -224,14 +222,6 @@ namespace CefSharp.WinForms
             RequestHandler?.OnResourceResponse(this, browser, browser?.MainFrame, request, new Response { StatusCode = statusCode });
         }
 
-        // A page's status text (a hovered link) as the engine reports it.
-        public void RaiseStatusMessage(string value)
-        {
-            var e = new StatusMessageEventArgs(browser, value);
-            DisplayHandler?.OnStatusMessage(this, e);
-            StatusMessage?.Invoke(this, e);
-        }
-
         // A resource the page loaded (e.g. a call to an API) as the engine reports it, with the response's headers.
         public void RaiseResourceLoadComplete(string url, System.Collections.Specialized.NameValueCollection headers = null, int statusCode = 200)
             => RequestHandler?.OnResourceLoadComplete(this, browser, browser?.MainFrame, new Request { Url = url },
@@ -301,9 +291,9 @@ namespace CefSharp.WinForms
             foreach (var i in model.Items)
             {
                 if (i.Item2 == null) { items.Add(new ToolStripSeparator()); continue; }
-                var m = new ToolStripMenuItem(i.Item2) { Enabled = !model.Disabled.Contains(i.Item1) };
-                if (i.Item3 != null) Fill(m.DropDownItems, i.Item3, p);
-                else { var id = i.Item1; m.Click += (s, e) => MenuHandler?.OnContextMenuCommand(this, browser, browser?.MainFrame, p, id, CefEventFlags.None); }
+                var m = new ToolStripMenuItem(i.Item2);
+                var id = i.Item1;
+                m.Click += (s, e) => MenuHandler?.OnContextMenuCommand(this, browser, browser?.MainFrame, p, id, CefEventFlags.None);
                 items.Add(m);
             }
         }

@@ -83,7 +83,6 @@ namespace CefSharp
         void ExecuteJavaScriptAsync(string code, string scriptUrl = "about:blank", int startLine = 1);
         Task<JavascriptResponse> EvaluateScriptAsync(string script, TimeSpan? timeout = null);
         Task<string> GetSourceAsync();
-        void GetSource(IStringVisitor visitor);
     }
 
     public interface IStringVisitor : IDisposable { void Visit(string str); }
@@ -97,17 +96,7 @@ namespace CefSharp
 
     public interface IJavascriptCallback : IDisposable
     {
-        bool CanExecute { get; }
         Task<JavascriptResponse> ExecuteAsync(params object[] parms);
-    }
-
-    // What a page hands a bound object's method as a callback; it keeps the arguments it is run with.
-    public class JavascriptCallback : IJavascriptCallback
-    {
-        public List<object[]> Calls { get; } = new List<object[]>();
-        public bool CanExecute => true;
-        public Task<JavascriptResponse> ExecuteAsync(params object[] parms) { lock (Calls) Calls.Add(parms); return Task.FromResult(new JavascriptResponse { Success = true }); }
-        public void Dispose() { }
     }
 
     public interface IRequestContext
@@ -135,7 +124,6 @@ namespace CefSharp
     {
         string Url { get; set; }
         string Method { get; set; }
-        string ReferrerUrl { get; }
         NameValueCollection Headers { get; set; }
         IPostData PostData { get; }
     }
@@ -223,7 +211,6 @@ namespace CefSharp
         string PageUrl { get; }
         string FrameUrl { get; }
         string SelectionText { get; }
-        bool IsEditable { get; }
         ContextMenuMediaType MediaType { get; }
     }
 
@@ -236,7 +223,6 @@ namespace CefSharp
         public string PageUrl { get; set; }
         public string FrameUrl { get; set; }
         public string SelectionText { get; set; }
-        public bool IsEditable { get; set; }
         public ContextMenuMediaType MediaType { get; set; }
     }
 
@@ -245,37 +231,26 @@ namespace CefSharp
         int Count { get; }
         bool AddItem(CefMenuCommand commandId, string label);
         bool AddSeparator();
-        IMenuModel AddSubMenu(CefMenuCommand commandId, string label);
         bool Clear();
         CefMenuCommand GetCommandIdAt(int index);
-        string GetLabelAt(int index);
-        IMenuModel GetSubMenuAt(int index);
         bool Remove(CefMenuCommand commandId);
-        bool SetEnabled(CefMenuCommand commandId, bool enabled);
     }
 
     public class MenuModel : IMenuModel
     {
-        internal readonly List<Tuple<CefMenuCommand, string, MenuModel>> Items = new List<Tuple<CefMenuCommand, string, MenuModel>>();
-        internal readonly HashSet<CefMenuCommand> Disabled = new HashSet<CefMenuCommand>();
+        internal readonly List<Tuple<CefMenuCommand, string>> Items = new List<Tuple<CefMenuCommand, string>>();
         public int Count => Items.Count;
-        public bool AddItem(CefMenuCommand commandId, string label) { Items.Add(Tuple.Create(commandId, label, (MenuModel)null)); return true; }
-        public bool AddSeparator() { Items.Add(Tuple.Create(CefMenuCommand.NotFound, (string)null, (MenuModel)null)); return true; }
-        public IMenuModel AddSubMenu(CefMenuCommand commandId, string label) { var m = new MenuModel(); Items.Add(Tuple.Create(commandId, label, m)); return m; }
+        public bool AddItem(CefMenuCommand commandId, string label) { Items.Add(Tuple.Create(commandId, label)); return true; }
+        public bool AddSeparator() { Items.Add(Tuple.Create(CefMenuCommand.NotFound, (string)null)); return true; }
         public bool Clear() { Items.Clear(); return true; }
         public CefMenuCommand GetCommandIdAt(int index) => Items[index].Item1;
-        public string GetLabelAt(int index) => Items[index].Item2;
-        public IMenuModel GetSubMenuAt(int index) => Items[index].Item3;
         public bool Remove(CefMenuCommand commandId) => Items.RemoveAll(i => i.Item1 == commandId) > 0;
-        public bool SetEnabled(CefMenuCommand commandId, bool enabled) => enabled ? Disabled.Remove(commandId) : Disabled.Add(commandId);
     }
 
     public interface ICookieManager
     {
-        bool SetCookie(string url, Cookie cookie);
         bool DeleteCookies(string url = null, string name = null);
         Task<List<Cookie>> VisitUrlCookiesAsync(string url, bool includeHttpOnly);
-        Task<List<Cookie>> VisitAllCookiesAsync();
     }
 
     public class Cookie
@@ -284,9 +259,7 @@ namespace CefSharp
         public string Value { get; set; }
         public string Domain { get; set; }
         public string Path { get; set; } = "/";
-        public bool Secure { get; set; }
         public bool HttpOnly { get; set; }
-        public DateTime? Expires { get; set; }
     }
 
     public class DownloadItem
@@ -304,7 +277,6 @@ namespace CefSharp
         public int PercentComplete { get; set; }
         public long TotalBytes { get; set; }
         public long ReceivedBytes { get; set; }
-        public long CurrentSpeed { get; set; }
     }
 
     public class AddressChangedEventArgs : EventArgs

@@ -5,7 +5,6 @@ using Helper;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.Linq;
 
 namespace FerretBrowser
@@ -54,16 +53,6 @@ namespace FerretBrowser
         }
 
         /// <summary>
-        /// 一个文件夹的子节点(不含孙节点)；search 不为空时只取标题含它的。
-        /// </summary>
-        public string getChildren(string id, string search = null)
-        {
-            var list = Entities(bm.GetChildrenByFather(id.ToLong(), true, search)).Select(ToNode).ToList();
-            for (int i = 0; i < list.Count; i++) list[i].index = i;
-            return ToJson(list);
-        }
-
-        /// <summary>
         /// 新建书签或文件夹(url 为空)。json: {"parentId":"0","title":"..","url":".."}；返回新节点。
         /// </summary>
         public string create(string json)
@@ -74,26 +63,6 @@ namespace FerretBrowser
             if (bm.Add(entity) < 0) return "null";
             BookmarkSync.SendBookmark();
             return ToJson(ToNode(entity));
-        }
-
-        /// <summary>
-        /// 改标题和(书签的)网址；null 的一项不改。
-        /// </summary>
-        public bool update(string id, string title, string url = null)
-        {
-            long ID = id.ToLong(-1);
-            int rows = 0;
-            if (title != null) rows += bm.Update("Title", title, DbType.String, new[] { ID });
-            if (url != null) rows += bm.Update("NetAddr", url, DbType.String, new[] { ID });
-            return rows > 0;
-        }
-
-        /// <summary>
-        /// 删除一个书签(文件夹连同其下所有节点用 bookmarkManagerPrivate.removeTrees)。
-        /// </summary>
-        public bool remove(string id)
-        {
-            return bm.Delete(id.ToLong(-1)) > 0;
         }
     }
 }

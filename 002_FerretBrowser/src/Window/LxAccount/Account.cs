@@ -1,10 +1,9 @@
 using FerretBrowser.Common;
-using Newtonsoft.Json;
 
 namespace FerretBrowser.LxAccount
 {
     /// <summary>
-    /// 内部页的JS对象 "account"：登录状态和当前用户。
+    /// 内部页的JS对象 "account"：登录状态。
     /// </summary>
     public class Account
     {
@@ -14,14 +13,6 @@ namespace FerretBrowser.LxAccount
         public int getLoginStatus()
         {
             return (int)(GlobalConfig.IsLogin ? loginStatu.LOGIN_ON : loginStatu.LOGIN_OFF);
-        }
-
-        /// <summary>
-        /// 已登录时为 {"Id":"..","UserName":".."}，否则 null。
-        /// </summary>
-        public string getUser()
-        {
-            return JsonConvert.SerializeObject(GlobalConfig.IsLogin ? GlobalConfig.AppUser : null);
         }
     }
 }
