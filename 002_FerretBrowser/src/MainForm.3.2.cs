@@ -243,7 +243,7 @@ namespace FerretBrowser
             return percentage;
         }
         //根据ZoomLevel求算 根据percentage求算 => * 1.2
-        private double GetPercentByZoomLevel(double zoomLevel)
+        internal static double GetPercentByZoomLevel(double zoomLevel)
         {
             return Math.Pow(1.2, zoomLevel);
         }

@@ -28,8 +28,11 @@ namespace FerretBrowser.Tests
             TestDb.Init();
             // The program's folder (Application.ExecutablePath) is the test runner's here; the
             // build copies the program's files (bookmark\, history\) beside the tests instead.
+            var dir = Path.GetDirectoryName(typeof(BookmarkDownloadTests).Assembly.Location);
             typeof(MainForm).Assembly.GetType("FerretBrowser.SchemeResourceUtil")
-                .GetField("appPath", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Path.GetDirectoryName(typeof(BookmarkDownloadTests).Assembly.Location));
+                .GetField("appPath", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, dir);
+            typeof(MainForm).Assembly.GetType("FerretBrowser.SchemeHandler")
+                .GetField("appPath", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, dir + "\\");
         }
 
         static MainForm Form => App.Form;

@@ -1,4 +1,5 @@
 using FerretBrowser.entity;
+using Helper;
 using System;
 using System.Data;
 using System.Data.SQLite;
@@ -45,24 +46,16 @@ namespace FerretBrowser.MyHelper
         }
 
         /// <summary>
-        /// Null for null or unreadable bytes.
+        /// Null for null or unreadable bytes (Helper.ImgHelper.BytesToImage).
         /// </summary>
         public static Image BytesToImage(this byte[] bytes)
         {
-            try
-            {
-                return bytes == null ? null : Image.FromStream(new MemoryStream(bytes));
-            }
-            catch (Exception)
-            {
-                return null;
-            }
+            return ImgHelper.BytesToImage(bytes);
         }
 
         public static Image BytesToImage(this byte[] bytes, int width, int height)
         {
-            var img = BytesToImage(bytes);
-            return img == null ? null : new Bitmap(img, width, height);
+            return ImgHelper.BytesToImage(bytes, width, height);
         }
 
         public static Stream ImageToStream(Image img)

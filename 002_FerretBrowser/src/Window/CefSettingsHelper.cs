@@ -16,7 +16,7 @@ namespace FerretBrowser
         // 返回比例系数(1.0 表示 100%), 即 SetZoomPercent 接受的 percentage
         public static double ZoomLevel2Percent(double zoomLevel)
         {
-            return Math.Pow(1.2, zoomLevel);
+            return MainForm.GetPercentByZoomLevel(zoomLevel);
         }
     }
 }

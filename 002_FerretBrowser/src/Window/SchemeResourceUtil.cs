@@ -8,7 +8,7 @@ namespace FerretBrowser
 {
     /// <summary>
     /// ferretbrowser:// 的资源: favicon/fileicon 图标, 以及 bookmark(s)、history(s)、storage 主机对应的
-    /// 程序目录下的文件(与 SchemeHandler 同样的对应, 不允许出所在目录)。
+    /// 程序目录下的文件。
     /// </summary>
     public static class SchemeResourceUtil
     {
@@ -49,21 +49,21 @@ namespace FerretBrowser
         }
 
         /// <summary>
-        /// 地址对应的本地文件; 不是这几个主机或出了目录时为 ""。
+        /// 地址对应的本地文件: bookmark(s)、history(s) 由 SchemeHandler.GetFileName 对应; storage 的不允许出所在目录;
+        /// 其他主机或出了目录时为 ""。
         /// </summary>
         public static string GetFileName(string url)
         {
             try
             {
                 var uri = new Uri(url);
-                var host = uri.Host.ToLower().TrimEnd('s');
-                var path = Uri.UnescapeDataString(uri.AbsolutePath);
-                if (host != "history" && host != "bookmark" && host != "storage")
+                var host = uri.Host.ToLower();
+                if (host == "history" || host == "historys" || host == "bookmark" || host == "bookmarks")
+                    return new SchemeHandler(null).GetFileName(url);
+                if (host != "storage")
                     return "";
-                if (path == "/" && host != "storage")
-                    path = host == "history" ? "/history-frame/index.html" : "/bookmark.html";
                 var root = Path.GetFullPath(Path.Combine(appPath, host));
-                var file = Path.GetFullPath(root + path);
+                var file = Path.GetFullPath(root + Uri.UnescapeDataString(uri.AbsolutePath));
                 return file.StartsWith(root + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase) ? file : "";
             }
             catch (Exception)

@@ -1101,8 +1101,7 @@ namespace Helper
         {
             try
             {
-                var img = Image.FromStream(new MemoryStream(File.ReadAllBytes(filePath)));
-                return width > 0 && height > 0 ? new Bitmap(img, width, height) : img;
+                return ImgHelper.BytesToImage(File.ReadAllBytes(filePath), width, height);
             }
             catch (Exception)
             {

@@ -47,8 +47,22 @@ namespace Helper
         {
             try
             {
-                var bytes = Convert.FromBase64String(base64.Substring(base64.IndexOf(',') + 1));
-                return Image.FromStream(new MemoryStream(bytes));
+                return BytesToImage(Convert.FromBase64String(base64.Substring(base64.IndexOf(',') + 1)));
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+        /// <summary>
+        /// Scaled to width x height when both are above 0; null for null or unreadable bytes.
+        /// </summary>
+        public static Image BytesToImage(byte[] bytes, int width = 0, int height = 0)
+        {
+            try
+            {
+                var img = bytes == null ? null : Image.FromStream(new MemoryStream(bytes));
+                return img != null && width > 0 && height > 0 ? new Bitmap(img, width, height) : img;
             }
             catch (Exception)
             {

@@ -1,7 +1,5 @@
 using Helper;
-using System;
 using System.IO;
-using System.Text.RegularExpressions;
 
 namespace FerretBrowser.Common
 {
@@ -21,29 +19,13 @@ namespace FerretBrowser.Common
         }
 
         /// <summary>
-        /// 保存时的文件名: 地址最后一段(解码, 去掉文件名不能用的字符), 没有时用主机名;
-        /// 给了 ext 而名字不以它结尾时补上。
+        /// 保存时的文件名, 由 Helper.UrlHelper.GetFileName 从地址取; ext 不带点, 名字没有扩展名时补上。
         /// </summary>
         public static string GetFileName(string url, string ext = null)
         {
-            string name;
-            try
-            {
-                var uri = new Uri(url);
-                name = Uri.UnescapeDataString(uri.Segments[uri.Segments.Length - 1]).TrimEnd('/');
-                if (name == "")
-                    name = uri.Host;
-            }
-            catch (Exception)
-            {
-                name = Path.GetFileName(url ?? "");
-            }
-            name = Regex.Replace(name, @"[\\/:*?""<>|\x00-\x1f]", "_");
-            if (name == "")
-                name = "download";
-            if (ext.NoEmpty() && !name.EndsWith("." + ext, StringComparison.OrdinalIgnoreCase))
-                name += "." + ext;
-            return name;
+            if (ext.NoEmpty())
+                ext = "." + ext;
+            return url.GetFileName(ext);
         }
     }
 }
