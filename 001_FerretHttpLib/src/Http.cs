@@ -26,8 +26,12 @@ namespace Ferret.HttpLib
 
         private Http(string method, string url, string referer, int rFrom, int rTo, string userAgent)
         {
-            this.method = method; this.url = url; this.referer = referer;
-            this.rFrom = rFrom; this.rTo = rTo; this.userAgent = userAgent;
+            this.method = method;
+            this.url = url;
+            this.referer = referer;
+            this.rFrom = rFrom;
+            this.rTo = rTo;
+            this.userAgent = userAgent;
             onResponse = res => onSuccess?.Invoke(ReadText(res));
         }
 
@@ -138,22 +142,27 @@ namespace Ferret.HttpLib
             string boundary = "----" + Guid.NewGuid().ToString("N");
             req.ContentType = "multipart/form-data; boundary=" + boundary;
             var body = new MemoryStream();
-            Action<string> write = s => { var b = Encoding.UTF8.GetBytes(s); body.Write(b, 0, b.Length); };
             if (formValues != null)
                 foreach (var p in formValues.GetType().GetProperties())
-                    write($"--{boundary}\r\nContent-Disposition: form-data; name=\"{p.Name}\"\r\n\r\n{p.GetValue(formValues)}\r\n");
+                    Write(body, $"--{boundary}\r\nContent-Disposition: form-data; name=\"{p.Name}\"\r\n\r\n{p.GetValue(formValues)}\r\n");
             foreach (var f in files ?? new NamedFileStream[0])
             {
-                write($"--{boundary}\r\nContent-Disposition: form-data; name=\"{f.Name}\"; filename=\"{Path.GetFileName(f.FileName)}\"\r\nContent-Type: {f.ContentType}\r\n\r\n");
+                Write(body, $"--{boundary}\r\nContent-Disposition: form-data; name=\"{f.Name}\"; filename=\"{Path.GetFileName(f.FileName)}\"\r\nContent-Type: {f.ContentType}\r\n\r\n");
                 using (f.Stream) f.Stream.CopyTo(body);
-                write("\r\n");
+                Write(body, "\r\n");
             }
-            write($"--{boundary}--\r\n");
+            Write(body, $"--{boundary}--\r\n");
             body.Position = 0;
             req.ContentLength = body.Length;
             using (var rs = req.GetRequestStream())
                 Copy(body, rs, body.Length, onUploadProgress);
             onUploadComplete?.Invoke(body.Length);
+        }
+
+        private static void Write(Stream body, string text)
+        {
+            var bytes = Encoding.UTF8.GetBytes(text);
+            body.Write(bytes, 0, bytes.Length);
         }
 
         private static string ReadText(HttpWebResponse res)
@@ -162,7 +171,14 @@ namespace Ferret.HttpLib
             Encoding enc = Encoding.UTF8;
             var ct = res.ContentType ?? "";
             int i = ct.IndexOf("charset=", StringComparison.OrdinalIgnoreCase);
-            try { if (i >= 0) enc = Encoding.GetEncoding(ct.Substring(i + 8).Split(';')[0].Trim('"', ' ')); } catch (ArgumentException) { }
+            try
+            {
+                if (i >= 0)
+                    enc = Encoding.GetEncoding(ct.Substring(i + 8).Split(';')[0].Trim('"', ' '));
+            }
+            catch (ArgumentException)
+            {
+            }
             using (var reader = new StreamReader(res.GetResponseStream(), enc))
                 return reader.ReadToEnd();
         }

@@ -13,8 +13,7 @@ namespace FerretBrowser
         public AboutBox()
         {
             var asm = Assembly.GetExecutingAssembly();
-            string Attr<T>(Func<T, string> get) where T : Attribute => asm.GetCustomAttribute<T>() is T a ? get(a) : "";
-            var title = Attr<AssemblyTitleAttribute>(a => a.Title);
+            var title = Attr<AssemblyTitleAttribute>(asm, a => a.Title);
             Text = "关于 " + (title.Length > 0 ? title : Application.ProductName);
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MaximizeBox = MinimizeBox = ShowInTaskbar = false;
@@ -25,11 +24,18 @@ namespace FerretBrowser
             {
                 Location = new Point(16, 16),
                 Size = new Size(368, 136),
-                Text = string.Join(Environment.NewLine, Attr<AssemblyProductAttribute>(a => a.Product), "版本 " + asm.GetName().Version,
-                    Attr<AssemblyCopyrightAttribute>(a => a.Copyright), Attr<AssemblyCompanyAttribute>(a => a.Company), "", Attr<AssemblyDescriptionAttribute>(a => a.Description))
+                Text = string.Join(Environment.NewLine, Attr<AssemblyProductAttribute>(asm, a => a.Product), "版本 " + asm.GetName().Version,
+                    Attr<AssemblyCopyrightAttribute>(asm, a => a.Copyright), Attr<AssemblyCompanyAttribute>(asm, a => a.Company), "", Attr<AssemblyDescriptionAttribute>(asm, a => a.Description))
             });
             Controls.Add(ok);
             AcceptButton = CancelButton = ok;
+        }
+
+        // 程序集的特性 T 经 get 取出的文字; 没有该特性时为 ""
+        private static string Attr<T>(Assembly asm, Func<T, string> get) where T : Attribute
+        {
+            var attr = asm.GetCustomAttribute<T>();
+            return attr != null ? get(attr) : "";
         }
     }
 }

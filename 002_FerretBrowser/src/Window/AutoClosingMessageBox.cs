@@ -12,15 +12,48 @@ namespace FerretBrowser
         public static DialogResult Show(string text, string caption, int timeout, MessageBoxButtons buttons = MessageBoxButtons.OK,
             DialogResult timeoutResult = DialogResult.None, MessageBoxIcon icon = MessageBoxIcon.None)
         {
-            var results = buttons == MessageBoxButtons.OKCancel ? new[] { DialogResult.OK, DialogResult.Cancel }
-                : buttons == MessageBoxButtons.YesNo ? new[] { DialogResult.Yes, DialogResult.No }
-                : buttons == MessageBoxButtons.YesNoCancel ? new[] { DialogResult.Yes, DialogResult.No, DialogResult.Cancel }
-                : buttons == MessageBoxButtons.RetryCancel ? new[] { DialogResult.Retry, DialogResult.Cancel }
-                : buttons == MessageBoxButtons.AbortRetryIgnore ? new[] { DialogResult.Abort, DialogResult.Retry, DialogResult.Ignore }
-                : new[] { DialogResult.OK };
+            DialogResult[] results;
+            switch (buttons)
+            {
+                case MessageBoxButtons.OKCancel:
+                    results = new[] { DialogResult.OK, DialogResult.Cancel };
+                    break;
+                case MessageBoxButtons.YesNo:
+                    results = new[] { DialogResult.Yes, DialogResult.No };
+                    break;
+                case MessageBoxButtons.YesNoCancel:
+                    results = new[] { DialogResult.Yes, DialogResult.No, DialogResult.Cancel };
+                    break;
+                case MessageBoxButtons.RetryCancel:
+                    results = new[] { DialogResult.Retry, DialogResult.Cancel };
+                    break;
+                case MessageBoxButtons.AbortRetryIgnore:
+                    results = new[] { DialogResult.Abort, DialogResult.Retry, DialogResult.Ignore };
+                    break;
+                default:
+                    results = new[] { DialogResult.OK };
+                    break;
+            }
             var names = new[] { "", "确定", "取消", "中止", "重试", "忽略", "是", "否" };
-            var image = icon == MessageBoxIcon.Question ? SystemIcons.Question : icon == MessageBoxIcon.Information ? SystemIcons.Information
-                : icon == MessageBoxIcon.Warning ? SystemIcons.Warning : icon == MessageBoxIcon.Error ? SystemIcons.Error : null;
+            Icon image;
+            switch (icon)
+            {
+                case MessageBoxIcon.Question:
+                    image = SystemIcons.Question;
+                    break;
+                case MessageBoxIcon.Information:
+                    image = SystemIcons.Information;
+                    break;
+                case MessageBoxIcon.Warning:
+                    image = SystemIcons.Warning;
+                    break;
+                case MessageBoxIcon.Error:
+                    image = SystemIcons.Error;
+                    break;
+                default:
+                    image = null;
+                    break;
+            }
             bool timedOut = false;
             using (var form = new Form { Text = caption, FormBorderStyle = FormBorderStyle.FixedDialog, MaximizeBox = false, MinimizeBox = false,
                 ShowInTaskbar = false, TopMost = true, StartPosition = FormStartPosition.CenterScreen, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, Padding = new Padding(12) })
@@ -37,7 +70,11 @@ namespace FerretBrowser
                 table.SetColumnSpan(bar, 2);
                 form.Controls.Add(table);
                 form.AcceptButton = (IButtonControl)bar.Controls[bar.Controls.Count - 1];
-                timer.Tick += (s, e) => { timedOut = true; form.Close(); };
+                timer.Tick += (s, e) =>
+                {
+                    timedOut = true;
+                    form.Close();
+                };
                 form.Shown += (s, e) => timer.Start();
                 var result = form.ShowDialog();
                 return timedOut ? timeoutResult : result;

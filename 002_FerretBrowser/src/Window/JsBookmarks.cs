@@ -15,12 +15,20 @@ namespace FerretBrowser
     /// </summary>
     public class JsBookmarks
     {
-        internal Bookmark bm => (Bookmark)Bookmark.getInstanceSingle();
+        internal Bookmark bm
+        {
+            get { return (Bookmark)Bookmark.getInstanceSingle(); }
+        }
         static readonly JsonSerializerSettings jsonSettings = new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore };
-        internal static string ToJson(object o) => JsonConvert.SerializeObject(o, jsonSettings);
+        internal static string ToJson(object o)
+        {
+            return JsonConvert.SerializeObject(o, jsonSettings);
+        }
 
-        private static List<BookmarkEntity> Entities(List<object> list) =>
-            (list ?? new List<object>()).Cast<BookmarkEntity>().OrderByDescending(e => e.IsFolder).ToList();
+        private static List<BookmarkEntity> Entities(List<object> list)
+        {
+            return (list ?? new List<object>()).Cast<BookmarkEntity>().OrderByDescending(e => e.IsFolder).ToList();
+        }
 
         private static FolderNode ToNode(BookmarkEntity e)
         {

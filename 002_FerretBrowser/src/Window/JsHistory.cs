@@ -10,7 +10,10 @@ namespace FerretBrowser
     /// </summary>
     public class JsHistory
     {
-        private History history => (History)History.getInstanceSingle();
+        private History history
+        {
+            get { return (History)History.getInstanceSingle(); }
+        }
 
         /// <summary>
         /// json: {"text":"..","startTime":0,"endTime":0,"maxResults":100}(时间为毫秒，可省略)。

@@ -88,8 +88,14 @@ namespace FerretBrowser
 
     public static class PrimaryScreen
     {
-        public static float ScaleX => Dpi(true) / 96f;
-        public static float ScaleY => Dpi(false) / 96f;
+        public static float ScaleX
+        {
+            get { return Dpi(true) / 96f; }
+        }
+        public static float ScaleY
+        {
+            get { return Dpi(false) / 96f; }
+        }
 
         private static float Dpi(bool x)
         {

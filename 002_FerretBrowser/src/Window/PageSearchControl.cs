@@ -46,7 +46,10 @@ namespace FerretBrowser
             Controls.Add(btn);
         }
 
-        private IBrowser Browser => browser != null && !browser.IsDisposed ? browser : webBrowser.GetBrowserEx();
+        private IBrowser Browser
+        {
+            get { return browser != null && !browser.IsDisposed ? browser : webBrowser.GetBrowserEx(); }
+        }
 
         public void OpenSearch(int id)
         {

@@ -29,7 +29,10 @@ namespace FerretBrowser
         public Helper.wApi.HookProc HookProc { get; set; }
         public DateTime LastUseMouseHook { get; set; }
 
-        public bool HasDevTools => SplitContainer != null && !SplitContainer.IsDisposed && SplitContainer.HasDevTools();
+        public bool HasDevTools
+        {
+            get { return SplitContainer != null && !SplitContainer.IsDisposed && SplitContainer.HasDevTools(); }
+        }
     }
 
     /// <summary>

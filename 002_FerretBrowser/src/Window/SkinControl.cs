@@ -38,9 +38,21 @@ namespace FerretBrowser
         public event Action<Color, Color, int> TabBgColorChanged;
         public event Action ResetTabStripColor, RestoreDefault, SaveSkin, LoadSkin;
         // 主题色取色器的事件，sender 是取色器(ColorPickerDropDown)
-        public event EventHandler<ColorPreviewEventArgs> ColorPreview { add => mPicker.ColorPreview += value; remove => mPicker.ColorPreview -= value; }
-        public event EventHandler SelectedColorChanged { add => mPicker.SelectedColorChanged += value; remove => mPicker.SelectedColorChanged -= value; }
-        public event EventHandler ExpandChange { add => mPicker.ExpandChange += value; remove => mPicker.ExpandChange -= value; }
+        public event EventHandler<ColorPreviewEventArgs> ColorPreview
+        {
+            add { mPicker.ColorPreview += value; }
+            remove { mPicker.ColorPreview -= value; }
+        }
+        public event EventHandler SelectedColorChanged
+        {
+            add { mPicker.SelectedColorChanged += value; }
+            remove { mPicker.SelectedColorChanged -= value; }
+        }
+        public event EventHandler ExpandChange
+        {
+            add { mPicker.ExpandChange += value; }
+            remove { mPicker.ExpandChange -= value; }
+        }
 
         private readonly FlowLayoutPanel mRoot = new FlowLayoutPanel { Dock = DockStyle.Fill, FlowDirection = FlowDirection.TopDown, WrapContents = false, AutoScroll = true, Padding = new Padding(20) };
         private readonly ColorPickerDropDown mPicker = new ColorPickerDropDown("colorPicker", "自定义主题色...");
@@ -59,17 +71,29 @@ namespace FerretBrowser
             mRoot.Controls.Add(bar);
             mTabStyles = AddGroup("标签样式", Enum.GetNames(typeof(eSuperTabStyle)), n => TabStyleChanged?.Invoke((eSuperTabStyle)Enum.Parse(typeof(eSuperTabStyle), n)));
             mTabColors = AddGroup("标签颜色", Enum.GetNames(typeof(eTabItemColor)), n => TabColorChanged?.Invoke((eTabItemColor)Enum.Parse(typeof(eTabItemColor), n)));
-            foreach (var b in new[] { mStart, mEnd })
-                b.Click += (s, e) => { using (var d = new ColorDialog { Color = b.BackColor }) if (d.ShowDialog(this) == DialogResult.OK) b.BackColor = d.Color; };
-            AddRow("标签栏背景", mStart, mEnd, new Label { Text = "渐变角度", AutoSize = true, Margin = new Padding(3, 8, 3, 3) }, mAngle,
-                Btn("应用", () => TabBgColorChanged?.Invoke(mStart.BackColor, mEnd.BackColor, (int)mAngle.Value)),
-                Btn("重置标签栏颜色", () => ResetTabStripColor?.Invoke()));
-            AddRow(null, Btn("恢复默认", () =>
-            {
-                RestoreDefault?.Invoke();
-                LoadStyleManager(new LxStyleManager { ManagerStyle = eStyle.Office2007Blue, TabStyle = eSuperTabStyle.Office2007 });
-            }), Btn("保存皮肤...", () => SaveSkin?.Invoke()), Btn("载入皮肤...", () => LoadSkin?.Invoke()));
+            mStart.Click += PickColor;
+            mEnd.Click += PickColor;
+            var angle = new Label { Text = "渐变角度", AutoSize = true, Margin = new Padding(3, 8, 3, 3) };
+            var apply = Btn("应用", () => TabBgColorChanged?.Invoke(mStart.BackColor, mEnd.BackColor, (int)mAngle.Value));
+            AddRow("标签栏背景", mStart, mEnd, angle, mAngle, apply, Btn("重置标签栏颜色", () => ResetTabStripColor?.Invoke()));
+            AddRow(null, Btn("恢复默认", OnRestoreDefault), Btn("保存皮肤...", () => SaveSkin?.Invoke()), Btn("载入皮肤...", () => LoadSkin?.Invoke()));
             LoadStyleManager(model);
+        }
+
+        private void PickColor(object sender, EventArgs e)
+        {
+            var b = (Button)sender;
+            using (var d = new ColorDialog { Color = b.BackColor })
+            {
+                if (d.ShowDialog(this) == DialogResult.OK)
+                    b.BackColor = d.Color;
+            }
+        }
+
+        private void OnRestoreDefault()
+        {
+            RestoreDefault?.Invoke();
+            LoadStyleManager(new LxStyleManager { ManagerStyle = eStyle.Office2007Blue, TabStyle = eSuperTabStyle.Office2007 });
         }
 
         /// <summary>

@@ -35,6 +35,9 @@ namespace Helper
         /// <summary>
         /// This machine's id for the sync API: the device guid kept in the settings.
         /// </summary>
-        public static string DeviceId => CommonSettings.DeviceGuid;
+        public static string DeviceId
+        {
+            get { return CommonSettings.DeviceGuid; }
+        }
     }
 }

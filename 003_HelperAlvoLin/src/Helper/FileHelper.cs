@@ -1093,7 +1093,10 @@ namespace Helper
                 return path;
             }
         }
-        public static string TempFile => TempFileName;
+        public static string TempFile
+        {
+            get { return TempFileName; }
+        }
         /// <summary>
         /// 读入图片后不占用文件(随后可删); width、height 大于 0 时缩放; 读不出时为 null
         /// </summary>

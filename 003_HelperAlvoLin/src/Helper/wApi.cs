@@ -30,13 +30,28 @@ namespace Helper
 
         static T Call<T>(Func<T> f)
         {
-            try { return f(); }
-            catch (DllNotFoundException) { return default(T); }
-            catch (EntryPointNotFoundException) { return default(T); }
+            try
+            {
+                return f();
+            }
+            catch (DllNotFoundException)
+            {
+                return default(T);
+            }
+            catch (EntryPointNotFoundException)
+            {
+                return default(T);
+            }
         }
 
-        public static bool IsWindow(this IntPtr hWnd) => Call(() => Native.IsWindow(hWnd));
-        public static IntPtr FindWindow(string lpClassName, string lpWindowName) => Call(() => Native.FindWindow(lpClassName, lpWindowName));
+        public static bool IsWindow(this IntPtr hWnd)
+        {
+            return Call(() => Native.IsWindow(hWnd));
+        }
+        public static IntPtr FindWindow(string lpClassName, string lpWindowName)
+        {
+            return Call(() => Native.FindWindow(lpClassName, lpWindowName));
+        }
         /// <summary>
         /// Sends text to another program's window as WM_COPYDATA; msgType (an ActionMsg value)
         /// goes in dwData, and the receiver reads the text from lpData.
@@ -46,8 +61,18 @@ namespace Helper
             var cds = new COPYDATASTRUCT { dwData = (IntPtr)msgType, cbData = (str ?? "").Length * Marshal.SystemDefaultCharSize + Marshal.SystemDefaultCharSize, lpData = str };
             return Call(() => Native.SendMessage(hWnd, WM_COPYDATA, IntPtr.Zero, ref cds));
         }
-        public static bool PostMessage(IntPtr hWnd, int msg, int wParam, int lParam) => Call(() => Native.PostMessage(hWnd, msg, wParam, lParam));
-        public static void SwitchToThisWindow(IntPtr hWnd, bool fAltTab) => Call(() => { Native.SwitchToThisWindow(hWnd, fAltTab); return 0; });
+        public static bool PostMessage(IntPtr hWnd, int msg, int wParam, int lParam)
+        {
+            return Call(() => Native.PostMessage(hWnd, msg, wParam, lParam));
+        }
+        public static void SwitchToThisWindow(IntPtr hWnd, bool fAltTab)
+        {
+            Call(() =>
+            {
+                Native.SwitchToThisWindow(hWnd, fAltTab);
+                return 0;
+            });
+        }
         public static int GetWindowThreadProcessId(IntPtr hWnd, out int processId)
         {
             int pid = 0;
@@ -55,11 +80,26 @@ namespace Helper
             processId = pid;
             return tid;
         }
-        public static IntPtr SetWindowsHookEx(int idHook, HookProc lpfn, IntPtr hInstance, int threadId) => Call(() => Native.SetWindowsHookEx(idHook, lpfn, hInstance, threadId));
-        public static bool UnhookWindowsHookEx(IntPtr idHook) => Call(() => Native.UnhookWindowsHookEx(idHook));
-        public static IntPtr CallNextHookEx(IntPtr idHook, int nCode, IntPtr wParam, IntPtr lParam) => Call(() => Native.CallNextHookEx(idHook, nCode, wParam, lParam));
-        public static bool MoveWindow(IntPtr hWnd, int x, int y, int width, int height, bool repaint) => Call(() => Native.MoveWindow(hWnd, x, y, width, height, repaint));
-        public static IntPtr SetParent(IntPtr hWndChild, IntPtr hWndNewParent) => Call(() => Native.SetParent(hWndChild, hWndNewParent));
+        public static IntPtr SetWindowsHookEx(int idHook, HookProc lpfn, IntPtr hInstance, int threadId)
+        {
+            return Call(() => Native.SetWindowsHookEx(idHook, lpfn, hInstance, threadId));
+        }
+        public static bool UnhookWindowsHookEx(IntPtr idHook)
+        {
+            return Call(() => Native.UnhookWindowsHookEx(idHook));
+        }
+        public static IntPtr CallNextHookEx(IntPtr idHook, int nCode, IntPtr wParam, IntPtr lParam)
+        {
+            return Call(() => Native.CallNextHookEx(idHook, nCode, wParam, lParam));
+        }
+        public static bool MoveWindow(IntPtr hWnd, int x, int y, int width, int height, bool repaint)
+        {
+            return Call(() => Native.MoveWindow(hWnd, x, y, width, height, repaint));
+        }
+        public static IntPtr SetParent(IntPtr hWndChild, IntPtr hWndNewParent)
+        {
+            return Call(() => Native.SetParent(hWndChild, hWndNewParent));
+        }
     }
 
     /// <summary>

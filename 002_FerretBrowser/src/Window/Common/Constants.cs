@@ -15,6 +15,9 @@ namespace FerretBrowser.Common
         public const string NewTabURL = "about:blank";
         public const string DevToolContainerName = "DevToolContainer";
         public const string DownLoadControlName = "DownLoadControlEx";
-        public static string UserAgent => GlobalConfig.UserAgent;
+        public static string UserAgent
+        {
+            get { return GlobalConfig.UserAgent; }
+        }
     }
 }

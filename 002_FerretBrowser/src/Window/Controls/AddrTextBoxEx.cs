@@ -25,14 +25,22 @@ namespace FerretBrowser.Controls
             mTextBox.MouseDoubleClick += (s, e) => { if (IsAddrTextBox) mTextBox.SelectAll(); };
         }
 
-        public bool ButtonLeftVisible { get => mLeft.Visible; set => mLeft.Visible = value; }
-        public bool ButtonRightVisible { get => mRight.Visible; set => mRight.Visible = value; }
+        public bool ButtonLeftVisible
+        {
+            get { return mLeft.Visible; }
+            set { mLeft.Visible = value; }
+        }
+        public bool ButtonRightVisible
+        {
+            get { return mRight.Visible; }
+            set { mRight.Visible = value; }
+        }
         public bool IsAddrTextBox { get; set; }
         public string WatermarkText { get; set; }
 
         public ImageList ImageList
         {
-            get => mImageList;
+            get { return mImageList; }
             set
             {
                 mImageList = value;
@@ -44,8 +52,12 @@ namespace FerretBrowser.Controls
 
         public string ToolTips
         {
-            get => mToolTips;
-            set { mToolTips = value; mToolTip.SetToolTip(mTextBox, value); }
+            get { return mToolTips; }
+            set
+            {
+                mToolTips = value;
+                mToolTip.SetToolTip(mTextBox, value);
+            }
         }
 
         protected override void Dispose(bool disposing)

@@ -14,8 +14,13 @@ namespace FerretBrowser.Controls
 
         public bool CloseButtonVisible
         {
-            get => mCloseButtonVisible;
-            set { mCloseButtonVisible = value; if (view != null && view.Controls.Count > 0 && !value) view.Controls[0].Visible = false; }
+            get { return mCloseButtonVisible; }
+            set
+            {
+                mCloseButtonVisible = value;
+                if (view != null && view.Controls.Count > 0 && !value)
+                    view.Controls[0].Visible = false;
+            }
         }
 
         public Size FixedTabSize { get; set; }
@@ -24,8 +29,12 @@ namespace FerretBrowser.Controls
 
         public Icon Icon
         {
-            get => mIcon;
-            set { mIcon = value; Image = value?.ToBitmap(); }
+            get { return mIcon; }
+            set
+            {
+                mIcon = value;
+                Image = value?.ToBitmap();
+            }
         }
 
         protected override Control CreateView()

@@ -12,7 +12,10 @@ namespace FerretBrowser.Controls
     {
         public Bar barTextBox { get; } = new Bar { Dock = DockStyle.Fill };
         public TextBoxItem textBoxItem { get; } = new TextBoxItem("textBoxItem", "");
-        public TextBox TextBox => textBoxItem.TextBox;
+        public TextBox TextBox
+        {
+            get { return textBoxItem.TextBox; }
+        }
 
         public LxTextBox()
         {
@@ -22,17 +25,25 @@ namespace FerretBrowser.Controls
             barTextBox.Resize += (s, e) => textBoxItem.TextBoxWidth = Math.Max(10, barTextBox.ClientSize.Width - barTextBox.PaddingLeft - barTextBox.PaddingRight - 2);
         }
 
-        public string WatermarkText { get => textBoxItem.WatermarkText; set => textBoxItem.WatermarkText = value; }
+        public string WatermarkText
+        {
+            get { return textBoxItem.WatermarkText; }
+            set { textBoxItem.WatermarkText = value; }
+        }
 
         /// <summary>
         /// 文字高度(像素)。
         /// </summary>
         public int TextHeight
         {
-            get => (int)TextBox.Font.GetHeight();
-            set => TextBox.Font = new Font(TextBox.Font.FontFamily, value, GraphicsUnit.Pixel);
+            get { return (int)TextBox.Font.GetHeight(); }
+            set { TextBox.Font = new Font(TextBox.Font.FontFamily, value, GraphicsUnit.Pixel); }
         }
 
-        public override string Text { get => TextBox.Text; set => TextBox.Text = value; }
+        public override string Text
+        {
+            get { return TextBox.Text; }
+            set { TextBox.Text = value; }
+        }
     }
 }

@@ -12,12 +12,24 @@ namespace FerretBrowser.Controls
 
         public TipsPanel()
         {
-            mTimer.Tick += (s, e) => { mTimer.Stop(); Visible = false; };
+            mTimer.Tick += (s, e) =>
+            {
+                mTimer.Stop();
+                Visible = false;
+            };
         }
 
         public int AutoHideInterval { get; set; }
 
-        public override string Text { get => base.Text; set { base.Text = value; Invalidate(); } }
+        public override string Text
+        {
+            get { return base.Text; }
+            set
+            {
+                base.Text = value;
+                Invalidate();
+            }
+        }
 
         protected override void OnVisibleChanged(System.EventArgs e)
         {

@@ -25,7 +25,11 @@ namespace FerretBrowser.Forms
             ClientSize = new System.Drawing.Size(300, 160);
             var btnClear = new Button { Text = "清除数据", Left = 110, Top = 120, Width = 80 };
             var btnCancel = new Button { Text = "取消", Left = 200, Top = 120, Width = 80, DialogResult = DialogResult.Cancel };
-            btnClear.Click += (s, e) => { ClearData(); DialogResult = DialogResult.OK; };
+            btnClear.Click += (s, e) =>
+            {
+                ClearData();
+                DialogResult = DialogResult.OK;
+            };
             Controls.AddRange(new Control[] { chkHistory, chkCookies, chkCache, btnClear, btnCancel });
             AcceptButton = btnClear;
             CancelButton = btnCancel;

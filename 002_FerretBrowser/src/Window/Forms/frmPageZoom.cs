@@ -16,7 +16,15 @@ namespace FerretBrowser.Forms
         public event OnPageZoomHandler OnPageZoom;
 
         private static frmPageZoom mInstance;
-        public static frmPageZoom instance => mInstance == null || mInstance.IsDisposed ? (mInstance = new frmPageZoom()) : mInstance;
+        public static frmPageZoom instance
+        {
+            get
+            {
+                if (mInstance == null || mInstance.IsDisposed)
+                    mInstance = new frmPageZoom();
+                return mInstance;
+            }
+        }
 
         private readonly TrackBar mTrack = new TrackBar { Minimum = 50, Maximum = 400, SmallChange = 10, LargeChange = 50, TickFrequency = 50, Value = 100, Location = new Point(8, 8), Width = 220 };
         private readonly Label mLabel = new Label { Location = new Point(232, 14), AutoSize = true };
@@ -33,9 +41,19 @@ namespace FerretBrowser.Forms
             StartPosition = FormStartPosition.Manual;
             ClientSize = new Size(290, 88);
             Controls.AddRange(new Control[] { mTrack, mLabel, mAllPage, mRestore });
-            mTrack.ValueChanged += (s, e) => { mLabel.Text = mTrack.Value + "%"; Zoom(false); };
+            mTrack.ValueChanged += (s, e) =>
+            {
+                mLabel.Text = mTrack.Value + "%";
+                Zoom(false);
+            };
             mAllPage.CheckedChanged += (s, e) => Zoom(false);
-            mRestore.Click += (s, e) => { mLoading = true; mTrack.Value = 100; mLoading = false; Zoom(true); };
+            mRestore.Click += (s, e) =>
+            {
+                mLoading = true;
+                mTrack.Value = 100;
+                mLoading = false;
+                Zoom(true);
+            };
             mLabel.Text = "100%";
         }
 

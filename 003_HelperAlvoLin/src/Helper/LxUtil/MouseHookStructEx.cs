@@ -16,6 +16,9 @@ namespace Helper.LxUtil
         public uint wHitTestCode;
         public IntPtr dwExtraInfo;
         public int mouseData;
-        public int mouseDataHi => (short)(mouseData >> 16);
+        public int mouseDataHi
+        {
+            get { return (short)(mouseData >> 16); }
+        }
     }
 }
