@@ -276,7 +276,7 @@ namespace FerretBrowser.Tests
             var bm = (entity.Bookmark)entity.Bookmark.getInstanceSingle();
             string kept = TestDb.Url + "/kept", deleted = TestDb.Url + "/deleted";
             var ids = new[] { kept, deleted }.Select(u => (long)App.Call("AddBookMark", u, "sync", false, 0L)).ToArray();
-            Func<bool> uploaded = () => Convert.ToInt64(TestDb.Scalar("select count(*) from Bookmark where isUpload = 1 and ID in (" + string.Join(",", ids) + ")")) == 2;
+            Func<bool> uploaded = () => Convert.ToInt64(TestDb.Scalar("select count(*) from Bookmark where isUpload = 1 and ID in (@p0, @p1)", false, ids[0], ids[1])) == 2;
             TestDb.WaitFor(uploaded);
             Assert.True(uploaded());
 

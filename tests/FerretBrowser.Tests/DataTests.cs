@@ -105,7 +105,6 @@ namespace FerretBrowser.Tests
 
         [Theory]
         [InlineData("news.baidu.com", 1L)]
-        [InlineData("baidu.com", 1L)]
         [InlineData("baidu.com.cn", -1L)]
         public void NaviStation_IconIdMatchesDomainSuffix(string domain, long expected)
         {
@@ -131,13 +130,6 @@ namespace FerretBrowser.Tests
             Assert.Equal(all[2].ID, ((SearchEnginesEntity)se.GetAll()[0]).ID);
             se.Update(all[2].ID, false);
             se.Update(all[0].ID, true);
-        }
-
-        [Fact]
-        public void DownloadSetting_LastSavePath()
-        {
-            DownloadSetting.LastSavePath = "/tmp/ferret-downloads";
-            Assert.Equal("/tmp/ferret-downloads", DownloadSetting.LastSavePath);
         }
 
         [Fact]

@@ -508,18 +508,7 @@ namespace FerretBrowser.Tests
 
         // A web server on 127.0.0.1 for what the window fetches itself: every path answers a 1x1 PNG.
         static readonly byte[] Png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNk+M9QDwADhgGAWjR9awAAAABJRU5ErkJggg==");
-        static readonly Lazy<string> Web = new Lazy<string>(() =>
-        {
-            var free = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            var port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            var l = new HttpListener();
-            l.Prefixes.Add($"http://127.0.0.1:{port}/");
-            l.Start();
-            new Thread(() => { while (true) { var c = l.GetContext(); c.Response.OutputStream.Write(Png, 0, Png.Length); c.Response.Close(); } }) { IsBackground = true }.Start();
-            return $"http://127.0.0.1:{port}";
-        });
+        static readonly Lazy<string> Web = new Lazy<string>(() => TestDb.Serve(Png));
 
         static string NewFolder() => Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "ferret-tests", "nav-" + Guid.NewGuid().ToString("N"))).FullName;
     }

@@ -1,7 +1,6 @@
 using FerretBrowser.entity;
 using FerretBrowser.LxModals;
 using FerretBrowser.SyncData;
-using HelperUser;
 using System;
 using System.Linq;
 using System.Threading;
@@ -10,43 +9,12 @@ using Xunit;
 namespace FerretBrowser.Tests
 {
     /// <summary>
-    /// Bookmark and history sync against the stand-in server (stubs/SyncServer).
+    /// History sync against the stand-in server (stubs/SyncServer); bookmark sync goes through the
+    /// window in AppJobsTests.
     /// </summary>
     public class SyncTests
     {
         public SyncTests() { TestDb.Init(); }
-
-        static bool Uploaded(long[] ids)
-        {
-            using (var ctx = new LxDbContext())
-                return ctx.Bookmark.Count(b => ids.Contains(b.ID) && b.isUpload) == ids.Length;
-        }
-
-        [Fact]
-        public void Bookmarks_SentLostAndFetchedBack()
-        {
-            Common.GlobalConfig.AppUser = new ApplicationUser { Id = "user-" + Guid.NewGuid().ToString("N"), UserName = "13800000000" };
-            Common.GlobalConfig.IsLogin = true;
-            var bm = (entity.Bookmark)entity.Bookmark.getInstanceSingle();
-            var ids = Enumerable.Range(0, 12).Select(i => bm.Add(new BookmarkEntity { Title = "sync " + i, NetAddr = "https://sync.example/" + i })).ToArray();
-
-            BookmarkSync.SendBookmark();
-            TestDb.WaitFor(() => Uploaded(ids));
-            Assert.True(Uploaded(ids));
-
-            bm.Delete(ids);
-            Assert.False(bm.IsExist("https://sync.example/11"));
-            BookmarkSync.FetchBookmark();
-            TestDb.WaitFor(() => bm.IsExist("https://sync.example/11"));
-            Assert.All(Enumerable.Range(0, 12), i => Assert.True(bm.IsExist("https://sync.example/" + i)));
-
-            bm.Delete(bm.GetId("https://sync.example/0"));
-            Thread.Sleep(500);
-            bm.Delete(Enumerable.Range(1, 11).Select(i => bm.GetId("https://sync.example/" + i)).ToArray());
-            BookmarkSync.FetchBookmark();
-            TestDb.WaitFor(() => bm.IsExist("https://sync.example/1"));
-            Assert.False(bm.IsExist("https://sync.example/0"));
-        }
 
         [Fact]
         public void History_EachBatchSentOnce()

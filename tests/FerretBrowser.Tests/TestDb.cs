@@ -28,14 +28,39 @@ namespace FerretBrowser.Tests
             // SQLiteHelper.CheckDataBase takes the mini template from the program's folder
             // (Application.StartupPath), which here is the test runner's.
             File.Copy("ferretdb_mini.fb", GlobalConfig.GetDataBasePath(true));
+            Url = SyncServer.Program.Start(FreePort());
+        }
+
+        public static void Init() { }
+
+        /// <summary>A port on 127.0.0.1 that nothing listens on.</summary>
+        public static int FreePort()
+        {
             var l = new TcpListener(IPAddress.Loopback, 0);
             l.Start();
             var port = ((IPEndPoint)l.LocalEndpoint).Port;
             l.Stop();
-            Url = SyncServer.Program.Start(port);
+            return port;
         }
 
-        public static void Init() { }
+        /// <summary>A web server on 127.0.0.1 that answers every path with body; returns its address.</summary>
+        public static string Serve(byte[] body)
+        {
+            var url = "http://127.0.0.1:" + FreePort();
+            var l = new HttpListener();
+            l.Prefixes.Add(url + "/");
+            l.Start();
+            new Thread(() =>
+            {
+                while (true)
+                {
+                    var c = l.GetContext();
+                    c.Response.OutputStream.Write(body, 0, body.Length);
+                    c.Response.Close();
+                }
+            }) { IsBackground = true }.Start();
+            return url;
+        }
 
         /// <summary>
         /// Runs a scalar query on a database file through a connection of its own.

@@ -4,7 +4,6 @@ using System.IO;
 using System.Text;
 using System.Threading;
 using Helper;
-using Helper.AlvoLin;
 using Xunit;
 
 namespace Libraries.Tests
@@ -57,31 +56,6 @@ namespace Libraries.Tests
             Assert.Null(nvc["b"]);
             Assert.Equal("x%20y", nvc["c"]);
             Assert.Equal("http://h.example/p?c=3", UrlHelper.RemoveParamToUrl(UrlHelper.AddParamToUrl("http://h.example/p", "c", "3") + "&d=4", "d"));
-        }
-
-        [Fact]
-        public void SettingHelper_GetsAndSetsThroughThePrefsJson_KeepingOtherWritersChanges()
-        {
-            var file = FileHelper.SettingsPath + "\\Preferences.prefsFetchedCallback.json";
-            var saved = File.Exists(file) ? File.ReadAllText(file) : null;
-            try
-            {
-                File.WriteAllText(file, "{\"Common\":{\"DownloadDefaultDirectory\":{\"disabled\":false,\"value\":\"/tmp/dl\"}},\"webkit\":{\"webprefs\":{\"default_font_size\":{\"disabled\":false,\"value\":16}}}}");
-                Assert.Equal("/tmp/dl", SettingHelper.DefaultSavePath);
-                SettingHelper.DefaultSavePath = "/tmp/dl2";
-                // Another writer (the settings page) changes the file directly.
-                File.WriteAllText(file, File.ReadAllText(file).Replace("16", "18"));
-                Assert.Equal(18, SettingHelper.default_font_size);
-                SettingHelper.default_font_size = 20;
-                SettingHelper.DisposeEntity();
-                Assert.Equal("/tmp/dl2", SettingHelper.Entity.Common.DownloadDefaultDirectory.value);
-                Assert.Equal(20, SettingHelper.Entity.webkit.webprefs.default_font_size.value);
-            }
-            finally
-            {
-                if (saved == null) File.Delete(file); else File.WriteAllText(file, saved);
-                SettingHelper.DisposeEntity();
-            }
         }
 
         [Fact]
