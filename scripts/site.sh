@@ -5,6 +5,7 @@
 #   scripts/site.sh stop    stop everything started here, by PID
 #   scripts/site.sh night   also start a second copy of the site (own App_Data) under faketime at 03:00, where
 #                           the grabber runs (it runs only at hours 0-6); nginx serves it on SITE_NIGHT_PORT
+# Started at hours 0-6, the first copy's clock is set to 12:00 of the day, so that only the night copy grabs.
 set -uo pipefail
 cd "$(dirname "$0")/.."
 ROOT=$PWD
@@ -38,7 +39,9 @@ start() {
   local FCGI_PARAMS='fastcgi_param SCRIPT_NAME $uri; fastcgi_param PATH_INFO ""; fastcgi_param SCRIPT_FILENAME $document_root$uri;'
   nohup setsid mono "$API_EXE" "${CATALOGUE_PORT:-8091}" "$ROOT/stubs/CatalogueApi/data" >"$RUN/catalogue.log" 2>&1 &
   echo $! >"$RUN/catalogue.pid"
-  fcgi fastcgi "$SITE" "$FCGI"
+  local clock=()
+  [ "$(date +%-H)" -lt 7 ] && clock=(faketime -f "@$(date +%F) 12:00:00")
+  fcgi fastcgi "$SITE" "$FCGI" "${clock[@]}"
   cat >"$RUN/nginx.conf" <<CONF
 user root;
 worker_processes 1;
