@@ -55,11 +55,13 @@ namespace SoftWareWeb.Tests
 
         public static string Names(JArray items) => string.Join(",", items.Select(i => (string)i["name"]));
 
-        public static List<object[]> Sql(string sql, string db = null)
+        /// <summary>Runs sql on db (default Db) with args as @p0, @p1, ...</summary>
+        public static List<object[]> Sql(string sql, string db = null, params object[] args)
         {
             using (var cn = new SQLiteConnection("Data Source=" + (db ?? Db)))
             using (var cmd = new SQLiteCommand(sql, cn))
             {
+                for (int i = 0; i < args.Length; i++) cmd.Parameters.AddWithValue("@p" + i, args[i]);
                 cn.Open();
                 using (var r = cmd.ExecuteReader())
                 {
