@@ -47,7 +47,7 @@ user root;
 worker_processes 1;
 pid $RUN/nginx.pid;
 error_log $RUN/nginx-error.log;
-events { worker_connections 64; }
+events { worker_connections 512; }
 http {
   access_log $RUN/nginx-access.log;
   client_body_temp_path $RUN/tmp/body; proxy_temp_path $RUN/tmp/proxy; fastcgi_temp_path $RUN/tmp/fastcgi;

@@ -93,6 +93,18 @@ namespace SoftWareWeb.Tests
             Assert.Equal("\"TalkBox\"", web.Get("/AppInfoes/Prompt?keyword=talk"));
         }
 
+        [Fact]
+        public void Lists_answer_parallel_requests_and_show_changed_rows()
+        {
+            ServicePointManager.FindServicePoint(new Uri(Site.Url)).ConnectionLimit = 40;
+            var lists = Enumerable.Range(0, 40).Select(i => web.GetAsync("/AppInfoes?cid=" + (11 + i % 2))).ToArray();
+            Assert.All(lists, t => Assert.Equal(HttpStatusCode.OK, t.Result.StatusCode));
+            Assert.Equal(HttpStatusCode.Redirect, web.Send("/AppInfoes/Download/" + TalkBox).StatusCode);
+            Site.Sql("UPDATE AppInfo SET name=@p0 WHERE Guid=@p1", null, "TalkBox Pro", TalkBox);
+            try { Assert.Contains("TalkBox Pro", web.Get("/AppInfoes?cid=11")); }
+            finally { Site.Sql("UPDATE AppInfo SET name=@p0 WHERE Guid=@p1", null, "TalkBox", TalkBox); }
+        }
+
         static string Target(System.Net.Http.HttpResponseMessage res, string id) =>
             new Uri(new Uri(Site.Url + "/AppInfoes/Download/" + id), res.Headers.Location).ToString();
 

@@ -17,13 +17,13 @@ namespace SoftWareWeb.Common
         /// </summary>
         public static IQueryable<AppInfo> GetAppList()
         {
-            var context = SoftWareWebContext.GetAppContext();
-            var appList = MvcApplication.GetCache("appList") as IQueryable<AppInfo>;
+            var context = SoftWareWebContext.GetContext();
+            var appList = System.Web.HttpContext.Current.Items["appList"] as IQueryable<AppInfo>;
             if (appList == null)
             {
                 appList = from s in context.AppInfos
                           select s;
-                MvcApplication.SetCache("appList", appList);
+                System.Web.HttpContext.Current.Items["appList"] = appList;
             }
             return appList;
         }
