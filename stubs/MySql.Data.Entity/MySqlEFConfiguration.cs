@@ -1,6 +1,7 @@
 // Stands in for MySql.Data.Entity.MySqlEFConfiguration (MySQL's EF6 provider, not served).
 // It hands EF6 on to System.Data.SQLite.EF6 and registers SQLite functions for the MySQL
-// functions that the site's own SQL calls (TO_DAYS, NOW), so that SQL runs as written.
+// functions that the site's own SQL calls (TO_DAYS, NOW), so that SQL runs as written, and CHARINDEX,
+// which EF's SQLite provider makes of Contains, comparing whole characters as MySQL does.
 using System;
 using System.Data.Common;
 using System.Data.Entity;
@@ -25,6 +26,7 @@ namespace MySql.Data.Entity
             SetProviderFactoryResolver(new FactoryResolver());
             SQLiteFunction.RegisterFunction(typeof(ToDays));
             SQLiteFunction.RegisterFunction(typeof(Now));
+            SQLiteFunction.RegisterFunction(typeof(CharIndex));
         }
 
         class FactoryResolver : IDbProviderFactoryResolver
@@ -57,6 +59,17 @@ namespace MySql.Data.Entity
         public override object Invoke(object[] args)
         {
             return DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+        }
+    }
+
+    /// <summary>CHARINDEX(part, text): 1-based place of part in text, 0 if absent; characters, not bytes.</summary>
+    [SQLiteFunction(Name = "CHARINDEX", Arguments = 2, FuncType = FunctionType.Scalar)]
+    public class CharIndex : SQLiteFunction
+    {
+        public override object Invoke(object[] args)
+        {
+            if (args[0] == null || args[0] is DBNull || args[1] == null || args[1] is DBNull) return null;
+            return (long)Convert.ToString(args[1], CultureInfo.InvariantCulture).IndexOf(Convert.ToString(args[0], CultureInfo.InvariantCulture), StringComparison.Ordinal) + 1;
         }
     }
 }
