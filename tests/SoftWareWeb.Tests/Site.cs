@@ -37,11 +37,11 @@ namespace SoftWareWeb.Tests
             return body;
         }
 
-        /// <summary>Posts a form with the antiforgery token taken from the page at formPath.</summary>
+        /// <summary>Posts a form with the hidden fields (antiforgery token and such) taken from the page at formPath.</summary>
         public static HttpResponseMessage PostForm(this HttpClient c, string formPath, string action, params string[] fields)
         {
-            var token = Regex.Match(c.Get(formPath), "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]+)\"").Groups[1].Value;
-            var form = new List<KeyValuePair<string, string>> { new KeyValuePair<string, string>("__RequestVerificationToken", token) };
+            var form = Regex.Matches(c.Get(formPath), "name=\"([^\"]+)\" type=\"hidden\" value=\"([^\"]*)\"").Cast<Match>()
+                .Select(m => new KeyValuePair<string, string>(m.Groups[1].Value, WebUtility.HtmlDecode(m.Groups[2].Value))).ToList();
             form.AddRange(fields.Select(f => f.Split(new[] { '=' }, 2)).Select(p => new KeyValuePair<string, string>(p[0], p[1])));
             return c.PostAsync(action, new FormUrlEncodedContent(form)).Result;
         }

@@ -11,10 +11,10 @@ namespace SoftWareWeb.Tests
         [Fact]
         public void Categoryinfoes_create_list_edit_delete()
         {
-            Assert.Equal(HttpStatusCode.Redirect, web.PostForm("/Categoryinfoes/Create", "/Categoryinfoes/Create", "cid=t901", "faid1=11", "name=TestCat").StatusCode);
+            Assert.Equal(HttpStatusCode.Redirect, web.PostForm("/Categoryinfoes/Create", "/Categoryinfoes/Create", "cid=t901", "faid1=11", "name=TestCat", "icon=testicon").StatusCode);
             Assert.Contains("TestCat", web.Get("/Categoryinfoes"));
-            Assert.Equal(HttpStatusCode.Redirect, web.PostForm("/Categoryinfoes/Edit/t901", "/Categoryinfoes/Edit/t901", "cid=t901", "faid1=11", "name=TestCat2").StatusCode);
-            Assert.Contains("TestCat2", web.Get("/Categoryinfoes/Details/t901"));
+            Assert.Equal(HttpStatusCode.Redirect, web.PostForm("/Categoryinfoes/Edit/t901", "/Categoryinfoes/Edit/t901", "cid=t901", "faid1=11", "name=TestCat2", "icon=testicon").StatusCode);
+            Assert.Equal("TestCat2|testicon", string.Join("|", Site.Sql("SELECT name, icon FROM Categoryinfo WHERE cid=@p0", null, "t901")[0]));
             Assert.Equal(HttpStatusCode.Redirect, web.PostForm("/Categoryinfoes/Delete/t901", "/Categoryinfoes/Delete/t901").StatusCode);
             web.Get("/Categoryinfoes/Details/t901", HttpStatusCode.NotFound);
         }
@@ -22,11 +22,12 @@ namespace SoftWareWeb.Tests
         [Fact]
         public void SoftWares_create_list_edit_delete()
         {
-            string[] fields(string name) => new[] { "Guid=t902", "Name=" + name, "UpdateTime=2024-02-01", "CreateTime=2024-01-01", "SoftType=1", "Score=7", "AppSize=1024", "No=1", "DownloadTimes=0", "Platform=2", "sid=0" };
+            string[] fields(string name) => new[] { "Guid=t902", "Name=" + name, "UpdateTime=2024-02-01", "CreateTime=2024-01-01", "SoftType=1", "Score=7", "AppSize=1024", "No=1", "DownloadTimes=0", "Platform=2", "sid=77" };
             Assert.Equal(HttpStatusCode.Redirect, web.PostForm("/SoftWares/Create", "/SoftWares/Create", fields("TestSoft")).StatusCode);
             Assert.Contains("TestSoft", web.Get("/SoftWares"));
+            Site.Sql("UPDATE SoftWare SET Icon=@p0 WHERE Guid=@p1", null, new byte[] { 137, 80, 78, 71 }, "t902");
             Assert.Equal(HttpStatusCode.Redirect, web.PostForm("/SoftWares/Edit/t902", "/SoftWares/Edit/t902", fields("TestSoft2")).StatusCode);
-            Assert.Contains("TestSoft2", web.Get("/SoftWares/Details/t902"));
+            Assert.Equal(new object[] { "TestSoft2", 77, new byte[] { 137, 80, 78, 71 } }, Site.Sql("SELECT Name, sid, Icon FROM SoftWare WHERE Guid=@p0", null, "t902")[0]);
             Assert.Equal(HttpStatusCode.Redirect, web.PostForm("/SoftWares/Delete/t902", "/SoftWares/Delete/t902").StatusCode);
             web.Get("/SoftWares/Details/t902", HttpStatusCode.NotFound);
         }

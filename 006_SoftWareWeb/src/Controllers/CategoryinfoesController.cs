@@ -43,7 +43,7 @@ namespace SoftWareWeb.Controllers
         // 详细信息，请参阅 https://go.microsoft.com/fwlink/?LinkId=317598。
         [HttpPost]
         [ValidateAntiForgeryToken]
-        public ActionResult Create([Bind(Include = "cid,faid1,faid2,faid3,faid4,faid5,name,cname,desc")] Categoryinfo categoryinfo)
+        public ActionResult Create([Bind(Include = "cid,faid1,faid2,faid3,faid4,faid5,name,cname,icon,desc")] Categoryinfo categoryinfo)
         {
             if (ModelState.IsValid)
             {
@@ -75,7 +75,7 @@ namespace SoftWareWeb.Controllers
         // 详细信息，请参阅 https://go.microsoft.com/fwlink/?LinkId=317598。
         [HttpPost]
         [ValidateAntiForgeryToken]
-        public ActionResult Edit([Bind(Include = "cid,faid1,faid2,faid3,faid4,faid5,name,cname,desc")] Categoryinfo categoryinfo)
+        public ActionResult Edit([Bind(Include = "cid,faid1,faid2,faid3,faid4,faid5,name,cname,icon,desc")] Categoryinfo categoryinfo)
         {
             if (ModelState.IsValid)
             {

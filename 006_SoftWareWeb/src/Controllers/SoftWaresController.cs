@@ -46,7 +46,7 @@ namespace SoftWareWeb.Controllers
         // 详细信息，请参阅 https://go.microsoft.com/fwlink/?LinkId=317598。
         [HttpPost]
         [ValidateAntiForgeryToken]
-        public ActionResult Create([Bind(Include = "Guid,SoftType,SoftTypeName,UpdateTime,CreateTime,Icon,Name,Score,Desc,AppSize,Corp,No,DownloadTimes,Platform")] SoftWare softWare)
+        public ActionResult Create([Bind(Include = "Guid,SoftType,SoftTypeName,UpdateTime,CreateTime,Icon,Name,Score,Desc,AppSize,Corp,No,DownloadTimes,Platform,sid")] SoftWare softWare)
         {
             if (ModelState.IsValid)
             {
@@ -78,7 +78,7 @@ namespace SoftWareWeb.Controllers
         // 详细信息，请参阅 https://go.microsoft.com/fwlink/?LinkId=317598。
         [HttpPost]
         [ValidateAntiForgeryToken]
-        public ActionResult Edit([Bind(Include = "Guid,SoftType,SoftTypeName,UpdateTime,CreateTime,Icon,Name,Score,Desc,AppSize,Corp,No,DownloadTimes,Platform")] SoftWare softWare)
+        public ActionResult Edit([Bind(Include = "Guid,SoftType,SoftTypeName,UpdateTime,CreateTime,Icon,Name,Score,Desc,AppSize,Corp,No,DownloadTimes,Platform,sid")] SoftWare softWare)
         {
             if (ModelState.IsValid)
             {
