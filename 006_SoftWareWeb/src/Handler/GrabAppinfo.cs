@@ -187,49 +187,51 @@ namespace SoftWareWeb.Handler
         {
             int counts = 0;
             lock (objLock)
-            try
             {
-                JObject o = (JObject)JsonConvert.DeserializeObject(json);
-                var b = o["data"] is JArray;
-
-                var details = new List<AppInfoDetail>();
-                var logos = new List<Logo>();
-
-                if (b)
+                try
                 {
-                    details = o["data"].ToObject<List<AppInfoDetail>>();
-                }
-                else
-                {
-                    var items = (JObject)o["data"];
-                    foreach (var item in items)
+                    JObject o = (JObject)JsonConvert.DeserializeObject(json);
+                    var b = o["data"] is JArray;
+
+                    var details = new List<AppInfoDetail>();
+                    var logos = new List<Logo>();
+
+                    if (b)
                     {
-                        var detail = item.Value.ToObject<AppInfoDetail>();
-                        details.Add(detail);
-
-                        var t = item.Value["logo"];
-                        var logo = new Logo
+                        details = o["data"].ToObject<List<AppInfoDetail>>();
+                    }
+                    else
+                    {
+                        var items = (JObject)o["data"];
+                        foreach (var item in items)
                         {
-                            soft_id = detail.soft_id,
-                            id = (int)detail.soft_id,
-                            logo32 = t["32"]?.ToString(),
-                            logo48 = t["48"]?.ToString(),
-                            logo72 = t["72"]?.ToString(),
-                            logo48_trans = t["48_trans"]?.ToString()
-                        };
+                            var detail = item.Value.ToObject<AppInfoDetail>();
+                            details.Add(detail);
 
-                        logos.Add(logo);
+                            var t = item.Value["logo"];
+                            var logo = new Logo
+                            {
+                                soft_id = detail.soft_id,
+                                id = (int)detail.soft_id,
+                                logo32 = t["32"]?.ToString(),
+                                logo48 = t["48"]?.ToString(),
+                                logo72 = t["72"]?.ToString(),
+                                logo48_trans = t["48_trans"]?.ToString()
+                            };
+
+                            logos.Add(logo);
+                        }
+
                     }
 
+                    SaveToDb(details, logos);
+
                 }
-
-                SaveToDb(details, logos);
-
-            }
-            catch (Exception ex)
-            {
+                catch (Exception ex)
+                {
 
 
+                }
             }
 
             return counts;
@@ -386,99 +388,101 @@ namespace SoftWareWeb.Handler
         private static void SaveToDb(List<AppInfoDetail> details, List<Logo> logos)
         {
             lock (objLock)
-            try
             {
-                var infos = new List<AppInfo>();
-                var adetails = new List<AppInfoDetail>();
-                var editions = new List<Default_edition>();
-                var downs = new List<SoftWareWeb.Models.Default>();
-                var ids = new List<int>();
-
-                var db = SoftWareWebContext.GetBgAppContext();
-
-                foreach (var detail in details)
+                try
                 {
-                    var curDetail = db.AppInfoDetail.Where(em => em.soft_id == detail.soft_id).FirstOrDefault();
-                    detail.Guid = curDetail != null ? curDetail.Guid : Guid.NewGuid().ToString("N");
+                    var infos = new List<AppInfo>();
+                    var adetails = new List<AppInfoDetail>();
+                    var editions = new List<Default_edition>();
+                    var downs = new List<SoftWareWeb.Models.Default>();
+                    var ids = new List<int>();
 
-                    detail.logo.id = detail.logo.soft_id = detail.soft_id;
-                    var edition = detail.edition_info.Default_edition;
-                    edition.soft_id = detail.soft_id;
-                    edition.id = detail.soft_id;
+                    var db = SoftWareWebContext.GetBgAppContext();
 
-                    if (edition.down.Default != null)
+                    foreach (var detail in details)
                     {
-                        var oDown = edition.down.Default;
-                        oDown.soft_id = detail.soft_id;
-                        edition.down.id = edition.id = oDown.id = detail.soft_id;
-                        downs.Add(oDown);
-                    }
+                        var curDetail = db.AppInfoDetail.Where(em => em.soft_id == detail.soft_id).FirstOrDefault();
+                        detail.Guid = curDetail != null ? curDetail.Guid : Guid.NewGuid().ToString("N");
 
-                    detail.version = edition.version;
+                        detail.logo.id = detail.logo.soft_id = detail.soft_id;
+                        var edition = detail.edition_info.Default_edition;
+                        edition.soft_id = detail.soft_id;
+                        edition.id = detail.soft_id;
 
-                    var oldinfo = db.AppInfos.Where(em => em.id == detail.soft_id).FirstOrDefault();
-                    if (oldinfo != null)
-                    {
-                        string[] softDownlink = (edition.down.Default?.p2p ?? "").Split('|');
-                        foreach (var c in softDownlink)
+                        if (edition.down.Default != null)
                         {
-                               if (c.StartsWith("http"))
-                                {
-                                    oldinfo.soft_download = c;
-                                    break;
-                                }
+                            var oDown = edition.down.Default;
+                            oDown.soft_id = detail.soft_id;
+                            edition.down.id = edition.id = oDown.id = detail.soft_id;
+                            downs.Add(oDown);
                         }
-                        oldinfo.version = detail.version;
-                        oldinfo.UpdateTime = System.DateTime.Now;
 
-                        if (oldinfo.Guid.isEmpty() || oldinfo.Guid.isNumber())
+                        detail.version = edition.version;
+
+                        var oldinfo = db.AppInfos.Where(em => em.id == detail.soft_id).FirstOrDefault();
+                        if (oldinfo != null)
                         {
-                            oldinfo.Guid = System.Guid.NewGuid().ToString("N");
+                            string[] softDownlink = (edition.down.Default?.p2p ?? "").Split('|');
+                            foreach (var c in softDownlink)
+                            {
+                                   if (c.StartsWith("http"))
+                                    {
+                                        oldinfo.soft_download = c;
+                                        break;
+                                    }
+                            }
+                            oldinfo.version = detail.version;
+                            oldinfo.UpdateTime = System.DateTime.Now;
+
+                            if (oldinfo.Guid.isEmpty() || oldinfo.Guid.isNumber())
+                            {
+                                oldinfo.Guid = System.Guid.NewGuid().ToString("N");
+                            }
+                            infos.Add(oldinfo);
+                            if (oldinfo.id == LxId || oldinfo.id == LxXpId)
+                            {
+                                SaveToXmlVersionFile(oldinfo);
+                            }
                         }
-                        infos.Add(oldinfo);
-                        if (oldinfo.id == LxId || oldinfo.id == LxXpId)
-                        {
-                            SaveToXmlVersionFile(oldinfo);
-                        }
-                    }
 
-                    edition.down = null;
-                    editions.Add(edition);
+                        edition.down = null;
+                        editions.Add(edition);
 
-                    detail.logo = null;
-                    detail.edition_info = null;
+                        detail.logo = null;
+                        detail.edition_info = null;
 
-                    adetails.Add(detail);
+                        adetails.Add(detail);
                  
-                }
+                    }
 
                                
 
-                if (infos.Count > 0)
-                {
-                    db.AppInfos.AddOrUpdate(infos.ToArray());
+                    if (infos.Count > 0)
+                    {
+                        db.AppInfos.AddOrUpdate(infos.ToArray());
+                        db.SaveChanges();
+                    }
+
+                    db.AppInfoDetail.AddOrUpdate(adetails.ToArray());
+                    db.SaveChanges();
+
+                    if (logos.Count() > 0)
+                    {
+                        db.logos.AddOrUpdate(logos.ToArray());
+                        db.SaveChanges();
+                    }
+
+                    db.defaults.AddOrUpdate(downs.ToArray());
+                    db.SaveChanges();
+
+                    db.editions.AddOrUpdate(editions.ToArray());
                     db.SaveChanges();
                 }
-
-                db.AppInfoDetail.AddOrUpdate(adetails.ToArray());
-                db.SaveChanges();
-
-                if (logos.Count() > 0)
+                catch (Exception ex)
                 {
-                    db.logos.AddOrUpdate(logos.ToArray());
-                    db.SaveChanges();
+
+
                 }
-
-                db.defaults.AddOrUpdate(downs.ToArray());
-                db.SaveChanges();
-
-                db.editions.AddOrUpdate(editions.ToArray());
-                db.SaveChanges();
-            }
-            catch (Exception ex)
-            {
-
-
             }
 
             
@@ -491,22 +495,24 @@ namespace SoftWareWeb.Handler
         private static void GrabAllAppinfoByCategoryAsync()
         {
             lock (objLock)
-            try
             {
-                var db = SoftWareWebContext.GetBgAppContext();
-                infos = db.Categoryinfos.ToArray();
-
-                foreach (var info in infos)
+                try
                 {
-                    GrabParentSoftListAsync(1, info.cid);
-                    Thread.Sleep(200);
+                    var db = SoftWareWebContext.GetBgAppContext();
+                    infos = db.Categoryinfos.ToArray();
+
+                    foreach (var info in infos)
+                    {
+                        GrabParentSoftListAsync(1, info.cid);
+                        Thread.Sleep(200);
+                    }
+
+
                 }
+                catch (Exception ex)
+                {
 
-
-            }
-            catch (Exception ex)
-            {
-
+                }
             }
         }
 
@@ -517,21 +523,23 @@ namespace SoftWareWeb.Handler
         private static void GrabAllChildAppinfoAsync()
         {
             lock (objLock)
-            try
             {
-                var db = SoftWareWebContext.GetBgAppContext();
-                var childinfos = db.Categoryinfos.Where(entity => entity.faid1 != null).ToArray();
-                foreach (var item in childinfos)
+                try
                 {
-                    GrabChildSoftListAsync(item.faid1, item.cid);
+                    var db = SoftWareWebContext.GetBgAppContext();
+                    var childinfos = db.Categoryinfos.Where(entity => entity.faid1 != null).ToArray();
+                    foreach (var item in childinfos)
+                    {
+                        GrabChildSoftListAsync(item.faid1, item.cid);
 
-                    Thread.Sleep(100);
+                        Thread.Sleep(100);
+                    }
+
                 }
+                catch (Exception ex)
+                {
 
-            }
-            catch (Exception ex)
-            {
-
+                }
             }
         }
 
@@ -585,50 +593,52 @@ namespace SoftWareWeb.Handler
             var pagenow = (page - 1) * 50;
             var db = SoftWareWebContext.GetBgAppContext();
             lock (objLock)
-            try
             {
-                var appdata = JsonHelper.JsonStringToObj<SoftWareWeb.Models.AppData>(json);
-
-                var infos = new List<AppInfo>();
-                var ids = new List<int>();
-                traffic = appdata.data.total;
-                foreach (var appinfo in appdata.data.list)
+                try
                 {
-                    pagenow++;
-                    var info = db.AppInfos.Where(em => em.id == appinfo.id).FirstOrDefault();
-                    if (info == null) { info = appinfo; info.UpdateTime = System.DateTime.Now; }
-                    info.sortNo = pagenow;
-                    if (info.Guid.isEmpty() || info.Guid.isNumber())
+                    var appdata = JsonHelper.JsonStringToObj<SoftWareWeb.Models.AppData>(json);
+
+                    var infos = new List<AppInfo>();
+                    var ids = new List<int>();
+                    traffic = appdata.data.total;
+                    foreach (var appinfo in appdata.data.list)
                     {
-                        info.Guid = Guid.NewGuid().ToString("N");
+                        pagenow++;
+                        var info = db.AppInfos.Where(em => em.id == appinfo.id).FirstOrDefault();
+                        if (info == null) { info = appinfo; info.UpdateTime = System.DateTime.Now; }
+                        info.sortNo = pagenow;
+                        if (info.Guid.isEmpty() || info.Guid.isNumber())
+                        {
+                            info.Guid = Guid.NewGuid().ToString("N");
+                        }
+
+                        var isLx = info.name.Contains("里讯浏览器");
+
+                        if (isLx)
+                        {
+                            info.sortNo = 2;
+                            info.poll = info.name == "里讯浏览器" ? 8.9 : 8.8;
+                            info.isRecentUpdate = true;
+                        }
+
+                        var is360webBrowser = info.name.Contains("360安全浏览器");
+
+                        if (is360webBrowser)
+                        {
+                            info.sortNo = 3299;
+                            info.poll = 5.9;
+                            info.isRecentUpdate = false;//直接取消更新
+                        }
+                        infos.Add(info);
+                        ids.Add(info.id);
                     }
 
-                    var isLx = info.name.Contains("里讯浏览器");
-
-                    if (isLx)
-                    {
-                        info.sortNo = 2;
-                        info.poll = info.name == "里讯浏览器" ? 8.9 : 8.8;
-                        info.isRecentUpdate = true;
-                    }
-
-                    var is360webBrowser = info.name.Contains("360安全浏览器");
-
-                    if (is360webBrowser)
-                    {
-                        info.sortNo = 3299;
-                        info.poll = 5.9;
-                        info.isRecentUpdate = false;//直接取消更新
-                    }
-                    infos.Add(info);
-                    ids.Add(info.id);
+                    db.AppInfos.AddOrUpdate(infos.ToArray());
+                    db.SaveChanges();
                 }
-
-                db.AppInfos.AddOrUpdate(infos.ToArray());
-                db.SaveChanges();
+                catch (Exception ex)
+                { }
             }
-            catch (Exception ex)
-            { }
 
             return traffic;
         }
@@ -708,74 +718,76 @@ namespace SoftWareWeb.Handler
             List<long> ids = new List<long>();
 
             lock (objLock)
-            try
             {
-                var appdata = JsonHelper.JsonStringToObj<SoftWareWeb.Models.AppData>(json);
-
-                var infos = new List<AppInfo>();
-
-                traffic = appdata.data.total;
-                if (traffic == 0)
+                try
                 {
-                    traffic = appdata.data.list.Count;
-                }
-                SoftWareWebContext db = SoftWareWebContext.GetBgAppContext();
+                    var appdata = JsonHelper.JsonStringToObj<SoftWareWeb.Models.AppData>(json);
 
-                foreach (var appinfo in appdata.data.list)
-                {
-                    var info = db.AppInfos.Where(em => em.id == appinfo.id).FirstOrDefault();
-                    if (appinfo.Guid.isEmpty() || appinfo.Guid.isNumber())
+                    var infos = new List<AppInfo>();
+
+                    traffic = appdata.data.total;
+                    if (traffic == 0)
                     {
-                        appinfo.Guid = Guid.NewGuid().ToString("N");
+                        traffic = appdata.data.list.Count;
                     }
-                    if (info == null)
-                    {
-                        info = appinfo;
-                    }
-                    if (onComplete != null) { ids.Add(appinfo.id); }
+                    SoftWareWebContext db = SoftWareWebContext.GetBgAppContext();
 
-
-                    var isLx = info.name.Contains("里讯浏览器");
-                    var is360webBrowser = info.name.Contains("360安全浏览器");
-
-                    if (isLx)
+                    foreach (var appinfo in appdata.data.list)
                     {
-                        info.sortNo = 2;
-                        info.poll = info.name == "里讯浏览器" ? 8.9 : 8.8;
-                        info.isRecentUpdate = true;
-                    }
-
-                    if (isRecentUpdate && !is360webBrowser)
-                    {
-                        info.isRecentUpdate = isRecentUpdate;
-                    }
-                    if (!isRecentUpdate)
-                    {
-                        info.cid = cid.toInt();
-                        if (ctagid != null)
+                        var info = db.AppInfos.Where(em => em.id == appinfo.id).FirstOrDefault();
+                        if (appinfo.Guid.isEmpty() || appinfo.Guid.isNumber())
                         {
-                            info.ctagid = ctagid.toInt();
+                            appinfo.Guid = Guid.NewGuid().ToString("N");
                         }
+                        if (info == null)
+                        {
+                            info = appinfo;
+                        }
+                        if (onComplete != null) { ids.Add(appinfo.id); }
+
+
+                        var isLx = info.name.Contains("里讯浏览器");
+                        var is360webBrowser = info.name.Contains("360安全浏览器");
+
+                        if (isLx)
+                        {
+                            info.sortNo = 2;
+                            info.poll = info.name == "里讯浏览器" ? 8.9 : 8.8;
+                            info.isRecentUpdate = true;
+                        }
+
+                        if (isRecentUpdate && !is360webBrowser)
+                        {
+                            info.isRecentUpdate = isRecentUpdate;
+                        }
+                        if (!isRecentUpdate)
+                        {
+                            info.cid = cid.toInt();
+                            if (ctagid != null)
+                            {
+                                info.ctagid = ctagid.toInt();
+                            }
+                        }
+                        else
+                        {
+                            info.UpdateTime = System.DateTime.Now;
+                        }
+                        infos.Add(info);
                     }
-                    else
+
+
+                    if (traffic > 0 & isRecentUpdate)
                     {
-                        info.UpdateTime = System.DateTime.Now;
+                        var nums = db.Database.ExecuteSqlCommand("UPDATE AppInfo SET isRecentUpdate=0 WHERE isRecentUpdate=TRUE AND TO_DAYS(NOW())-TO_DAYS(UpdateTime)>2 AND guid NOT IN ('1900056802','1900061418')");
                     }
-                    infos.Add(info);
+
+                    db.AppInfos.AddOrUpdate(infos.ToArray());
+                    db.SaveChanges();
                 }
-
-
-                if (traffic > 0 & isRecentUpdate)
+                catch (Exception ex)
                 {
-                    var nums = db.Database.ExecuteSqlCommand("UPDATE AppInfo SET isRecentUpdate=0 WHERE isRecentUpdate=TRUE AND TO_DAYS(NOW())-TO_DAYS(UpdateTime)>2 AND guid NOT IN ('1900056802','1900061418')");
+
                 }
-
-                db.AppInfos.AddOrUpdate(infos.ToArray());
-                db.SaveChanges();
-            }
-            catch (Exception ex)
-            {
-
             }
 
             if (onComplete != null)
@@ -877,45 +889,47 @@ namespace SoftWareWeb.Handler
         private static void ParseCategoryList(string json)
         {
             lock (objLock)
-            try
             {
-                var result = JsJsonHelper.JSONToObject<dynamic>(json);
-                var rootList = JsJsonHelper.JSONToObject<CategoryRoot>(json);
-
-                var parentCates = (Dictionary<string, object>)rootList?.data["list"];
-
-                var infos = new List<Categoryinfo>();
-                foreach (var item in parentCates)
+                try
                 {
-                    var parentCateName = item.Key;
-                    var itemjson = JsJsonHelper.ObjectToJson(item.Value);
-                    var newitem = JsJsonHelper.JSONToObject<CategoryAndChildcategory>(itemjson);
+                    var result = JsJsonHelper.JSONToObject<dynamic>(json);
+                    var rootList = JsJsonHelper.JSONToObject<CategoryRoot>(json);
 
-                    //parent
-                    newitem.categoryinfo.cname = item.Key;
-                    if (dic.ContainsKey(item.Key))
+                    var parentCates = (Dictionary<string, object>)rootList?.data["list"];
+
+                    var infos = new List<Categoryinfo>();
+                    foreach (var item in parentCates)
                     {
-                        newitem.categoryinfo.icon = dic[item.Key];
-                    }
-                    infos.Add(newitem.categoryinfo);
+                        var parentCateName = item.Key;
+                        var itemjson = JsJsonHelper.ObjectToJson(item.Value);
+                        var newitem = JsJsonHelper.JSONToObject<CategoryAndChildcategory>(itemjson);
 
-                    //childs
-                    foreach (var c in newitem.childCategory)
-                    {
-                        c.faid1 = newitem.categoryinfo.cid;//faid1
-                        infos.Add(c);
+                        //parent
+                        newitem.categoryinfo.cname = item.Key;
+                        if (dic.ContainsKey(item.Key))
+                        {
+                            newitem.categoryinfo.icon = dic[item.Key];
+                        }
+                        infos.Add(newitem.categoryinfo);
+
+                        //childs
+                        foreach (var c in newitem.childCategory)
+                        {
+                            c.faid1 = newitem.categoryinfo.cid;//faid1
+                            infos.Add(c);
+                        }
+
+
                     }
 
+                    var db = SoftWareWebContext.GetBgAppContext();
+                    db.Categoryinfos.AddOrUpdate(infos.ToArray());
+                    db.SaveChanges();
+                }
+                catch (Exception ex)
+                {
 
                 }
-
-                var db = SoftWareWebContext.GetBgAppContext();
-                db.Categoryinfos.AddOrUpdate(infos.ToArray());
-                db.SaveChanges();
-            }
-            catch (Exception ex)
-            {
-
             }
         }
 
