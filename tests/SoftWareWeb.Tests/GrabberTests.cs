@@ -40,9 +40,10 @@ namespace SoftWareWeb.Tests
             var cats = JArray.Parse(Helper.EncrypHelper.Decrypt(night.Get("/AppInfoes/Category")));
             Assert.Contains(cats, c => (string)c["cid"] == "13" && (string)c["cname"] == "yinyue" && (string)c["icon"] == "yinle");
             Assert.Contains(cats, c => (string)c["cid"] == "1302" && (string)c["faid1"] == "13");
-            // recent: new ones in; the seeded 影音播放器, updated long ago, dropped by the TO_DAYS(NOW()) update
+            // recent: new ones and 飞聊, updated in this run, in; the seeded 影音播放器, updated long ago, dropped by the TO_DAYS(NOW()) update
             var recent = Site.Names(JArray.Parse(Helper.EncrypHelper.Decrypt(night.Get("/AppInfoes/RecentUpdate"))));
             Assert.Contains("MusicBox", recent);
+            Assert.Contains("飞聊", recent);
             Assert.DoesNotContain("影音播放器", recent);
 
             Assert.Equal("3.3.0", (string)Site.Sql("SELECT version FROM AppInfo WHERE id=1001", NightDb)[0][0]);

@@ -776,13 +776,13 @@ namespace SoftWareWeb.Handler
                     }
 
 
+                    db.AppInfos.AddOrUpdate(infos.ToArray());
+                    db.SaveChanges();
+
                     if (traffic > 0 & isRecentUpdate)
                     {
                         var nums = db.Database.ExecuteSqlCommand("UPDATE AppInfo SET isRecentUpdate=0 WHERE isRecentUpdate=TRUE AND TO_DAYS(NOW())-TO_DAYS(UpdateTime)>2 AND guid NOT IN ('1900056802','1900061418')");
                     }
-
-                    db.AppInfos.AddOrUpdate(infos.ToArray());
-                    db.SaveChanges();
                 }
                 catch (Exception ex)
                 {
