@@ -6,6 +6,7 @@
 #   scripts/site.sh night   also start a second copy of the site (own App_Data) under faketime at 03:00, where
 #                           the grabber runs (it runs only at hours 0-6); nginx serves it on SITE_NIGHT_PORT
 # Started at hours 0-6, the first copy's clock is set to 12:00 of the day, so that only the night copy grabs.
+# Like IIS, nginx refuses the folders that hold no page content (App_Data, bin, obj, src).
 set -uo pipefail
 cd "$(dirname "$0")/.."
 ROOT=$PWD
@@ -37,6 +38,7 @@ start() {
   build
   mkdir -p "$RUN/tmp" && cd "$RUN"   # servers run from here: mono's crash reports and such stay out of the tree
   local FCGI_PARAMS='fastcgi_param SCRIPT_NAME $uri; fastcgi_param PATH_INFO ""; fastcgi_param SCRIPT_FILENAME $document_root$uri;'
+  local HIDDEN='location ~* ^/(App_Data|bin|obj|src)(/|$) { return 404; }'
   nohup setsid mono "$API_EXE" "${CATALOGUE_PORT:-8091}" "$ROOT/stubs/CatalogueApi/data" >"$RUN/catalogue.log" 2>&1 &
   echo $! >"$RUN/catalogue.pid"
   local clock=()
@@ -52,8 +54,8 @@ http {
   access_log $RUN/nginx-access.log;
   client_body_temp_path $RUN/tmp/body; proxy_temp_path $RUN/tmp/proxy; fastcgi_temp_path $RUN/tmp/fastcgi;
   uwsgi_temp_path $RUN/tmp/uwsgi; scgi_temp_path $RUN/tmp/scgi;
-  server { listen 127.0.0.1:$PORT; root $SITE; location / { include /etc/nginx/fastcgi_params; $FCGI_PARAMS fastcgi_pass 127.0.0.1:$FCGI; } }
-  server { listen 127.0.0.1:$NIGHT_PORT; root $RUN/night; location / { include /etc/nginx/fastcgi_params; $FCGI_PARAMS fastcgi_pass 127.0.0.1:$NIGHT_FCGI; } }
+  server { listen 127.0.0.1:$PORT; root $SITE; $HIDDEN location / { include /etc/nginx/fastcgi_params; $FCGI_PARAMS fastcgi_pass 127.0.0.1:$FCGI; } }
+  server { listen 127.0.0.1:$NIGHT_PORT; root $RUN/night; $HIDDEN location / { include /etc/nginx/fastcgi_params; $FCGI_PARAMS fastcgi_pass 127.0.0.1:$NIGHT_FCGI; } }
 }
 CONF
   nginx -c "$RUN/nginx.conf" -p "$RUN" -e "$RUN/nginx-error.log" || { stop; exit 1; }
@@ -67,6 +69,7 @@ night() {
   [ -f "$RUN/fastcgi-night.pid" ] && kill -- "-$(cat "$RUN/fastcgi-night.pid")" 2>/dev/null && sleep 1
   rm -rf "$dir" && mkdir -p "$dir/App_Data" && cd "$RUN"
   cp -r "$SITE/bin" "$SITE/Views" "$SITE/soft_files" "$SITE/Global.asax" "$SITE/Web.config" "$dir/"
+  sed -i "s#\(key=\"CatalogueApiHost\" value=\"http://127.0.0.1:\)[0-9]*#\1${CATALOGUE_PORT:-8091}#" "$dir/Web.config"
   fcgi fastcgi-night "$dir" "$NIGHT_FCGI" faketime -f "@$(date +%F) 03:00:00"
   wait_port "$NIGHT_FCGI" && warm "$NIGHT_PORT" || exit 1
   echo "SoftWareWeb at 03:00 (grabber on): http://127.0.0.1:$NIGHT_PORT/ (database $dir/App_Data)"

@@ -52,6 +52,13 @@ namespace SoftWareWeb.Tests
             web.Get(path, status);
         }
 
+        [Fact]
+        public void Host_refuses_the_folders_without_page_content()
+        {
+            web.Get("/App_Data/SoftWareWeb.db", HttpStatusCode.NotFound);
+            web.Get("/bin/SoftWareWeb.dll", HttpStatusCode.NotFound);
+        }
+
         [Theory]
         [InlineData("/", "软件下载")]
         [InlineData("/Home/About", "Your application description page.guid=e3b0c44298fc4c149afbf4c8996fb924")]
