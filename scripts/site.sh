@@ -5,7 +5,8 @@
 #   scripts/site.sh stop    stop everything started here, by PID
 #   scripts/site.sh night   also start a second copy of the site (own App_Data) under faketime at 03:00, where
 #                           the grabber runs (it runs only at hours 0-6); nginx serves it on SITE_NIGHT_PORT
-# Started at hours 0-6, the first copy's clock is set to 12:00 of the day, so that only the night copy grabs.
+# SITE_DAY_CLOCK (e.g. 12:00:00, set by scripts/test.sh) runs the first copy with its clock at that hour of the day,
+# so that the tests' rows are not grabbed over when they run at night; only the night copy grabs then.
 # Like IIS, nginx refuses the folders that hold no page content (App_Data, bin, obj, src).
 set -uo pipefail
 cd "$(dirname "$0")/.."
@@ -42,7 +43,7 @@ start() {
   nohup setsid mono "$API_EXE" "${CATALOGUE_PORT:-8091}" "$ROOT/stubs/CatalogueApi/data" >"$RUN/catalogue.log" 2>&1 &
   echo $! >"$RUN/catalogue.pid"
   local clock=()
-  [ "$(date +%-H)" -lt 7 ] && clock=(faketime -f "@$(date +%F) 12:00:00")
+  [ -n "${SITE_DAY_CLOCK:-}" ] && clock=(faketime -f "@$(date +%F) $SITE_DAY_CLOCK")
   fcgi fastcgi "$SITE" "$FCGI" "${clock[@]}"
   cat >"$RUN/nginx.conf" <<CONF
 user root;

@@ -7,7 +7,7 @@ export MONO_IOMAP=all
 dotnet build Ferret.sln -c Release -nologo -v q || { echo "build failed"; exit 1; }
 RUNNER=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 started_site=0
-if [ -x scripts/site.sh ]; then scripts/site.sh start && started_site=1; fi
+if [ -x scripts/site.sh ]; then SITE_DAY_CLOCK=12:00:00 scripts/site.sh start && started_site=1; fi
 passed=0; failed=0; rc=0
 for dll in tests/*/bin/Release/*.Tests.dll; do
   [ -f "$dll" ] || continue
