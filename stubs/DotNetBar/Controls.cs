@@ -31,7 +31,6 @@ namespace DevComponents.DotNetBar
         public void EndInit() { if (--init <= 0) { init = 0; Relayout(); } }
         public void BeginUpdate() => init++;
         public void EndUpdate() => EndInit();
-        public void RecalcLayout() => Relayout();
         public void RecalcSize() => Relayout();
         protected virtual void OnItemsChanged() { foreach (BaseItem i in Items) i.ContainerControl = this; Relayout(); }
         protected override void OnResize(EventArgs e) { base.OnResize(e); Relayout(); }
@@ -80,7 +79,6 @@ namespace DevComponents.DotNetBar
         public Color SingleLineColor { get; set; }
         public bool Stretch { get; set; }
         public bool WrapItemsDock { get; set; }
-        public bool RoundCorners { get; set; }
         public event EventHandler<BarStateChangedEventArgs> BarStateChanged;
     }
 
@@ -392,7 +390,6 @@ namespace DevComponents.DotNetBar
     {
         public Control ExpandableControl { get; set; }
         public bool Expandable { get; set; } = true;
-        public bool Expanded { get => ExpandableControl?.Visible ?? true; set { if (ExpandableControl != null) ExpandableControl.Visible = value; } }
     }
 }
 

@@ -60,7 +60,6 @@ namespace DevComponents.DotNetBar
         public Size Size => view != null ? view.Size : GetView().PreferredSize;
         public int Width { get => Size.Width; set => GetView().Width = value; }
         public int Height { get => Size.Height; set => GetView().Height = value; }
-        public bool Displayed => view != null && view.Visible && view.Parent != null;
         public event EventHandler Click, DoubleClick, MouseEnter, MouseLeave, TextChanged;
         public event MouseEventHandler MouseUp, MouseDown;
 
@@ -152,7 +151,6 @@ namespace DevComponents.DotNetBar
             foreach (BaseItem i in SubItems) AddMenuItem(PopupMenu.Items, i);
             PopupMenu.Show(p);
         }
-        public void Popup(int x, int y) => Popup(new Point(x, y));
         public void ClosePopup() => PopupMenu?.Close();
     }
 

@@ -80,8 +80,7 @@ namespace DevComponents.DotNetBar
     public class ShapeDescriptor { }
     public class RoundRectangleShapeDescriptor : ShapeDescriptor
     {
-        public RoundRectangleShapeDescriptor(int cornerSize) { CornerSize = cornerSize; }
-        public int CornerSize { get; }
+        public RoundRectangleShapeDescriptor(int cornerSize) { }
     }
 
     public delegate void CancelIntValueEventHandler(object sender, CancelIntValueEventArgs e);
