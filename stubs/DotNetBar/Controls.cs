@@ -52,17 +52,22 @@ namespace DevComponents.DotNetBar
             shown = views;
             foreach (var i in items) { var v = i.GetView(); i.ContainerControl = this; if (v.Parent != this) Controls.Add(v); }
             int x = PaddingLeft, y = PaddingTop, right = Width - PaddingRight, line = 0;
-            foreach (var i in items.Where(i => i.Visible && i.ItemAlignment != eItemAlignment.Far))
+            var visible = items.Where(i => i.Visible).ToList();
+            var sizes = visible.ToDictionary(i => i, i => ItemSize(i));
+            // on one line the Stretch items share the width the others leave; a wrapped panel flows its Far items too
+            int stretch = visible.Count(i => i.Stretch), rest = right - x - visible.Sum(i => (i.Stretch ? 0 : sizes[i].Width) + Spacing);
+            foreach (var i in visible.Where(i => Wrap || i.ItemAlignment != eItemAlignment.Far))
             {
-                var s = ItemSize(i);
+                var s = sizes[i];
+                if (!Vertical && !Wrap && i.Stretch) s.Width = Math.Max(0, rest / stretch);
                 if (Vertical) { i.GetView().SetBounds(x, y, i.Stretch || s.Width < 10 ? Math.Max(s.Width, Width - x - PaddingRight) : s.Width, s.Height); y += s.Height + Spacing; continue; }
                 if (Wrap && x + s.Width > right && x > PaddingLeft) { x = PaddingLeft; y += line + Spacing; line = 0; }
                 i.GetView().SetBounds(x, y + Math.Max(0, (Height - PaddingTop - PaddingBottom - s.Height) / 2) * (Wrap ? 0 : 1), s.Width, s.Height);
                 x += s.Width + Spacing; line = Math.Max(line, s.Height);
             }
-            foreach (var i in items.Where(i => i.Visible && i.ItemAlignment == eItemAlignment.Far).Reverse())
+            foreach (var i in visible.Where(i => !Wrap && i.ItemAlignment == eItemAlignment.Far).Reverse())
             {
-                var s = ItemSize(i); right -= s.Width;
+                var s = sizes[i]; right -= s.Width;
                 i.GetView().SetBounds(right, PaddingTop + Math.Max(0, (Height - PaddingTop - PaddingBottom - s.Height) / 2), s.Width, s.Height);
                 right -= Spacing;
             }
@@ -120,7 +125,8 @@ namespace DevComponents.DotNetBar
             var close = new Label { Text = "×", AutoSize = false, Size = new Size(16, 16), Dock = DockStyle.Right, TextAlign = ContentAlignment.MiddleCenter, Cursor = Cursors.Hand };
             close.Click += (s, e) => TabStrip?.CloseTab(this);
             b.Controls.Add(close);
-            b.MouseDown += (s, e) => { if (e.Button == MouseButtons.Left && TabStrip != null) { TabStrip.SelectedTab = this; TabStrip.BeginDrag(this); } };
+            // a left or right press selects the tab (so the tab strip's menu acts on it); a left press may start a drag
+            b.MouseDown += (s, e) => { if ((e.Button == MouseButtons.Left || e.Button == MouseButtons.Right) && TabStrip != null) { TabStrip.SelectedTab = this; if (e.Button == MouseButtons.Left) TabStrip.BeginDrag(this); } };
             b.MouseUp += (s, e) => TabStrip?.EndDrag(b.PointToScreen(e.Location));
             b.Click += (s, e) => RaiseClick();
             return b;
@@ -187,9 +193,8 @@ namespace DevComponents.DotNetBar
             SelectedTabChanging?.Invoke(this, e);
             if (e.Cancel) return;
             selected = tab;
-            // the selected tab's page shows (AutoSelectAttachedControl is about focus)
-            if ((old as SuperTabItem)?.AttachedControl != null) ((SuperTabItem)old).AttachedControl.Visible = false;
-            if ((tab as SuperTabItem)?.AttachedControl != null) ((SuperTabItem)tab).AttachedControl.Visible = true;
+            // the selected tab's page shows alone (AutoSelectAttachedControl is about focus)
+            foreach (var t in Tabs.OfType<SuperTabItem>().Concat(new[] { old as SuperTabItem }).Where(t => t?.AttachedControl != null)) t.AttachedControl.Visible = t == tab;
             Relayout();
             SelectedTabChanged?.Invoke(this, new SuperTabStripSelectedTabChangedEventArgs(old, tab, eEventSource.Code));
         }
@@ -287,8 +292,8 @@ namespace DevComponents.DotNetBar
 
     public class LabelX : Label
     {
-        private string markup;
-        public override string Text { get => markup ?? base.Text; set { markup = value; base.Text = System.Text.RegularExpressions.Regex.Replace(value ?? "", "<[^>]+>", ""); } }
+        // DotNetBar draws the text markup (<b>, <a>, <br/>); the stand-in draws and returns the text without its tags
+        public override string Text { get => base.Text; set => base.Text = System.Text.RegularExpressions.Regex.Replace(System.Text.RegularExpressions.Regex.Replace(value ?? "", "<br ?/?>", "\n"), "<[^>]+>", ""); }
         public ElementStyle BackgroundStyle { get; } = new ElementStyle();
         public bool TextMarkupEnabled { get; set; }
         public string Symbol { get; set; }

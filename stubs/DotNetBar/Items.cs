@@ -53,7 +53,8 @@ namespace DevComponents.DotNetBar
         public object ContainerControl { get; internal set; }
         public SubItemsCollection SubItems { get; private set; }
         public bool IsDisposed { get; private set; }
-        public virtual string Text { get => text; set { text = value ?? ""; if (view != null) view.Text = text; } }
+        public virtual string Text { get => text; set { text = value ?? ""; if (view != null) view.Text = ShownText; } }
+        internal virtual string ShownText => text;
         public bool Visible { get => visible; set { visible = value; if (view != null) view.Visible = value; Host?.Relayout(); } }
         public bool Enabled { get => enabled; set { enabled = value; if (view != null) view.Enabled = value; } }
         public Rectangle Bounds => view != null && view.Parent != null ? view.Bounds : Rectangle.Empty;
@@ -69,7 +70,7 @@ namespace DevComponents.DotNetBar
             if (view == null)
             {
                 view = CreateView();
-                if (!(this is ControlContainerItem)) view.Text = text;
+                if (!(this is ControlContainerItem)) view.Text = ShownText;
                 view.Visible = visible; view.Enabled = enabled;
                 view.MouseEnter += (s, e) => MouseEnter?.Invoke(this, e);
                 view.MouseLeave += (s, e) => MouseLeave?.Invoke(this, e);
@@ -125,7 +126,7 @@ namespace DevComponents.DotNetBar
         private Image image;
         public ImageItem() { }
         public ImageItem(string name, string text) : base(name, text) { }
-        public Image Image { get => image; set { image = value; if (view is ButtonBase b) b.Image = value; } }
+        public Image Image { get => image; set { image = value; if (view is ButtonBase b) { b.Image = value; b.Text = ShownText; } Host?.Relayout(); } }
         public int ImageIndex { get; set; } = -1;
         public Image HoverImage { get; set; }
         public bool EnableImageAnimation { get; set; }
@@ -183,11 +184,15 @@ namespace DevComponents.DotNetBar
         public bool StopPulseOnMouseOver { get; set; }
         public void Pulse() => IsPulsing = true;
         public void StopPulse() => IsPulsing = false;
+        // In the default style a button with an image shows the image alone; ImageAndText shows both.
+        internal override string ShownText => ButtonStyle == eButtonStyle.Default && Image != null ? "" : Text;
+        public override string Text { get => base.Text; set { base.Text = value; Host?.Relayout(); } }
+        // A side of FixedSize that is 0 is sized automatically.
         internal override Size PreferredSize()
         {
-            if (!fixedSize.IsEmpty) return new Size(Math.Max(fixedSize.Width, 1), Math.Max(fixedSize.Height, 1));
-            var v = GetView(); var t = TextRenderer.MeasureText(Text, v.Font);
-            return new Size((Text.Length > 0 ? t.Width + 8 : 0) + (Image != null ? Image.Width + 8 : 0) + (SubItems.Count > 0 ? 8 : 0) + 4, Math.Max(t.Height, Image?.Height ?? 0) + 8);
+            var v = GetView(); var t = TextRenderer.MeasureText(ShownText, v.Font);
+            var s = new Size((ShownText.Length > 0 ? t.Width + 8 : 0) + (Image != null ? Image.Width + 8 : 0) + (SubItems.Count > 0 ? 8 : 0) + 4, Math.Max(t.Height, Image?.Height ?? 0) + 8);
+            return new Size(fixedSize.Width > 0 ? fixedSize.Width : s.Width, fixedSize.Height > 0 ? fixedSize.Height : s.Height);
         }
         protected override Control CreateView()
         {
