@@ -339,6 +339,9 @@ namespace DevComponents.DotNetBar
             if (!e.Cancel) Value = e.NewValue;
             return !e.Cancel;
         }
+        // the item's Click is the user's click on its label (the track, pressed or dragged, changes the value); RaiseClick from
+        // code, as the window makes at start, raises nothing
+        public override void RaiseClick() { }
         private TrackBar Track => (TrackBar)GetView().Controls[0];
         public override string Text { get => base.Text; set { base.Text = value; if (view != null) view.Controls[1].Text = value; } }
         protected override Control CreateView()
@@ -346,8 +349,7 @@ namespace DevComponents.DotNetBar
             var t = new TrackBar { Minimum = min, Maximum = max, Value = value, Dock = DockStyle.Fill, TickStyle = TickStyle.None, AutoSize = false };
             var l = new Label { Text = Text, Dock = DockStyle.Left, Width = LabelWidth > 0 ? LabelWidth : 90, TextAlign = ContentAlignment.MiddleLeft };
             t.Scroll += (s, e) => { var v = t.Value; t.Value = value; ChangeValue(v, eEventSource.Mouse); };
-            t.Click += (s, e) => RaiseClick();
-            l.Click += (s, e) => RaiseClick();
+            l.Click += (s, e) => OnClick(e);
             var p = new Panel { Size = new Size(l.Width + 120, 26) };
             p.Controls.Add(t); p.Controls.Add(l);
             return p;

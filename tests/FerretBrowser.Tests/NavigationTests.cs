@@ -323,7 +323,7 @@ namespace FerretBrowser.Tests
         {
             var other = Open("http://zoom.test/window-other-" + allPages);
             var tab = Open("http://zoom.test/window-" + allPages);
-            App.Ui(() => Slider.RaiseClick());
+            Call(F<Control>(Slider, "view").Controls[1], "OnClick", EventArgs.Empty); // the user's click on its label
             var zoom = Forms.frmPageZoom.instance;
             Assert.True(Ui(() => zoom.Visible));
             App.Ui(() => F<CheckBox>(zoom, "mAllPage").Checked = allPages);
