@@ -27,5 +27,10 @@ c = sqlite3.connect(sys.argv[1])
 c.execute("insert or ignore into GlobalConfig (KeyName, KeyValue) values ('SplashScreenImage', ?)", (sys.argv[2],))
 c.commit()
 EOF
+# The settings files the program ships (Settings/*.json beside it) go to the user's Settings folder
+# when missing; the user's own are kept.
+settings="${XDG_DATA_HOME:-$HOME/.local/share}/FerretBrowser/Settings"
+mkdir -p "$settings"
+for f in "$BIN"/Settings/*.json; do [ -e "$settings/${f##*/}" ] || cp "$f" "$settings/"; done
 if [ -n "${DISPLAY:-}" ]; then run=(); else run=(xvfb-run -a -s "-screen 0 1280x800x24"); fi
 cd "$BIN" && "${run[@]}" mono FerretBrowser.exe "$@"

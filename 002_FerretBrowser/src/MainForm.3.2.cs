@@ -296,6 +296,8 @@ namespace FerretBrowser
                 if (url.Contains(Constants.SettingUrl))
                 {
                     browser.RegisterAsyncJsObject("jsSetting", jsSetting, true);
+                    // 新开的设置页: 桥的回复不再送到先前(可能已关闭)的设置页, 改在其首次调用时取当前网页
+                    jsSetting.SetFrame(null);
                 }
             }
             catch (Exception)

@@ -31,6 +31,9 @@ namespace FerretBrowser.Tests
         static void Start()
         {
             TestDb.Init();
+            // the settings files the program ships, put in the user's Settings folder as the install does
+            foreach (var file in Directory.GetFiles("Settings", "*.json"))
+                File.Copy(file, Path.Combine(Helper.FileHelper.SettingsPath, Path.GetFileName(file)));
             var splash = Path.Combine(Path.GetTempPath(), "ferret-splash.png");
             new Bitmap(4, 4).Save(splash);
             GlobalConfig.WriteKey("SplashScreenImage", splash, true); // no picture from the web

@@ -146,9 +146,7 @@ namespace FerretBrowser.Tests
         public void SettingsPage_WritesConfigAndPrefs_KeepingSettingHelpersChanges()
         {
             var prefs = FileHelper.SettingsPath + "\\Preferences.prefsFetchedCallback.json";
-            File.WriteAllText(prefs, "{\"Common\":{\"DownloadDefaultDirectory\":{\"disabled\":false,\"value\":\"/tmp/dl\"}}," +
-                "\"Snap\":{\"AutoSaveFormat\":{\"disabled\":false,\"value\":0},\"PictureSavePath\":{\"disabled\":false,\"value\":\"\"}}," +
-                "\"webkit\":{\"webprefs\":{\"default_font_size\":{\"disabled\":false,\"value\":16}}}}");
+            SettingHelper.DefaultSavePath = "/tmp/dl"; // in the shipped prefs file
             ClickMenu("Setting");
             WaitSelected(Constants.SettingUrl);
             var page = App.Ui(() => App.Form.CurWebBrowser);
@@ -175,6 +173,7 @@ namespace FerretBrowser.Tests
             Assert.Contains(scripts, x => x.StartsWith("Preferences.prefsFetchedCallback({") && x.Contains("/tmp/pics"));
             Assert.Contains(scripts, x => x.StartsWith("BrowserOptions.updateSearchEngines(") && x.EndsWith(",1,false);"));
             Assert.Contains(scripts, x => x.StartsWith("BrowserOptions.setFontSize(") && x.Contains("18"));
+            send("setDefaultSearchEngine", new object[] { 0 }); // the default engine again
         }
         static string Balloons() => App.Ui(() => string.Join("|", Application.OpenForms.OfType<LxBalloon>().Select(b => b.Text)));
 

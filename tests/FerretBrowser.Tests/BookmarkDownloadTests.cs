@@ -244,9 +244,7 @@ namespace FerretBrowser.Tests
         {
             var dir = Path.Combine(Path.GetTempPath(), "ferret-dl");
             Directory.CreateDirectory(dir);
-            var prefs = FileHelper.SettingsPath + "\\Preferences.prefsFetchedCallback.json";
-            if (!File.Exists(prefs))
-                File.WriteAllText(prefs, "{\"Common\":{\"DownloadDefaultDirectory\":{\"disabled\":false,\"value\":\"\"}}}");
+            Assert.NotNull(Form); // the shipped settings files are in the user's folder once the program has started
             CommonSettings.DefaultSavePath = dir;
             var list = GlobalConfig.RemoteConfig.ChromeDownLoadList;
             GlobalConfig.RemoteConfig.ChromeDownLoadList = new List<string> { ".ferretzip" };

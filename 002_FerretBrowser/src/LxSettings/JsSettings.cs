@@ -8,6 +8,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace FerretBrowser.LxSettings
@@ -248,6 +249,16 @@ namespace FerretBrowser.LxSettings
                 // Stored as text. fetchPrefs reads it back with "0" as the default and places it
                 // unquoted in the reply script, so it has to be numeric.
                 GlobalConfig.WriteKey("DefaultSearchEngineIndex", objs[0].ToString());
+                // 地址栏和搜索框按 SearchEngines.IsDefault 选引擎: 把序号所指的一个(设置页的引擎列表按 ID 排)
+                // 设为默认, 地址栏即刻改用, 搜索框在下次启动时
+                var engines = (entity.SearchEngines)entity.SearchEngines.getInstanceSingle();
+                var all = engines.GetAll().Cast<entity.SearchEnginesEntity>().OrderBy(en => en.ID).ToList();
+                var chosen = all[objs[0].ToString().toInt()];
+                foreach (var en in all)
+                {
+                    engines.Update(en.ID, en == chosen);
+                }
+                GlobalConfig.SearchURL = chosen.netaddr;
             }
             else if (Action == "getSupportedDownloadTools")
             {
