@@ -19,6 +19,9 @@ CREATE TABLE DownloadSetting (ID INTEGER PRIMARY KEY AUTOINCREMENT, DownloadTool
   QuietTask BOOLEAN NOT NULL DEFAULT 0, AutoStartTask BOOLEAN NOT NULL DEFAULT 1, AutoOpenManager BOOLEAN NOT NULL DEFAULT 0);
 CREATE TABLE MainWindow (ID INTEGER PRIMARY KEY AUTOINCREMENT, DefaultWidth INT, DefaultHeight INT, LocationX INT,
   LocationY INT, WindowState INT, IsFirst BOOLEAN, HomePage VARCHAR);
+-- The CSP scores frmChafen (信奥查分) looks up; columns as LxModals' class csp.
+CREATE TABLE csp (ID INTEGER PRIMARY KEY AUTOINCREMENT, ProvinceCode VARCHAR, Name VARCHAR, Code VARCHAR, GroupName VARCHAR,
+  number INTEGER, transfer INTEGER, souvenir INTEGER, work INTEGER, Total INTEGER, Sort INTEGER, Grade INTEGER, Awards INTEGER);
 -- KeyName is unique: GlobalConfig writes with "replace into".
 CREATE TABLE GlobalConfig (KeyName VARCHAR PRIMARY KEY, KeyValue VARCHAR);
 

@@ -14,6 +14,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
+using System.Linq;
 using System.Management;
 using System.Text;
 using System.Threading;
@@ -760,11 +761,19 @@ namespace FerretBrowser
 
         private void AddDownLoadControlIfNotExist(Control panel)
         {
+            // 同皮肤控件: 只有 SplitContainerEx 才加, 放在 Panel1 里盖住网页
+            if (panel is SplitContainerEx split && FindDownLoadControl(panel) == null)
+            {
+                mDownLoadControl = new DownLoadControlEx { Name = Constants.DownLoadControlName, Dock = DockStyle.Fill };
+                split.Panel1.Controls.Add(mDownLoadControl);
+                mDownLoadControl.BringToFront();
+            }
         }
 
         private DownLoadControlEx FindDownLoadControl(Control panel)
         {
-            return (DownLoadControlEx)panel?.Controls[Constants.DownLoadControlName];
+            // 控件在 Panel1 里, 不是 panel 的直接子控件
+            return (DownLoadControlEx)panel?.Controls.Find(Constants.DownLoadControlName, true).FirstOrDefault();
         }
         #endregion
 

@@ -351,14 +351,14 @@ namespace FerretBrowser
         }
 
         /// <summary>
-        /// e.NewChecked is the item that just became checked in the radio group. This path sets the
-        /// style but does not write the settings file.
+        /// e.NewChecked is the item that just became checked in the radio group. Goes through the
+        /// same handler as the skin tab so that a menu choice is saved too.
         /// </summary>
         private void TabStyle_CheckedChanged(object sender, CheckBoxChangeEventArgs e)
         {
             var name = e.NewChecked.Name;
             var style = (eSuperTabStyle)Enum.Parse(typeof(eSuperTabStyle), name);
-            TabPages.TabStyle = style;
+            SkinControl_TabStyleChanged(style);
         }
 
         private void ColorPickerCustomScheme_ExpandChange(object sender, EventArgs e)

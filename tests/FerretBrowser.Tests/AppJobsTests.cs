@@ -84,7 +84,7 @@ namespace FerretBrowser.Tests
 
         /// <summary>
         /// The skin tab's choices are saved to the style file at once and put back by the read the
-        /// window makes at start; the skin menu saves its window style the same way.
+        /// window makes at start; the skin menu saves its window style and tab style the same way.
         /// </summary>
         [Fact]
         public void Skin_ChoicesSavedToStyleFile_AndRestoredAtStart()
@@ -129,6 +129,10 @@ namespace FerretBrowser.Tests
                 var menuItem = App.Ui(() => App.Field<ButtonX>("btnSkin").SubItems.OfType<CheckBoxItem>().Single(i => i.Name == "Office2007Silver"));
                 App.Ui(() => menuItem.RaiseClick());
                 Assert.Equal(eStyle.Office2007Silver, JsonConvert.DeserializeObject<LxStyleManager>(File.ReadAllText(file)).ManagerStyle);
+                var tabStyles = App.Ui(() => App.Field<ButtonX>("btnSkin").SubItems["CustomTabStyle"].SubItems.OfType<CheckBoxItem>().ToList());
+                App.Ui(() => tabStyles.Single(i => i.Name == "Office2010").RaiseClick()); // the saved one first, so that Office2007 is a change
+                App.Ui(() => tabStyles.Single(i => i.Name == "Office2007").RaiseClick());
+                Assert.Equal(eSuperTabStyle.Office2007, JsonConvert.DeserializeObject<LxStyleManager>(File.ReadAllText(file)).TabStyle);
             }
             finally
             {

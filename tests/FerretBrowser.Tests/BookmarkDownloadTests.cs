@@ -315,7 +315,7 @@ namespace FerretBrowser.Tests
 
         /// <summary>
         /// The outside download manager's window messages: 1131 (with its window handle) opens the
-        /// downloads tab, 1126 closes it.
+        /// downloads tab with the manager's control in it, 1126 closes it.
         /// </summary>
         [Fact]
         public void DownloadManagerMessages_OpenAndCloseTheDownloadsTab()
@@ -327,6 +327,7 @@ namespace FerretBrowser.Tests
             TestDb.WaitFor(downloadsTab);
             Assert.Equal((IntPtr)4321, DLCommon.BriteVoHandle);
             Assert.True(downloadsTab());
+            Assert.NotNull(App.Call("FindDownLoadControl", App.Field<SuperTabItem>("downloadTab").AttachedControl)); // the download manager's control
             send(1126, 0);
             Assert.False(downloadsTab());
         }

@@ -14,7 +14,8 @@ using Xunit;
 namespace FerretBrowser.Tests
 {
     /// <summary>
-    /// What a new user meets on a fresh profile: the settings page and files the program ships.
+    /// What a new user meets on a fresh profile: the settings page and files the program ships, the
+    /// main menu's 信奥查分 and About, the address suggestions' Esc.
     /// </summary>
     public class FreshProfileTests
     {
@@ -71,6 +72,64 @@ namespace FerretBrowser.Tests
                 page.RaiseJsObjectCall("jsSetting", "send", "setDefaultSearchEngine", new object[] { 0 }.ToList());
                 App.Call("InitSearchEngines");
             }
+        }
+
+        /// <summary>The 信奥查分 tile's window finds the scores in the database's csp table.</summary>
+        [Fact]
+        public void Chafen_FindsScoresInTheCspTable()
+        {
+            TestDb.Scalar("insert into csp (ProvinceCode, Name, Code, GroupName, number, transfer, souvenir, work, Total, Sort, Grade, Awards) " +
+                "values ('GD', @p0, 'GD-0001', 'J', 100, 90, 80, 70, 340, 1, 8, 1)", false, "查分测试");
+            var chafen = OpenFromMenu<frmChafen>(MainMenuAction.AccountHelper);
+            var list = App.Ui(() =>
+            {
+                chafen.Controls.OfType<TextBox>().Single().Text = "查分";
+                chafen.Controls.OfType<Button>().Single().PerformClick();
+                var items = chafen.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text + " " + i.SubItems[8].Text).ToArray();
+                chafen.Close();
+                return items;
+            });
+            Assert.Equal(new[] { "查分测试 340" }, list);
+        }
+
+        /// <summary>About shows the product version.</summary>
+        [Fact]
+        public void About_ShowsTheProductVersion()
+        {
+            var about = OpenFromMenu<AboutBox>(MainMenuAction.About);
+            var text = App.Ui(() => { var t = about.Controls.OfType<Label>().Single().Text; about.Close(); return t; });
+            Assert.Contains("版本 8.0.9.15", text);
+        }
+
+        /// <summary>Esc in the address bar closes its suggestions, also in full screen, which it leaves too.</summary>
+        [Fact]
+        public void AddressSuggestions_EscClosesThem_InFullScreenToo()
+        {
+            var list = App.Field<AssoAddrEx>("mAssoAddr");
+            var addr = App.Field<LxTextBox>("mAddrBox").TextBox;
+            // a key pressed in the address bar reaches the window first (its hot keys), then the box
+            Action<Keys> key = k => App.Ui(() => typeof(Control).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(addr, new object[] { Message.Create(addr.Handle, 0x100 /* WM_KEYDOWN */, (IntPtr)(int)k, IntPtr.Zero) }));
+            var page = App.Ui(() => Form.AddNewBrowserTab("http://esc.test/"));
+            TestDb.WaitFor(() => App.Ui(() => Form.CurWebBrowser == page && page.IsBrowserInitialized));
+            App.Ui(() => addr.Focus());
+            key(Keys.F11);
+            Assert.True(App.Field<bool>("mIsFullscreenMode"));
+            App.Ui(() => addr.Text = "sogou");
+            Assert.True(App.Ui(() => list.Visible));
+            key(Keys.Escape);
+            Assert.False(App.Ui(() => list.Visible));
+            Assert.False(App.Field<bool>("mIsFullscreenMode"));
+        }
+
+        /// <summary>Runs the main menu's action for a tile that opens a modal window, and returns that window.</summary>
+        static T OpenFromMenu<T>(MainMenuAction action) where T : Form
+        {
+            Form.BeginInvoke(new Action(() => typeof(MainForm).GetMethod("OnMainMenuClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Form, new object[] { action })));
+            T shown = null;
+            TestDb.WaitFor(() => (shown = App.Ui(() => Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible))) != null);
+            Assert.NotNull(shown);
+            return shown;
         }
 
         /// <summary>Answers the next folder dialog the window shows as the user would: the folder, then OK.</summary>

@@ -42,7 +42,8 @@ namespace FerretBrowser.Handlers
                     form.KeyPreview = true;
                     form.KeyDown += (s, e) =>
                     {
-                        if (RunHotKeys(form, e.KeyCode, e.Control, e.Shift, e.Alt))
+                        // Esc 还留给有焦点的控件(如地址栏收起联想列表)
+                        if (RunHotKeys(form, e.KeyCode, e.Control, e.Shift, e.Alt) && e.KeyCode != Keys.Escape)
                             e.Handled = e.SuppressKeyPress = true;
                     };
                 }
