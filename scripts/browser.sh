@@ -14,11 +14,15 @@ if [ ! -f "$BIN/FerretBrowser.exe" ] || [ ! -f "$SYNC/SyncServer.exe" ] ||
   dotnet build stubs/SyncServer/SyncServer.csproj -c Release -nologo -v q
   dotnet build 002_FerretBrowser/FerretBrowser.csproj -c Release -nologo -v q
 fi
-log=$(mktemp)
-(cd "$SYNC" && exec mono SyncServer.exe "$PORT") >"$log" 2>&1 &
-sync_pid=$!
-trap 'kill $sync_pid 2>/dev/null; rm -f "$log"' EXIT
-for _ in $(seq 100); do grep -q "SyncServer on" "$log" && break; kill -0 $sync_pid 2>/dev/null || { cat "$log"; exit 1; }; sleep 0.2; done
+# One stand-in serves every start: a second start (e.g. with a URL while the browser runs) uses the
+# one that already answers on the port.
+if ! (exec 3<>"/dev/tcp/127.0.0.1/$PORT") 2>/dev/null; then
+  log=$(mktemp)
+  (cd "$SYNC" && exec mono SyncServer.exe "$PORT") >"$log" 2>&1 &
+  sync_pid=$!
+  trap 'kill $sync_pid 2>/dev/null; rm -f "$log"' EXIT
+  for _ in $(seq 100); do grep -q "SyncServer on" "$log" && break; kill -0 $sync_pid 2>/dev/null || { cat "$log"; exit 1; }; sleep 0.2; done
+fi
 # The splash takes its picture from the SplashScreenImage setting; without one it fetches a picture
 # from the web. Point it at the local placeholder unless the user has set one.
 python3 - "${XDG_DATA_HOME:-$HOME/.local/share}/FerretBrowser/Data/ferretdb_mini.fb" "$PWD/002_FerretBrowser/src/Properties/blank.ico" <<'EOF'

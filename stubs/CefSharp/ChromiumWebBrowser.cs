@@ -38,8 +38,16 @@ namespace CefSharp
         public void StopLoad() => IsLoading = false;
         public void SetZoomLevel(double zoomLevel) { Zoom = zoomLevel; Control?.Invalidate(); }
         public Task<double> GetZoomLevelAsync() => Task.FromResult(Zoom);
+        // counts the text in the page source the stand-in holds; the first match is the active one
         public void Find(int identifier, string searchText, bool forward, bool matchCase, bool findNext)
-            => Control?.FindHandler?.OnFindResult(Control, this, identifier, 0, Rectangle.Empty, 0, true);
+        {
+            var source = MainFrame.GetSourceAsync().Result;
+            var how = matchCase ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase;
+            int count = 0;
+            for (int i = source.IndexOf(searchText, how); searchText.Length > 0 && i >= 0; i = source.IndexOf(searchText, i + searchText.Length, how))
+                count++;
+            Control?.FindHandler?.OnFindResult(Control, this, identifier, count, Rectangle.Empty, count > 0 ? 1 : 0, true);
+        }
         public void StopFinding(bool clearSelection) { }
         public bool DevToolsShown { get; private set; }
         public void ShowDevTools() => DevToolsShown = true;

@@ -3,7 +3,8 @@
 // http://127.0.0.1:PORT/ and keeps what it receives in memory. At start it points the current
 // user's browser at itself: RemoteConfig (key PCActiveConfig of the mini database) gets
 // DataApiUrl http://127.0.0.1:PORT and ApiOnline, and its pages (home, cannot-connect, login, office,
-// feeds, help) where unset. It also serves the site sort numbers (UpGradeDataBase/Json/SortNo.json).
+// feeds, help) where unset, at http://localhost:PORT (it serves no pages). It also serves the site
+// sort numbers (UpGradeDataBase/Json/SortNo.json).
 // Usage: mono SyncServer.exe [PORT]   (PORT defaults to 8700)
 using FerretBrowser;
 using FerretBrowser.Common;
@@ -42,13 +43,16 @@ namespace SyncServer
             var config = GlobalConfig.RemoteConfig;
             config.DataApiUrl = url;
             config.ApiOnline = true;
-            config.HomePage = config.HomePage ?? url + "/home";
-            config.HomePage2 = config.HomePage2 ?? url + "/home";
-            config.CannotConnectURL = config.CannotConnectURL ?? url + "/cannotconnect";
-            config.UserLoginUrl = config.UserLoginUrl ?? url + "/account/login";
-            config.OfficeUrl = config.OfficeUrl ?? url + "/office";
-            config.OfficeCorp = config.OfficeCorp ?? url + "/feeds";
-            config.OfficeHelp = config.OfficeHelp ?? url + "/help";
+            // the pages come from another host than the API, as real pages do: the window skips
+            // every address that contains DataApiUrl (MainForm Browser_URLChanged)
+            var pages = "http://localhost:" + port;
+            config.HomePage = config.HomePage ?? pages + "/home";
+            config.HomePage2 = config.HomePage2 ?? pages + "/home";
+            config.CannotConnectURL = config.CannotConnectURL ?? pages + "/cannotconnect";
+            config.UserLoginUrl = config.UserLoginUrl ?? pages + "/account/login";
+            config.OfficeUrl = config.OfficeUrl ?? pages + "/office";
+            config.OfficeCorp = config.OfficeCorp ?? pages + "/feeds";
+            config.OfficeHelp = config.OfficeHelp ?? pages + "/help";
             GlobalConfig.WriteKey("PCActiveConfig", AesUtils.Encrypt(JsonHelper.ObjToJsonString(config)), true);
             new Thread(() => { while (true) { var ctx = listener.GetContext(); ThreadPool.QueueUserWorkItem(_ => Handle(ctx)); } }) { IsBackground = true }.Start();
             return url;

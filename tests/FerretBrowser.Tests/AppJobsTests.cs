@@ -62,7 +62,7 @@ namespace FerretBrowser.Tests
         [InlineData("panelLogin", "/account/login")]
         public void MainMenu_EachItemOpensItsPage(string item, string url)
         {
-            url = url.StartsWith("/") ? TestDb.Url + url : url;
+            url = url.StartsWith("/") ? TestDb.Url.Replace("127.0.0.1", "localhost") + url : url; // the stand-in's pages
             var menu = ClickMenu(item);
             WaitSelected(url);
             Assert.True(App.Ui(() => Tab(url).IsSelected));

@@ -15,7 +15,7 @@ namespace FerretBrowser.Tests
 {
     /// <summary>
     /// What a new user meets on a fresh profile: the settings page and files the program ships, the
-    /// main menu's 信奥查分 and About, the address suggestions' Esc.
+    /// main menu's 信奥查分 and About, the address suggestions' Esc, a navigation from the home tab.
     /// </summary>
     public class FreshProfileTests
     {
@@ -120,6 +120,19 @@ namespace FerretBrowser.Tests
             key(Keys.Escape);
             Assert.False(App.Ui(() => list.Visible));
             Assert.False(App.Field<bool>("mIsFullscreenMode"));
+        }
+
+        /// <summary>A page the home tab goes on to (here the stand-in's help page) becomes the tab's address.</summary>
+        [Fact]
+        public void HomeTab_NavigationShowsTheNewAddress()
+        {
+            var home = App.Field<LxSuperTabItem>("homeTab");
+            var tab = (SharpTab)home.Tag;
+            App.Ui(() => App.Field<SuperTabStrip>("TabPages").SelectedTab = home);
+            var help = GlobalConfig.RemoteConfig.OfficeHelp;
+            App.Ui(() => tab.webBrowser.Load(help));
+            Assert.Equal(help, tab.CurURL);
+            Assert.Equal(help, App.Ui(() => App.Field<LxTextBox>("mAddrBox").TextBox.Text));
         }
 
         /// <summary>Runs the main menu's action for a tile that opens a modal window, and returns that window.</summary>

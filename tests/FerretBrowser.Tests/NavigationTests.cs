@@ -344,9 +344,9 @@ namespace FerretBrowser.Tests
             Key(Keys.Control | Keys.F);
             var bar = Ui(() => tab.webBrowser.FindSearchControl());
             Assert.True(Ui(() => bar.Visible));
-            App.Ui(() => F<TextBox>(bar, "textSearch").Text = "word");
-            TestDb.WaitFor(() => Ui(() => F<Label>(bar, "lblResult").Text) == "无结果");
-            Assert.Equal("无结果", Ui(() => F<Label>(bar, "lblResult").Text));
+            App.Ui(() => F<TextBox>(bar, "textSearch").Text = "find"); // in the page (its title is its address)
+            TestDb.WaitFor(() => Ui(() => F<Label>(bar, "lblResult").Text) == "1/1");
+            Assert.Equal("1/1", Ui(() => F<Label>(bar, "lblResult").Text));
             Key(Keys.Escape);
             Assert.False(Ui(() => bar.Visible));
             Key(Keys.F3);
