@@ -62,7 +62,7 @@ namespace FerretBrowser.Tests
         [InlineData("panelLogin", "/account/login")]
         public void MainMenu_EachItemOpensItsPage(string item, string url)
         {
-            url = url.StartsWith("/") ? TestDb.Url + url : url;
+            url = url.StartsWith("/") ? TestDb.Url.Replace("127.0.0.1", "localhost") + url : url; // the stand-in's pages
             var menu = ClickMenu(item);
             WaitSelected(url);
             Assert.True(App.Ui(() => Tab(url).IsSelected));
@@ -84,7 +84,7 @@ namespace FerretBrowser.Tests
 
         /// <summary>
         /// The skin tab's choices are saved to the style file at once and put back by the read the
-        /// window makes at start; the skin menu saves its window style the same way.
+        /// window makes at start; the skin menu saves its window style and tab style the same way.
         /// </summary>
         [Fact]
         public void Skin_ChoicesSavedToStyleFile_AndRestoredAtStart()
@@ -129,6 +129,10 @@ namespace FerretBrowser.Tests
                 var menuItem = App.Ui(() => App.Field<ButtonX>("btnSkin").SubItems.OfType<CheckBoxItem>().Single(i => i.Name == "Office2007Silver"));
                 App.Ui(() => menuItem.RaiseClick());
                 Assert.Equal(eStyle.Office2007Silver, JsonConvert.DeserializeObject<LxStyleManager>(File.ReadAllText(file)).ManagerStyle);
+                var tabStyles = App.Ui(() => App.Field<ButtonX>("btnSkin").SubItems["CustomTabStyle"].SubItems.OfType<CheckBoxItem>().ToList());
+                App.Ui(() => tabStyles.Single(i => i.Name == "Office2010").RaiseClick()); // the saved one first, so that Office2007 is a change
+                App.Ui(() => tabStyles.Single(i => i.Name == "Office2007").RaiseClick());
+                Assert.Equal(eSuperTabStyle.Office2007, JsonConvert.DeserializeObject<LxStyleManager>(File.ReadAllText(file)).TabStyle);
             }
             finally
             {
@@ -146,9 +150,7 @@ namespace FerretBrowser.Tests
         public void SettingsPage_WritesConfigAndPrefs_KeepingSettingHelpersChanges()
         {
             var prefs = FileHelper.SettingsPath + "\\Preferences.prefsFetchedCallback.json";
-            File.WriteAllText(prefs, "{\"Common\":{\"DownloadDefaultDirectory\":{\"disabled\":false,\"value\":\"/tmp/dl\"}}," +
-                "\"Snap\":{\"AutoSaveFormat\":{\"disabled\":false,\"value\":0},\"PictureSavePath\":{\"disabled\":false,\"value\":\"\"}}," +
-                "\"webkit\":{\"webprefs\":{\"default_font_size\":{\"disabled\":false,\"value\":16}}}}");
+            SettingHelper.DefaultSavePath = "/tmp/dl"; // in the shipped prefs file
             ClickMenu("Setting");
             WaitSelected(Constants.SettingUrl);
             var page = App.Ui(() => App.Form.CurWebBrowser);
@@ -175,6 +177,7 @@ namespace FerretBrowser.Tests
             Assert.Contains(scripts, x => x.StartsWith("Preferences.prefsFetchedCallback({") && x.Contains("/tmp/pics"));
             Assert.Contains(scripts, x => x.StartsWith("BrowserOptions.updateSearchEngines(") && x.EndsWith(",1,false);"));
             Assert.Contains(scripts, x => x.StartsWith("BrowserOptions.setFontSize(") && x.Contains("18"));
+            send("setDefaultSearchEngine", new object[] { 0 }); // the default engine again
         }
         static string Balloons() => App.Ui(() => string.Join("|", Application.OpenForms.OfType<LxBalloon>().Select(b => b.Text)));
 

@@ -246,9 +246,7 @@ namespace FerretBrowser.Tests
         {
             var dir = Path.Combine(Path.GetTempPath(), "ferret-dl");
             Directory.CreateDirectory(dir);
-            var prefs = FileHelper.SettingsPath + "\\Preferences.prefsFetchedCallback.json";
-            if (!File.Exists(prefs))
-                File.WriteAllText(prefs, "{\"Common\":{\"DownloadDefaultDirectory\":{\"disabled\":false,\"value\":\"\"}}}");
+            Assert.NotNull(Form); // the shipped settings files are in the user's folder once the program has started
             CommonSettings.DefaultSavePath = dir;
             var list = GlobalConfig.RemoteConfig.ChromeDownLoadList;
             GlobalConfig.RemoteConfig.ChromeDownLoadList = new List<string> { ".ferretzip" };
@@ -308,7 +306,7 @@ namespace FerretBrowser.Tests
 
         /// <summary>
         /// The outside download manager's window messages: 1131 (with its window handle) opens the
-        /// downloads tab, 1126 closes it.
+        /// downloads tab with the manager's control in it, 1126 closes it.
         /// </summary>
         [Fact]
         public void DownloadManagerMessages_OpenAndCloseTheDownloadsTab()
@@ -320,6 +318,7 @@ namespace FerretBrowser.Tests
             TestDb.WaitFor(downloadsTab);
             Assert.Equal((IntPtr)4321, DLCommon.BriteVoHandle);
             Assert.True(downloadsTab());
+            Assert.NotNull(App.Call("FindDownLoadControl", App.Field<SuperTabItem>("downloadTab").AttachedControl)); // the download manager's control
             send(1126, 0);
             Assert.False(downloadsTab());
         }
