@@ -42,6 +42,7 @@ namespace DevComponents.DotNetBar
             return new Size(w, h + PaddingTop + PaddingBottom);
         }
         protected virtual Size ItemSize(BaseItem i) => i.PreferredSize();
+        const int MinStretch = 100;
         internal virtual void Relayout()
         {
             if (init > 0 || IsDisposed) return;
@@ -56,6 +57,10 @@ namespace DevComponents.DotNetBar
             var sizes = visible.ToDictionary(i => i, i => ItemSize(i));
             // on one line the Stretch items share the width the others leave; a wrapped panel flows its Far items too
             int stretch = visible.Count(i => i.Stretch), rest = right - x - visible.Sum(i => (i.Stretch ? 0 : sizes[i].Width) + Spacing);
+            // as in DotNetBar, the last items that leave a Stretch item under MinStretch go out of the bar (its overflow)
+            foreach (var i in visible) i.GetView().Visible = true;
+            for (var k = visible.Count - 1; !Vertical && !Wrap && stretch > 0 && rest / stretch < MinStretch && k >= 0; k--)
+                if (!visible[k].Stretch && visible[k].ItemAlignment != eItemAlignment.Far) { rest += sizes[visible[k]].Width + Spacing; visible[k].GetView().Visible = false; visible.RemoveAt(k); }
             foreach (var i in visible.Where(i => Wrap || i.ItemAlignment != eItemAlignment.Far))
             {
                 var s = sizes[i];
