@@ -150,14 +150,15 @@ namespace FerretBrowser.Tests
         public void SettingsPage_WritesConfigAndPrefs_KeepingSettingHelpersChanges()
         {
             var prefs = FileHelper.SettingsPath + "\\Preferences.prefsFetchedCallback.json";
-            SettingHelper.DefaultSavePath = "/tmp/dl"; // in the shipped prefs file
+            string dl = Path.Combine(Path.GetTempPath(), "dl"), pics = Path.Combine(Path.GetTempPath(), "pics");
+            SettingHelper.DefaultSavePath = dl; // in the shipped prefs file
             ClickMenu("Setting");
             WaitSelected(Constants.SettingUrl);
             var page = App.Ui(() => App.Form.CurWebBrowser);
             Action<string, object[]> send = (action, args) => page.RaiseJsObjectCall("jsSetting", "send", action, args.ToList());
 
             send("setIntegerPref", new object[] { "Snap.AutoSaveFormat", 2 });
-            SettingHelper.PictureSavePath = "/tmp/pics";
+            SettingHelper.PictureSavePath = pics;
             send("setIntegerPref", new object[] { "webkit.webprefs.default_fixed_font_size", 20 });
             send("setDefaultSearchEngine", new object[] { 1 });
             send("defaultFontSizeAction", new object[] { 18 });
@@ -165,16 +166,16 @@ namespace FerretBrowser.Tests
 
             var json = JObject.Parse(File.ReadAllText(prefs));
             Assert.Equal(2, (int)json.SelectToken("Snap.AutoSaveFormat.value"));
-            Assert.Equal("/tmp/pics", (string)json.SelectToken("Snap.PictureSavePath.value"));
+            Assert.Equal(pics, (string)json.SelectToken("Snap.PictureSavePath.value"));
             Assert.Equal(20, (int)json.SelectToken("webkit.webprefs.default_font_size.value"));
-            Assert.Equal("/tmp/dl", SettingHelper.DefaultSavePath);
+            Assert.Equal(dl, SettingHelper.DefaultSavePath);
             Assert.Equal("2", GlobalConfig.ReadKey("Snap.AutoSaveFormat"));
             Assert.Equal("1", GlobalConfig.ReadKey("DefaultSearchEngineIndex"));
             Assert.False(GlobalConfig.AutoCacheForm);
 
             send("fetchPrefs", new object[] { "Preferences.prefsFetchedCallback" });
             var scripts = App.Ui(() => page.ExecutedScripts.ToArray());
-            Assert.Contains(scripts, x => x.StartsWith("Preferences.prefsFetchedCallback({") && x.Contains("/tmp/pics"));
+            Assert.Contains(scripts, x => x.StartsWith("Preferences.prefsFetchedCallback({") && x.Contains(pics));
             Assert.Contains(scripts, x => x.StartsWith("BrowserOptions.updateSearchEngines(") && x.EndsWith(",1,false);"));
             Assert.Contains(scripts, x => x.StartsWith("BrowserOptions.setFontSize(") && x.Contains("18"));
             send("setDefaultSearchEngine", new object[] { 0 }); // the default engine again

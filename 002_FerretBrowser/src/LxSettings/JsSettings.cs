@@ -291,7 +291,7 @@ namespace FerretBrowser.LxSettings
                     callbackName = "BrowserOptions.setFontSize";
                     Default_font_size default_font_size = new Default_font_size();
                     default_font_size.value = GlobalConfig.ReadKey("defaultFontSizeAction", "16").toInt();
-                    mFrame?.EvaluateScriptAsync($"{callbackName}({JsonTableHelper.ToJSON(default_font_size)});");
+                    mFrame?.EvaluateScriptAsync($"{callbackName}({default_font_size.ToJson()});");
                     
                     callbackName = "BrowserOptions.setupPageZoomSelector";
                     json = Helper.FileHelper.FileToString(Helper.FileHelper.SettingsPath + "\\" + callbackName + ".json");

@@ -81,7 +81,10 @@ namespace FerretBrowser
             textBox.Leave += (s, e) => BeginInvoke(new Action(() => { if (!ContainsFocus) HideList(); }));
         }
 
-        private List<LxButtonItem> Items => mPanel.Items.OfType<LxButtonItem>().ToList();
+        private List<LxButtonItem> Items
+        {
+            get { return mPanel.Items.OfType<LxButtonItem>().ToList(); }
+        }
 
         private void ShowList(string input)
         {
@@ -143,7 +146,18 @@ namespace FerretBrowser
             }
             if (e.KeyCode != Keys.Down && e.KeyCode != Keys.Up) return;
             if (mSelected >= 0) items[mSelected].SetSelected(false);
-            mSelected = (mSelected + (e.KeyCode == Keys.Down ? 1 : items.Count - 1 + (mSelected < 0 ? 1 : 0))) % items.Count;
+            if (e.KeyCode == Keys.Down)
+            {
+                mSelected = (mSelected + 1) % items.Count;
+            }
+            else if (mSelected < 0)
+            {
+                mSelected = items.Count - 1;
+            }
+            else
+            {
+                mSelected = (mSelected + items.Count - 1) % items.Count;
+            }
             items[mSelected].SetSelected(true);
             mSettingText = true;
             mTextBox.Text = items[mSelected].url;

@@ -15,5 +15,9 @@ namespace Helper
         {
             return JsonConvert.SerializeObject(obj);
         }
+        public static string ToJson(this object obj)
+        {
+            return obj.ObjToJsonString();
+        }
     }
 }

@@ -45,8 +45,17 @@ namespace FerretBrowser.Controls
         }
 
         // OnAfterCreated 绑定的浏览器; 弹出窗口的控件取它自己绑定的那个
-        private IBrowser Browser => browser != null && !browser.IsDisposed ? browser
-            : (webBrowser as ChromiumWebBrowserPopup)?.GetBrowserEx() ?? webBrowser?.GetBrowserEx();
+        private IBrowser Browser
+        {
+            get
+            {
+                if (browser != null && !browser.IsDisposed)
+                {
+                    return browser;
+                }
+                return (webBrowser as ChromiumWebBrowserPopup)?.GetBrowserEx() ?? webBrowser?.GetBrowserEx();
+            }
+        }
 
         public bool HasDevTools()
         {
