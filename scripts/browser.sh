@@ -10,7 +10,7 @@ PORT=${SYNC_PORT:-8700}
 BIN=002_FerretBrowser/bin/Release
 SYNC=stubs/SyncServer/bin/Release
 if [ ! -f "$BIN/FerretBrowser.exe" ] || [ ! -f "$SYNC/SyncServer.exe" ] ||
-   [ -n "$(find 001_FerretHttpLib 002_FerretBrowser/src 002_FerretBrowser/data 003_HelperAlvoLin stubs -newer "$BIN/FerretBrowser.exe" -type f \( -name '*.cs' -o -name '*.resx' -o -name '*.sql' \) -print -quit)" ]; then
+   [ -n "$(find 001_FerretHttpLib 002_FerretBrowser/src 002_FerretBrowser/data 003_HelperAlvoLin stubs -path '*/obj' -prune -o -newer "$BIN/FerretBrowser.exe" -type f \( -name '*.cs' -o -name '*.resx' -o -name '*.sql' \) -print -quit)" ]; then
   dotnet build stubs/SyncServer/SyncServer.csproj -c Release -nologo -v q
   dotnet build 002_FerretBrowser/FerretBrowser.csproj -c Release -nologo -v q
 fi

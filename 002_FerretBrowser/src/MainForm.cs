@@ -436,7 +436,7 @@ namespace FerretBrowser
             // untouched.
             if (panel is SplitContainerEx split)
             {
-                var control = (SkinControl)panel.Controls["SkinControl"];
+                var control = (SkinControl)split.Panel1.Controls["SkinControl"];
                 if (control == null)
                 {
                     // The control starts from the current in-memory style. Its Name is the same

@@ -1,13 +1,16 @@
 // Stands in for CefSharp.WinForms.ChromiumWebBrowser (Chromium, not served): a plain WinForms control that keeps the
 // address, back/forward list, zoom level and bound JS objects, raises a load's events through the handlers the browser
-// sets on it, and paints only the address. What only a real engine starts (popup, download, context menu, a response, a loaded resource, a page calling
+// sets on it, keeps the body that loading the address returns (the page source), and paints only the address (a
+// view-source: page also its text). What only a real engine starts (popup, download, context menu, a response, a loaded resource, a page calling
 // a bound object) happens through the Raise... methods below.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 
@@ -38,15 +41,19 @@ namespace CefSharp
         public void StopLoad() => IsLoading = false;
         public void SetZoomLevel(double zoomLevel) { Zoom = zoomLevel; Control?.Invalidate(); }
         public Task<double> GetZoomLevelAsync() => Task.FromResult(Zoom);
-        // counts the text in the page source the stand-in holds; the first match is the active one
+        // counts the text in the page's text (its source without head, scripts, styles and tags) once it is loaded, and
+        // reports it as the engine does (off the UI thread); the first match is the active one
         public void Find(int identifier, string searchText, bool forward, bool matchCase, bool findNext)
         {
-            var source = MainFrame.GetSourceAsync().Result;
-            var how = matchCase ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase;
-            int count = 0;
-            for (int i = source.IndexOf(searchText, how); searchText.Length > 0 && i >= 0; i = source.IndexOf(searchText, i + searchText.Length, how))
-                count++;
-            Control?.FindHandler?.OnFindResult(Control, this, identifier, count, Rectangle.Empty, count > 0 ? 1 : 0, true);
+            MainFrame.GetSourceAsync().ContinueWith(t =>
+            {
+                var text = WebUtility.HtmlDecode(Regex.Replace(t.Result, "<(head|script|style)\\b.*?</\\1>|<[^>]*>", " ", RegexOptions.Singleline | RegexOptions.IgnoreCase));
+                var how = matchCase ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase;
+                int count = 0;
+                for (int i = text.IndexOf(searchText, how); searchText.Length > 0 && i >= 0; i = text.IndexOf(searchText, i + searchText.Length, how))
+                    count++;
+                Control?.FindHandler?.OnFindResult(Control, this, identifier, count, Rectangle.Empty, count > 0 ? 1 : 0, true);
+            });
         }
         public void StopFinding(bool clearSelection) { }
         public void ShowDevTools() { }
@@ -69,6 +76,7 @@ namespace CefSharp
     {
         private static long lastId;
         internal readonly List<string> Scripts = new List<string>();
+        internal Task<string> Source = Task.FromResult("");
         public CefFrame(CefBrowser browser, string url) { Browser = browser; Url = url; Identifier = ++lastId; }
         public long Identifier { get; }
         public bool IsMain => true;
@@ -81,7 +89,43 @@ namespace CefSharp
             ExecuteJavaScriptAsync(script);
             return Task.FromResult(new JavascriptResponse { Success = true });
         }
-        public Task<string> GetSourceAsync() => Task.FromResult("<html><head><title>" + Url + "</title></head><body></body></html>");
+        public Task<string> GetSourceAsync() => Source;
+
+        // What loading the address returns: the body of a GET for http(s) (an error page's too; the response's cookies go
+        // to the cookie store), the file for file:, a registered scheme handler's answer; view-source: loads the address it names.
+        internal string Fetch(string url)
+        {
+            if (url.StartsWith("view-source:")) url = url.Substring("view-source:".Length);
+            try
+            {
+                var uri = new Uri(url);
+                if (uri.IsFile) return File.ReadAllText(uri.LocalPath);
+                if (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps)
+                {
+                    var request = (HttpWebRequest)WebRequest.Create(uri);
+                    request.CookieContainer = Cef.CookieStore;
+                    WebResponse response;
+                    try { response = request.GetResponse(); }
+                    catch (WebException e) when (e.Response != null) { response = e.Response; }
+                    using (response)
+                    {
+                        var body = new MemoryStream();
+                        response.GetResponseStream().CopyTo(body);
+                        // what the engine does not show (an attachment, a type other than text, images, scripts) is downloaded
+                        if ((response.Headers["Content-Disposition"] ?? "").StartsWith("attachment") || !Regex.IsMatch(response.ContentType ?? "", "^(text/|image/|$)|json|javascript|xml"))
+                        {
+                            ((CefBrowser)Browser).Control?.RaiseDownload(url, null, body.ToArray(), response.ContentType);
+                            return "";
+                        }
+                        return System.Text.Encoding.UTF8.GetString(body.ToArray());
+                    }
+                }
+                var handler = Cef.RaiseSchemeRequest(url, Browser, this) as ResourceHandler;
+                if (handler?.Stream != null) using (handler) return new StreamReader(handler.Stream).ReadToEnd();
+            }
+            catch (Exception) { }
+            return "";
+        }
         public void Dispose() { }
     }
 
@@ -189,6 +233,8 @@ namespace CefSharp.WinForms
             var frame = (CefFrame)b.MainFrame;
             Address = url; frame.Url = url;
             lock (frame.Scripts) frame.Scripts.Clear();
+            frame.Source = Task.Run(() => frame.Fetch(url));
+            if (url.StartsWith("view-source:")) frame.Source.ContinueWith(t => BeginInvoke(new Action(Invalidate)));
             b.IsLoading = true;
             var loading = new LoadingStateChangedEventArgs(b, b.CanGoBack, b.CanGoForward, true);
             LoadingStateChanged?.Invoke(this, loading);
@@ -203,6 +249,9 @@ namespace CefSharp.WinForms
             var title = new TitleChangedEventArgs(url);
             TitleChanged?.Invoke(this, title);
             DisplayHandler?.OnTitleChanged(this, title);
+            // a page that names no icon has it at /favicon.ico of its origin
+            if (Uri.TryCreate(url, UriKind.Absolute, out var page) && page.Scheme.StartsWith(Uri.UriSchemeHttp))
+                DisplayHandler?.OnFaviconUrlChange(this, b, new List<string> { page.GetLeftPart(UriPartial.Authority) + "/favicon.ico" });
             var end = new FrameLoadEndEventArgs(b, frame, 200);
             LoadHandler?.OnFrameLoadEnd(this, end);
             FrameLoadEnd?.Invoke(this, end);
@@ -343,6 +392,8 @@ namespace CefSharp.WinForms
         {
             base.OnPaint(e);
             TextRenderer.DrawText(e.Graphics, Address ?? "", Font, new Point(8, 8), Color.Gray);
+            var source = browser?.MainFrame is CefFrame f && Address.StartsWith("view-source:") && f.Source.IsCompleted ? f.Source.Result : "";
+            TextRenderer.DrawText(e.Graphics, source, Font, new Rectangle(8, 28, Width - 16, Height - 36), ForeColor, TextFormatFlags.WordBreak);
         }
 
         protected override void Dispose(bool disposing)

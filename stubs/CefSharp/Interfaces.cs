@@ -257,9 +257,6 @@ namespace CefSharp
     {
         public string Name { get; set; }
         public string Value { get; set; }
-        public string Domain { get; set; }
-        public string Path { get; set; } = "/";
-        public bool HttpOnly { get; set; }
     }
 
     public class DownloadItem

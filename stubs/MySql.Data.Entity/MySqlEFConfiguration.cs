@@ -62,14 +62,14 @@ namespace MySql.Data.Entity
         }
     }
 
-    /// <summary>CHARINDEX(part, text): 1-based place of part in text, 0 if absent; characters, not bytes.</summary>
+    /// <summary>CHARINDEX(part, text): 1-based place of part in text, 0 if absent; characters, not bytes, without case (as MySQL's _ci collations).</summary>
     [SQLiteFunction(Name = "CHARINDEX", Arguments = 2, FuncType = FunctionType.Scalar)]
     public class CharIndex : SQLiteFunction
     {
         public override object Invoke(object[] args)
         {
             if (args[0] == null || args[0] is DBNull || args[1] == null || args[1] is DBNull) return null;
-            return (long)Convert.ToString(args[1], CultureInfo.InvariantCulture).IndexOf(Convert.ToString(args[0], CultureInfo.InvariantCulture), StringComparison.Ordinal) + 1;
+            return (long)Convert.ToString(args[1], CultureInfo.InvariantCulture).IndexOf(Convert.ToString(args[0], CultureInfo.InvariantCulture), StringComparison.OrdinalIgnoreCase) + 1;
         }
     }
 }

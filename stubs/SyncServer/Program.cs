@@ -3,7 +3,8 @@
 // http://127.0.0.1:PORT/ and keeps what it receives in memory. At start it points the current
 // user's browser at itself: RemoteConfig (key PCActiveConfig of the mini database) gets
 // DataApiUrl http://127.0.0.1:PORT and ApiOnline, and its pages (home, cannot-connect, login, office,
-// feeds, help) where unset, at http://localhost:PORT (it serves no pages). It also serves the site
+// feeds, help) where unset, at http://localhost:PORT (it serves no pages), and the file types the
+// browser downloads itself where unset. It also serves the site
 // sort numbers (UpGradeDataBase/Json/SortNo.json).
 // Usage: mono SyncServer.exe [PORT]   (PORT defaults to 8700)
 using FerretBrowser;
@@ -53,6 +54,8 @@ namespace SyncServer
             config.OfficeUrl = config.OfficeUrl ?? pages + "/office";
             config.OfficeCorp = config.OfficeCorp ?? pages + "/feeds";
             config.OfficeHelp = config.OfficeHelp ?? pages + "/help";
+            // the file types the browser saves itself (the others go to the outside download manager)
+            config.ChromeDownLoadList = config.ChromeDownLoadList ?? new List<string> { ".zip", ".rar", ".7z", ".exe", ".msi", ".pdf" };
             GlobalConfig.WriteKey("PCActiveConfig", AesUtils.Encrypt(JsonHelper.ObjToJsonString(config)), true);
             new Thread(() => { while (true) { var ctx = listener.GetContext(); ThreadPool.QueueUserWorkItem(_ => Handle(ctx)); } }) { IsBackground = true }.Start();
             return url;

@@ -248,31 +248,25 @@ namespace FerretBrowser.Tests
             Directory.CreateDirectory(dir);
             Assert.NotNull(Form); // the shipped settings files are in the user's folder once the program has started
             CommonSettings.DefaultSavePath = dir;
-            var list = GlobalConfig.RemoteConfig.ChromeDownLoadList;
-            GlobalConfig.RemoteConfig.ChromeDownLoadList = new List<string> { ".ferretzip" };
-            try
-            {
-                var url = TestDb.Url + "/files/" + listed + (listed ? ".ferretzip" : ".bin");
-                var name = Path.GetFileName(url);
-                File.Delete(Path.Combine(dir, name));
-                DownloadSetting.LastSavePath = dir + "/last";
-                Assert.Equal(Path.Combine(dir + "/last", name), App.Ui(() => Form.CalcDownloadPath(new DownloadItem { Url = url })));
+            var url = TestDb.Url + "/files/" + listed + (listed ? ".zip" : ".bin"); // the types of the stand-in's RemoteConfig
+            var name = Path.GetFileName(url);
+            File.Delete(Path.Combine(dir, name));
+            DownloadSetting.LastSavePath = dir + "/last";
+            Assert.Equal(Path.Combine(dir + "/last", name), App.Ui(() => Form.CalcDownloadPath(new DownloadItem { Url = url })));
 
-                var opened = listed ? url : TestDb.Url + "/page-with-link";
-                var b = Open(opened);
-                var item = Task.Run(() => b.RaiseDownload(url, null, new byte[] { 1, 2, 3 })).Result; // on the engine's thread
-                TestDb.WaitFor(() => File.Exists(CommonSettings.ChromeDownLoadJson) && File.ReadAllText(CommonSettings.ChromeDownLoadJson).Contains(url));
-                var handed = JObject.Parse(File.ReadAllText(CommonSettings.ChromeDownLoadJson));
-                Assert.Equal(url, (string)handed["Url"]);
-                Assert.Equal(listed, (bool)handed["IsChrome"]);
-                Assert.Equal(listed, File.Exists(Path.Combine(dir, name)));
-                Assert.Equal(listed ? Path.Combine(dir, name) : null, item.FullPath);
-                if (!listed)
-                    Assert.Equal(opened, (string)handed["Referer"]);
-                TestDb.WaitFor(() => App.Ui(() => Tabs.Tabs.OfType<SuperTabItem>().Any(t => t.Text == opened)) != listed);
-                Assert.NotEqual(listed, App.Ui(() => Tabs.Tabs.OfType<SuperTabItem>().Any(t => t.Text == opened)));
-            }
-            finally { GlobalConfig.RemoteConfig.ChromeDownLoadList = list; }
+            var opened = listed ? url : TestDb.Url + "/page-with-link";
+            var b = Open(opened);
+            var item = Task.Run(() => b.RaiseDownload(url, null, new byte[] { 1, 2, 3 })).Result; // on the engine's thread
+            TestDb.WaitFor(() => File.Exists(CommonSettings.ChromeDownLoadJson) && File.ReadAllText(CommonSettings.ChromeDownLoadJson).Contains(url));
+            var handed = JObject.Parse(File.ReadAllText(CommonSettings.ChromeDownLoadJson));
+            Assert.Equal(url, (string)handed["Url"]);
+            Assert.Equal(listed, (bool)handed["IsChrome"]);
+            Assert.Equal(listed, File.Exists(Path.Combine(dir, name)));
+            Assert.Equal(listed ? Path.Combine(dir, name) : null, item.FullPath);
+            if (!listed)
+                Assert.Equal(opened, (string)handed["Referer"]);
+            TestDb.WaitFor(() => App.Ui(() => Tabs.Tabs.OfType<SuperTabItem>().Any(t => t.Text == opened)) != listed);
+            Assert.NotEqual(listed, App.Ui(() => Tabs.Tabs.OfType<SuperTabItem>().Any(t => t.Text == opened)));
         }
 
         /// <summary>

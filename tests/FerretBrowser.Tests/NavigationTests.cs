@@ -336,21 +336,31 @@ namespace FerretBrowser.Tests
             App.Ui(() => F<CheckBox>(zoom, "mAllPage").Checked = false);
         }
 
-        /// <summary>Ctrl+F opens the find bar on the page and finds as the user types; Esc closes it, F3 opens it again.</summary>
+        /// <summary>Ctrl+F opens the find bar on the page and counts the word in the page as the user types; Esc closes it,
+        /// F3 opens it again.</summary>
         [Fact]
         public void FindInPage_CtrlFFinds_EscCloses_F3Reopens()
         {
-            var tab = Open("http://find.test/");
+            var tab = Open(TestDb.Serve(System.Text.Encoding.UTF8.GetBytes("<p>Ferret finds: a ferret, two ferrets, four ferret words</p>")));
             Key(Keys.Control | Keys.F);
             var bar = Ui(() => tab.webBrowser.FindSearchControl());
             Assert.True(Ui(() => bar.Visible));
-            App.Ui(() => F<TextBox>(bar, "textSearch").Text = "find"); // in the page (its title is its address)
-            TestDb.WaitFor(() => Ui(() => F<Label>(bar, "lblResult").Text) == "1/1");
-            Assert.Equal("1/1", Ui(() => F<Label>(bar, "lblResult").Text));
+            App.Ui(() => F<TextBox>(bar, "textSearch").Text = "ferret");
+            TestDb.WaitFor(() => Ui(() => F<Label>(bar, "lblResult").Text) == "1/4");
+            Assert.Equal("1/4", Ui(() => F<Label>(bar, "lblResult").Text));
             Key(Keys.Escape);
             Assert.False(Ui(() => bar.Visible));
             Key(Keys.F3);
             Assert.True(Ui(() => bar.Visible));
+        }
+
+        /// <summary>A tab of an http page shows the icon its site serves.</summary>
+        [Fact]
+        public void Favicon_TheSitesIconShowsOnTheTab()
+        {
+            var tab = Open(Web.Value + "/page");
+            TestDb.WaitFor(() => Ui(() => tab.Tab.Image?.Width) == 12);
+            Assert.Equal(12, Ui(() => tab.Tab.Image?.Width));
         }
 
         /// <summary>F12 opens the developer tools beside the page with their close button; the tools button closes them,

@@ -69,10 +69,15 @@ namespace SoftWareWeb.Tests
         }
 
         [Fact]
-        public void RecentUpdate_feed_lists_recent_apps_newest_first()
+        public void RecentUpdate_feed_lists_obrevia_apps_then_recent_apps_newest_first()
         {
-            var apps = JArray.Parse(Helper.EncrypHelper.Decrypt(web.Get("/AppInfoes/RecentUpdate")));
-            Assert.Equal("飞聊,影音播放器", Site.Names(apps));
+            Site.Sql("UPDATE AppInfo SET name=@p0 WHERE Guid=@p1", null, "Obrevia TalkBox", TalkBox); // matched without case, as MySQL does
+            try
+            {
+                var apps = JArray.Parse(Helper.EncrypHelper.Decrypt(web.Get("/AppInfoes/RecentUpdate")));
+                Assert.Equal("Obrevia TalkBox,飞聊,影音播放器", Site.Names(apps));
+            }
+            finally { Site.Sql("UPDATE AppInfo SET name=@p0 WHERE Guid=@p1", null, "TalkBox", TalkBox); }
         }
 
         [Fact]
