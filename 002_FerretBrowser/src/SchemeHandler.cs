@@ -159,12 +159,12 @@ namespace FerretBrowser
             return CefReturnValue.Cancel;
 
         }
-        private static bool IsInsideFolder(string path, string folder)
+        internal static bool IsInsideFolder(string path, string folder)
         {
             try
             {
                 string fullPath = Path.GetFullPath(Uri.UnescapeDataString(path));
-                string root = Path.GetFullPath(folder).TrimEnd('\\', '/') + "\\";
+                string root = Path.GetFullPath(folder).TrimEnd('\\', '/') + Path.DirectorySeparatorChar;
                 return fullPath.StartsWith(root, StringComparison.OrdinalIgnoreCase)
                     && Path.GetFullPath(path).StartsWith(root, StringComparison.OrdinalIgnoreCase);
             }

@@ -77,12 +77,11 @@ namespace CefSharp
         private static long lastId;
         internal readonly List<string> Scripts = new List<string>();
         internal Task<string> Source = Task.FromResult("");
+        internal readonly CefBrowser Browser;
         public CefFrame(CefBrowser browser, string url) { Browser = browser; Url = url; Identifier = ++lastId; }
         public long Identifier { get; }
         public bool IsMain => true;
-        public string Name => "";
         public string Url { get; internal set; }
-        public IBrowser Browser { get; }
         public void ExecuteJavaScriptAsync(string code, string scriptUrl = "about:blank", int startLine = 1) { lock (Scripts) Scripts.Add(code); }
         public Task<JavascriptResponse> EvaluateScriptAsync(string script, TimeSpan? timeout = null)
         {
@@ -114,7 +113,7 @@ namespace CefSharp
                         // what the engine does not show (an attachment, a type other than text, images, scripts) is downloaded
                         if ((response.Headers["Content-Disposition"] ?? "").StartsWith("attachment") || !Regex.IsMatch(response.ContentType ?? "", "^(text/|image/|$)|json|javascript|xml"))
                         {
-                            ((CefBrowser)Browser).Control?.RaiseDownload(url, null, body.ToArray(), response.ContentType);
+                            Browser.Control?.RaiseDownload(url, null, body.ToArray(), response.ContentType);
                             return "";
                         }
                         return System.Text.Encoding.UTF8.GetString(body.ToArray());
@@ -131,16 +130,13 @@ namespace CefSharp
 
     internal class DownloadCallback : IBeforeDownloadCallback, IDownloadItemCallback
     {
-        public string Path; public bool Continued, Cancelled;
+        public string Path; public bool Continued;
         public bool IsDisposed { get; private set; }
         public void Continue(string downloadPath, bool showDialog) { Path = downloadPath; Continued = true; }
-        public void Cancel() => Cancelled = true;
-        public void Pause() { }
-        public void Resume() { }
         public void Dispose() => IsDisposed = true;
     }
 
-    public class PopupFeatures : IPopupFeatures { public int X { get; set; } public int Y { get; set; } public int Width { get; set; } public int Height { get; set; } }
+    public class PopupFeatures : IPopupFeatures { public int Width { get; set; } public int Height { get; set; } }
     public class WindowInfo : IWindowInfo
     {
         public IntPtr ParentWindowHandle { get; private set; }
@@ -312,12 +308,8 @@ namespace CefSharp.WinForms
             if (!cb.Continued || string.IsNullOrEmpty(cb.Path)) return item;
             item.FullPath = cb.Path;
             DownloadHandler?.OnDownloadUpdated(this, browser, item, cb);
-            if (cb.Cancelled) { item.IsInProgress = false; item.IsCancelled = true; }
-            else
-            {
-                if (content != null) File.WriteAllBytes(cb.Path, content);
-                item.ReceivedBytes = item.TotalBytes; item.PercentComplete = 100; item.IsInProgress = false; item.IsComplete = true;
-            }
+            if (content != null) File.WriteAllBytes(cb.Path, content);
+            item.ReceivedBytes = item.TotalBytes; item.PercentComplete = 100; item.IsInProgress = false; item.IsComplete = true;
             DownloadHandler?.OnDownloadUpdated(this, browser, item, cb);
             return item;
         }

@@ -32,9 +32,6 @@ namespace CefSharp
         string Address { get; }
         bool IsBrowserInitialized { get; }
         bool IsLoading { get; }
-        bool CanGoBack { get; }
-        bool CanGoForward { get; }
-        bool CanExecuteJavascriptInMainFrame { get; }
         void Load(string url);
         void Reload();
         IBrowser GetBrowser();
@@ -77,21 +74,15 @@ namespace CefSharp
     {
         long Identifier { get; }
         bool IsMain { get; }
-        string Name { get; }
         string Url { get; }
-        IBrowser Browser { get; }
         void ExecuteJavaScriptAsync(string code, string scriptUrl = "about:blank", int startLine = 1);
         Task<JavascriptResponse> EvaluateScriptAsync(string script, TimeSpan? timeout = null);
         Task<string> GetSourceAsync();
     }
 
-    public interface IStringVisitor : IDisposable { void Visit(string str); }
-
     public class JavascriptResponse
     {
         public bool Success { get; set; }
-        public string Message { get; set; }
-        public object Result { get; set; }
     }
 
     public interface IJavascriptCallback : IDisposable
@@ -105,26 +96,14 @@ namespace CefSharp
         bool SetPreference(string name, object value, out string error);
     }
 
-    public interface IBrowserSettings
-    {
-        string AcceptLanguageList { get; set; }
-        CefState ApplicationCache { get; set; }
-        CefState FileAccessFromFileUrls { get; set; }
-        CefState JavascriptCloseWindows { get; set; }
-        CefState Plugins { get; set; }
-        CefState UniversalAccessFromFileUrls { get; set; }
-        CefState WebGl { get; set; }
-        CefState WebSecurity { get; set; }
-    }
+    public interface IBrowserSettings { }
 
-    public interface IPopupFeatures { int X { get; } int Y { get; } int Width { get; } int Height { get; } }
+    public interface IPopupFeatures { int Width { get; } }
     public interface IWindowInfo { IntPtr ParentWindowHandle { get; } void SetAsChild(IntPtr parentHandle, int left, int top, int right, int bottom); }
 
     public interface IRequest
     {
         string Url { get; set; }
-        string Method { get; set; }
-        NameValueCollection Headers { get; set; }
         IPostData PostData { get; }
     }
     public interface IPostData { IList<IPostDataElement> Elements { get; } }
@@ -132,14 +111,13 @@ namespace CefSharp
     public interface IResponse
     {
         int StatusCode { get; set; }
-        string MimeType { get; set; }
         NameValueCollection Headers { get; set; }
     }
 
     public interface ICallback : IDisposable { bool IsDisposed { get; } void Continue(); void Cancel(); }
-    public interface IRequestCallback : IDisposable { bool IsDisposed { get; } void Continue(bool allow); void Cancel(); }
+    public interface IRequestCallback : IDisposable { bool IsDisposed { get; } void Cancel(); }
     public interface IBeforeDownloadCallback : IDisposable { bool IsDisposed { get; } void Continue(string downloadPath, bool showDialog); }
-    public interface IDownloadItemCallback : IDisposable { bool IsDisposed { get; } void Cancel(); void Pause(); void Resume(); }
+    public interface IDownloadItemCallback : IDisposable { bool IsDisposed { get; } }
 
     public interface IResourceHandler : IDisposable { CefReturnValue ProcessRequestAsync(IRequest request, ICallback callback); }
     public interface ISchemeHandlerFactory { IResourceHandler Create(IBrowser browser, IFrame frame, string schemeName, IRequest request); }
@@ -209,7 +187,6 @@ namespace CefSharp
         string LinkUrl { get; }
         string SourceUrl { get; }
         string PageUrl { get; }
-        string FrameUrl { get; }
         string SelectionText { get; }
         ContextMenuMediaType MediaType { get; }
     }
@@ -221,7 +198,6 @@ namespace CefSharp
         public string LinkUrl { get; set; }
         public string SourceUrl { get; set; }
         public string PageUrl { get; set; }
-        public string FrameUrl { get; set; }
         public string SelectionText { get; set; }
         public ContextMenuMediaType MediaType { get; set; }
     }
@@ -232,8 +208,6 @@ namespace CefSharp
         bool AddItem(CefMenuCommand commandId, string label);
         bool AddSeparator();
         bool Clear();
-        CefMenuCommand GetCommandIdAt(int index);
-        bool Remove(CefMenuCommand commandId);
     }
 
     public class MenuModel : IMenuModel
@@ -243,8 +217,6 @@ namespace CefSharp
         public bool AddItem(CefMenuCommand commandId, string label) { Items.Add(Tuple.Create(commandId, label)); return true; }
         public bool AddSeparator() { Items.Add(Tuple.Create(CefMenuCommand.NotFound, (string)null)); return true; }
         public bool Clear() { Items.Clear(); return true; }
-        public CefMenuCommand GetCommandIdAt(int index) => Items[index].Item1;
-        public bool Remove(CefMenuCommand commandId) => Items.RemoveAll(i => i.Item1 == commandId) > 0;
     }
 
     public interface ICookieManager
@@ -289,8 +261,6 @@ namespace CefSharp
     }
     public class StatusMessageEventArgs : EventArgs
     {
-        public StatusMessageEventArgs(IBrowser browser, string value) { Browser = browser; Value = value; }
-        public IBrowser Browser { get; }
         public string Value { get; }
     }
     public class IsBrowserInitializedChangedEventArgs : EventArgs

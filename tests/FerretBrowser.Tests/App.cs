@@ -31,10 +31,17 @@ namespace FerretBrowser.Tests
         static void Start()
         {
             TestDb.Init();
+            // The program's folder (Application.ExecutablePath) is the test runner's here; the
+            // build copies the program's files (bookmark\, history\, storage\) beside the tests instead.
+            var dir = Path.GetDirectoryName(typeof(App).Assembly.Location);
+            typeof(MainForm).Assembly.GetType("FerretBrowser.SchemeResourceUtil")
+                .GetField("appPath", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, dir);
+            typeof(MainForm).Assembly.GetType("FerretBrowser.SchemeHandler")
+                .GetField("appPath", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, dir + "\\");
             // the settings files the program ships, put in the user's Settings folder as the install does
             foreach (var file in Directory.GetFiles("Settings", "*.json"))
                 File.Copy(file, Path.Combine(Helper.FileHelper.SettingsPath, Path.GetFileName(file)));
-            var splash = Path.Combine(Path.GetTempPath(), "ferret-splash.png");
+            var splash = Path.Combine(TestDb.Home, "splash.png");
             new Bitmap(4, 4).Save(splash);
             GlobalConfig.WriteKey("SplashScreenImage", splash, true); // no picture from the web
             var ui = new Thread(() => typeof(MainForm).Assembly.GetType("FerretBrowser.Program")

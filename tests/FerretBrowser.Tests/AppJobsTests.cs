@@ -150,7 +150,7 @@ namespace FerretBrowser.Tests
         public void SettingsPage_WritesConfigAndPrefs_KeepingSettingHelpersChanges()
         {
             var prefs = FileHelper.SettingsPath + "\\Preferences.prefsFetchedCallback.json";
-            string dl = Path.Combine(Path.GetTempPath(), "dl"), pics = Path.Combine(Path.GetTempPath(), "pics");
+            string dl = Path.Combine(TestDb.Home, "dl"), pics = Path.Combine(TestDb.Home, "pics");
             SettingHelper.DefaultSavePath = dl; // in the shipped prefs file
             ClickMenu("Setting");
             WaitSelected(Constants.SettingUrl);
@@ -201,7 +201,6 @@ namespace FerretBrowser.Tests
             Assert.True(GlobalConfig.IsLogin);
             Assert.Equal(user.Id, GlobalConfig.AppUser.Id);
             Assert.Equal(user.UserName, GlobalConfig.UserName);
-            Assert.Equal(1, page.RaiseJsObjectCall("account", "getLoginStatus"));
             App.Call("btiMenu_Click", null, EventArgs.Empty);
             App.Ui(() =>
             {

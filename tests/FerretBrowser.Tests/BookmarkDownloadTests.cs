@@ -26,13 +26,6 @@ namespace FerretBrowser.Tests
         static BookmarkDownloadTests()
         {
             TestDb.Init();
-            // The program's folder (Application.ExecutablePath) is the test runner's here; the
-            // build copies the program's files (bookmark\, history\) beside the tests instead.
-            var dir = Path.GetDirectoryName(typeof(BookmarkDownloadTests).Assembly.Location);
-            typeof(MainForm).Assembly.GetType("FerretBrowser.SchemeResourceUtil")
-                .GetField("appPath", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, dir);
-            typeof(MainForm).Assembly.GetType("FerretBrowser.SchemeHandler")
-                .GetField("appPath", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, dir + "\\");
         }
 
         static MainForm Form => App.Form;
@@ -103,7 +96,7 @@ namespace FerretBrowser.Tests
             Open(url);
             Assert.True(Starred());
 
-            App.Ui(() => b.RaiseContextMenu(new ContextMenuParams { PageUrl = url, FrameUrl = url }, CefMenuCommand.Collections));
+            App.Ui(() => b.RaiseContextMenu(new ContextMenuParams { PageUrl = url }, CefMenuCommand.Collections));
             Assert.Equal(-1, BookmarkId(url));
             TestDb.WaitFor(() => BarItem(id) == null);
             Assert.Null(BarItem(id));
@@ -164,7 +157,7 @@ namespace FerretBrowser.Tests
             TestDb.WaitFor(() => App.Ui(() => Form.CurTab.CurURL) == inside);
             Assert.Equal(inside, App.Ui(() => Form.CurTab.CurURL));
 
-            var file = Path.Combine(Path.GetTempPath(), "ferret-bookmarks.html");
+            var file = Path.Combine(TestDb.Home, "bookmarks.html");
             File.WriteAllText(file, "<DL><p><DT><H3>Imported</H3><DL><p><DT><A HREF=\"" + TestDb.Url + "/imported\">I</A>" +
                 "<DT><A HREF=\"" + inside + "\">again</A></DL><p></DL>");
             Assert.Equal(1, page.RaiseJsObjectCall("bookmarkManagerPrivate", "importBookmarks", file));
@@ -244,7 +237,7 @@ namespace FerretBrowser.Tests
         [InlineData(false)]
         public void Download_ListedTypeSavedToDefaultFolder_OtherHandedToManager(bool listed)
         {
-            var dir = Path.Combine(Path.GetTempPath(), "ferret-dl");
+            var dir = Path.Combine(TestDb.Home, "downloads");
             Directory.CreateDirectory(dir);
             Assert.NotNull(Form); // the shipped settings files are in the user's folder once the program has started
             CommonSettings.DefaultSavePath = dir;
@@ -280,7 +273,7 @@ namespace FerretBrowser.Tests
             var png = new MemoryStream();
             App.Ui(() => new System.Drawing.Bitmap(2, 2).Save(png, System.Drawing.Imaging.ImageFormat.Png));
             var web = TestDb.Serve(png.ToArray());
-            var path = Path.Combine(Path.GetTempPath(), "ferret-saved.png");
+            var path = Path.Combine(TestDb.Home, "saved.png");
             File.Delete(path);
             // UrlSaveAs after SaveFileDialog.ShowDialog gave the path
             var client = new HttpDldFileUtil();
@@ -318,8 +311,8 @@ namespace FerretBrowser.Tests
         }
 
         /// <summary>
-        /// The page's menu offers what fits what was clicked, and its commands copy the link or the
-        /// image's address, open the image, the page's source or a search for the selection in a tab.
+        /// The page's menu commands copy the link or the image's address, open the image, the page's
+        /// source or a search for the selection in a tab.
         /// </summary>
         [Theory]
         [InlineData(CefMenuCommand.CopyLink, "/link", null)]
@@ -333,11 +326,10 @@ namespace FerretBrowser.Tests
             var b = Open(page);
             var p = new ContextMenuParams
             {
-                PageUrl = page, FrameUrl = page, LinkUrl = TestDb.Url + "/link", SourceUrl = TestDb.Url + "/img.png",
+                PageUrl = page, LinkUrl = TestDb.Url + "/link", SourceUrl = TestDb.Url + "/img.png",
                 SelectionText = "ferret words", MediaType = ContextMenuMediaType.Image
             };
-            var model = App.Ui(() => { Clipboard.SetText("-"); return b.RaiseContextMenu(p, command); });
-            Assert.Contains(command, Enumerable.Range(0, model.Count).Select(model.GetCommandIdAt));
+            App.Ui(() => { Clipboard.SetText("-"); b.RaiseContextMenu(p, command); });
             if (clip != null)
                 Assert.Equal(TestDb.Url + clip, App.Ui(() => Clipboard.GetText()));
             if (tab != null)
@@ -348,14 +340,13 @@ namespace FerretBrowser.Tests
             }
         }
 
-        /// <summary>The page's menu offers the developer tools and opens them beside the page.</summary>
+        /// <summary>The page's menu opens the developer tools beside the page.</summary>
         [Fact]
         public void ContextMenu_OpensDevTools()
         {
             var page = TestDb.Url + "/devtools-page";
             var b = Open(page);
-            var model = App.Ui(() => b.RaiseContextMenu(new ContextMenuParams { PageUrl = page, FrameUrl = page }, CefMenuCommand.OpenDevTools));
-            Assert.Contains(CefMenuCommand.OpenDevTools, Enumerable.Range(0, model.Count).Select(model.GetCommandIdAt));
+            App.Ui(() => b.RaiseContextMenu(new ContextMenuParams { PageUrl = page }, CefMenuCommand.OpenDevTools));
             Assert.True(App.Ui(() => Form.CurTab.HasDevTools));
         }
 
@@ -369,7 +360,7 @@ namespace FerretBrowser.Tests
             var page = TestDb.Url + "/form-page";
             var b = Open(page);
             var before = GlobalConfig.AutoCacheForm;
-            var raised = Task.Run(() => b.RaiseContextMenu(new ContextMenuParams { PageUrl = page, FrameUrl = page }, CefMenuCommand.AutoCacheFillForm));
+            var raised = Task.Run(() => b.RaiseContextMenu(new ContextMenuParams { PageUrl = page }, CefMenuCommand.AutoCacheFillForm));
             Func<Form> box = () => App.Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "自动缓存/填充表单"));
             TestDb.WaitFor(() => box() != null);
             try

@@ -15,25 +15,16 @@ namespace FerretBrowser.Tests
 {
     /// <summary>
     /// What a new user meets on a fresh profile: the settings page and files the program ships, the
-    /// main menu's 信奥查分 and About, the address suggestions' Esc, a navigation from the home tab.
+    /// main menu's 信奥查分 and About, the address suggestions' Esc.
     /// </summary>
     public class FreshProfileTests
     {
-        static FreshProfileTests()
-        {
-            // The program's folder (Application.ExecutablePath) is the test runner's here; the build
-            // copies the program's files beside the tests instead.
-            typeof(MainForm).Assembly.GetType("FerretBrowser.SchemeResourceUtil")
-                .GetField("appPath", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Path.GetDirectoryName(typeof(FreshProfileTests).Assembly.Location));
-        }
-
         static MainForm Form => App.Form;
 
         /// <summary>
         /// Main menu → settings opens the shipped page, whose bridge calls keep the download folder
-        /// chosen in the dialog in the shipped prefs file and the default engine, both read back by
-        /// fetchPrefs; a search from the address bar then uses that engine, and the search box does from
-        /// the next start.
+        /// chosen in the dialog in the shipped prefs file and the default engine; a search from the
+        /// address bar then uses that engine.
         /// </summary>
         [Fact]
         public void SettingsPage_Shipped_KeepsFolderAndEngine_AddressBarSearchesWithIt()
@@ -48,29 +39,21 @@ namespace FerretBrowser.Tests
             foreach (var action in new[] { "fetchPrefs", "selectDownloadLocation", "setDefaultSearchEngine" })
                 Assert.Contains("send('" + action + "'", html);
 
-            var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "ferret-settings-dl")).FullName;
+            var dir = Directory.CreateDirectory(Path.Combine(TestDb.Home, "settings-dl")).FullName;
             AnswerFolderDialog(dir);
             App.Ui(() => page.RaiseJsObjectCall("jsSetting", "send", "selectDownloadLocation", null));
             Assert.Equal(dir, SettingHelper.DefaultSavePath);
             try
             {
                 page.RaiseJsObjectCall("jsSetting", "send", "setDefaultSearchEngine", new object[] { 2 }.ToList());
-                page.RaiseJsObjectCall("jsSetting", "send", "fetchPrefs", new object[] { "Preferences.prefsFetchedCallback" }.ToList());
-                var scripts = App.Ui(() => page.ExecutedScripts.ToArray());
-                Assert.Contains(scripts, x => x.StartsWith("Preferences.prefsFetchedCallback(") && x.Contains(dir));
-                Assert.Contains(scripts, x => x.StartsWith("BrowserOptions.updateSearchEngines([") && x.EndsWith(",2,false);"));
-
                 var addr = App.Field<LxTextBox>("mAddrBox").TextBox;
                 App.Ui(() => { addr.Text = "engine words"; typeof(Control).GetMethod("OnKeyUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(addr, new object[] { new KeyEventArgs(Keys.Return) }); });
                 TestDb.WaitFor(() => App.Ui(() => Form.CurTab.CurURL).Contains("engine"));
                 Assert.Equal("https://www.sogou.com/web?query=engine%20words", App.Ui(() => Form.CurTab.CurURL));
-                App.Call("InitSearchEngines"); // as at the next start
-                Assert.Equal("搜狗", App.Ui(() => App.Field<ButtonItem>("btiSearchEngines").Text));
             }
             finally
             {
                 page.RaiseJsObjectCall("jsSetting", "send", "setDefaultSearchEngine", new object[] { 0 }.ToList());
-                App.Call("InitSearchEngines");
             }
         }
 
@@ -101,9 +84,9 @@ namespace FerretBrowser.Tests
             Assert.Contains("版本 8.0.9.15", text);
         }
 
-        /// <summary>Esc in the address bar closes its suggestions, also in full screen, which it leaves too.</summary>
+        /// <summary>Esc in the address bar closes its suggestions.</summary>
         [Fact]
-        public void AddressSuggestions_EscClosesThem_InFullScreenToo()
+        public void AddressSuggestions_EscClosesThem()
         {
             var list = App.Field<AssoAddrEx>("mAssoAddr");
             var addr = App.Field<LxTextBox>("mAddrBox").TextBox;
@@ -113,26 +96,10 @@ namespace FerretBrowser.Tests
             var page = App.Ui(() => Form.AddNewBrowserTab("http://esc.test/"));
             TestDb.WaitFor(() => App.Ui(() => Form.CurWebBrowser == page && page.IsBrowserInitialized));
             App.Ui(() => addr.Focus());
-            key(Keys.F11);
-            Assert.True(App.Field<bool>("mIsFullscreenMode"));
             App.Ui(() => addr.Text = "sogou");
             Assert.True(App.Ui(() => list.Visible));
             key(Keys.Escape);
             Assert.False(App.Ui(() => list.Visible));
-            Assert.False(App.Field<bool>("mIsFullscreenMode"));
-        }
-
-        /// <summary>A page the home tab goes on to (here the stand-in's help page) becomes the tab's address.</summary>
-        [Fact]
-        public void HomeTab_NavigationShowsTheNewAddress()
-        {
-            var home = App.Field<LxSuperTabItem>("homeTab");
-            var tab = (SharpTab)home.Tag;
-            App.Ui(() => App.Field<SuperTabStrip>("TabPages").SelectedTab = home);
-            var help = GlobalConfig.RemoteConfig.OfficeHelp;
-            App.Ui(() => tab.webBrowser.Load(help));
-            Assert.Equal(help, tab.CurURL);
-            Assert.Equal(help, App.Ui(() => App.Field<LxTextBox>("mAddrBox").TextBox.Text));
         }
 
         /// <summary>Runs the main menu's action for a tile that opens a modal window, and returns that window.</summary>

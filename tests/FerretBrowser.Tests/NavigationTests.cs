@@ -520,6 +520,6 @@ namespace FerretBrowser.Tests
         static readonly byte[] Png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNk+M9QDwADhgGAWjR9awAAAABJRU5ErkJggg==");
         static readonly Lazy<string> Web = new Lazy<string>(() => TestDb.Serve(Png));
 
-        static string NewFolder() => Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "ferret-tests", "nav-" + Guid.NewGuid().ToString("N"))).FullName;
+        static string NewFolder() => Directory.CreateDirectory(Path.Combine(TestDb.Home, "nav-" + Guid.NewGuid().ToString("N"))).FullName;
     }
 }

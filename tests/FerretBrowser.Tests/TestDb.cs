@@ -16,10 +16,12 @@ namespace FerretBrowser.Tests
     static class TestDb
     {
         public static readonly string Url;
+        /// <summary>What the tests write: $TMPDIR/ferret-tests, deleted at each start.</summary>
+        public static readonly string Home = Path.Combine(Path.GetTempPath(), "ferret-tests");
 
         static TestDb()
         {
-            var home = Path.Combine(Path.GetTempPath(), "ferret-tests");
+            var home = Home;
             if (Directory.Exists(home))
                 Directory.Delete(home, true);
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", home);

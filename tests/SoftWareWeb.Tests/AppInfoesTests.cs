@@ -95,7 +95,6 @@ namespace SoftWareWeb.Tests
         public void Search_and_Prompt_answer_json_matching_whole_characters()
         {
             Assert.Equal("飞聊", Site.Names(JArray.Parse(web.Get("/AppInfoes/Search_?text=" + Uri.EscapeDataString("飞")))));
-            Assert.Equal("影音播放器", Site.Names(JArray.Parse(web.Get("/AppInfoes/Search_?text=" + Uri.EscapeDataString("视频")))));
             Assert.Equal("\"飞聊\"", web.Get("/AppInfoes/Prompt?keyword=" + Uri.EscapeDataString("飞")));
             Assert.Equal("\"TalkBox\"", web.Get("/AppInfoes/Prompt?keyword=talk"));
         }

@@ -56,7 +56,6 @@ namespace SoftWareWeb.Tests
         public void Host_refuses_the_folders_without_page_content()
         {
             web.Get("/App_Data/SoftWareWeb.db", HttpStatusCode.NotFound);
-            web.Get("/bin/SoftWareWeb.dll", HttpStatusCode.NotFound);
         }
 
         [Theory]

@@ -1,8 +1,8 @@
 using CefSharp;
-using FerretBrowser.MyHelper;
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 
 namespace FerretBrowser
 {
@@ -24,24 +24,19 @@ namespace FerretBrowser
         }
 
         /// <summary>
-        /// fileicon: 路径所指文件的图标; favicon: 路径里 http 起的网址在库里的图标, 没有时用默认图标;
-        /// 其他: 图片文件本身(不存在时为 null)。
+        /// fileicon/favicon: SchemeHandler 取的图标(PNG); 其他: 图片文件本身(不存在时为 null)。
         /// </summary>
         public static Stream ProcessFavIcon(IRequest request, out string mimeType)
         {
             mimeType = "image/png";
-            var uri = new Uri(request.Url);
-            var host = uri.Host.ToLower();
-            if (host == "fileicon")
+            var host = new Uri(request.Url).Host.ToLower();
+            if (host == "fileicon" || host == "favicon")
             {
-                var path = Uri.UnescapeDataString(uri.AbsolutePath);
-                return FileIconUtils.GetFileIcon(path.Length > 2 && path[2] == ':' ? path.Substring(1) : path, FileIconSize.Large);
-            }
-            if (host == "favicon")
-            {
-                int i = uri.PathAndQuery.IndexOf("http", StringComparison.OrdinalIgnoreCase);
-                var icon = i >= 0 ? FavIconHelper.GetFaviconByUrlFromDb(uri.PathAndQuery.Substring(i), 16, 16) : null;
-                return FavIconHelper.ImageToStream(icon ?? Properties.Resources.DefaultFavIcon);
+                var handler = new SchemeHandler(null);
+                var done = new Done();
+                handler.ProcessRequestAsync(request, done);
+                done.Finished.Wait(5000);
+                return handler.Stream;
             }
             var fileName = GetFileName(request.Url);
             mimeType = GetMimeType(fileName);
@@ -62,9 +57,8 @@ namespace FerretBrowser
                     return new SchemeHandler(null).GetFileName(url);
                 if (host != "storage")
                     return "";
-                var root = Path.GetFullPath(Path.Combine(appPath, host));
-                var file = Path.GetFullPath(root + Uri.UnescapeDataString(uri.AbsolutePath));
-                return file.StartsWith(root + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase) ? file : "";
+                var file = Path.Combine(appPath, host) + uri.AbsolutePath;
+                return SchemeHandler.IsInsideFolder(file, Path.Combine(appPath, host)) ? Path.GetFullPath(Uri.UnescapeDataString(file)) : "";
             }
             catch (Exception)
             {
@@ -75,6 +69,16 @@ namespace FerretBrowser
         public static string GetMimeType(string fileName)
         {
             return ResourceHandler.GetMimeType(Path.GetExtension(fileName));
+        }
+
+        // SchemeHandler 在后台取图标, 做完时回调并释放回调
+        private class Done : ICallback
+        {
+            public readonly ManualResetEventSlim Finished = new ManualResetEventSlim();
+            public bool IsDisposed => Finished.IsSet;
+            public void Continue() => Finished.Set();
+            public void Cancel() => Finished.Set();
+            public void Dispose() => Finished.Set();
         }
     }
 }

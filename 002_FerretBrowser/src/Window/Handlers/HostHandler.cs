@@ -1,7 +1,7 @@
 namespace FerretBrowser.Handlers
 {
     /// <summary>
-    /// 注册给网页的 host 对象(JS 中为 host.getAllImageUrls / host.addNewBrowserTab), 调用转交主窗口
+    /// 注册给网页的 host 对象(JS 中为 host.getAllImageUrls), 调用转交主窗口
     /// </summary>
     public class HostHandler
     {
@@ -16,11 +16,6 @@ namespace FerretBrowser.Handlers
         public void getAllImageUrls(string urls, string href, string domain)
         {
             callBack.getAllImageUrls(urls, href, domain);
-        }
-
-        public void AddNewBrowserTab(string url, bool focusNewTab = true, string refererUrl = null)
-        {
-            callBack.AddNewBrowserTab(url, focusNewTab, refererUrl);
         }
     }
 }
