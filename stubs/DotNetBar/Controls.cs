@@ -11,7 +11,7 @@ namespace DevComponents.DotNetBar
 {
     public class ItemHost : Control, ISupportInitialize
     {
-        internal static readonly ToolTip Tips = new ToolTip();
+        internal static readonly ToolTip Tips = new ToolTip { ShowAlways = true };
         private int init;
         private HashSet<Control> shown = new HashSet<Control>();
         public ItemHost() { SetStyle(ControlStyles.SupportsTransparentBackColor, true); Items = new SubItemsCollection(null); Items.Changed += OnItemsChanged; }
