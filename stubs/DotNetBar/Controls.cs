@@ -1,5 +1,5 @@
 // Stands in for DevComponents DotNetBar (not served): the bars, tab strip and controls as a small working replacement
-// on plain WinForms. Items are laid out as ordinary controls; no custom drawing beyond the tab buttons.
+// on plain WinForms. Items are laid out as ordinary controls; no custom drawing beyond the tab buttons and the ▾ of split buttons.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -267,7 +267,8 @@ namespace DevComponents.DotNetBar
     public class ButtonX : Button
     {
         private readonly ButtonItem popup = new ButtonItem();
-        public ButtonX() { FlatStyle = FlatStyle.Flat; }
+        private int pressedX = -1;
+        public ButtonX() { FlatStyle = FlatStyle.Flat; popup.PopupOpen += (s, e) => PopupOpen?.Invoke(this, e); }
         public eButtonColor ColorTable { get; set; }
         public bool FadeEffect { get; set; }
         public bool FocusCuesEnabled { get; set; }
@@ -277,7 +278,7 @@ namespace DevComponents.DotNetBar
         public string Symbol { get; set; }
         public Color SymbolColor { get; set; }
         public float SymbolSize { get; set; }
-        public bool AutoExpandOnClick { get; set; }
+        public bool AutoExpandOnClick { get => popup.AutoExpandOnClick; set => popup.AutoExpandOnClick = value; }
         public SubItemsCollection SubItems => popup.SubItems;
         public event EventHandler PopupOpen;
         private string tip;
@@ -286,13 +287,14 @@ namespace DevComponents.DotNetBar
         public void Pulse() => IsPulsing = true;
         public void StopPulse() => IsPulsing = false;
         public void MoveToRightTop() { if (Parent != null) Location = new Point(Parent.ClientSize.Width - Width, 0); }
+        protected override void OnMouseDown(MouseEventArgs e) { pressedX = e.X; base.OnMouseDown(e); }
+        // split as a ButtonItem: the body raises Click, the expand part (▾) opens the sub-items
         protected override void OnClick(EventArgs e)
         {
-            base.OnClick(e);
-            if (SubItems.Count == 0) return;
-            PopupOpen?.Invoke(this, e);
-            popup.Popup(PointToScreen(new Point(0, Height)));
+            var x = pressedX; pressedX = -1;
+            if (!popup.OnSplitClick(this, x)) base.OnClick(e);
         }
+        protected override void OnPaint(PaintEventArgs e) { base.OnPaint(e); popup.DrawExpand(e.Graphics, this); }
     }
 
     public class LabelX : Label

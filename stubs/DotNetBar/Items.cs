@@ -169,7 +169,7 @@ namespace DevComponents.DotNetBar
         public Size FixedSize { get => fixedSize; set { fixedSize = value; Host?.Relayout(); } }
         public Size ImageFixedSize { get; set; }
         public int ImagePaddingHorizontal { get; set; }
-        public int SubItemsExpandWidth { get; set; }
+        public int SubItemsExpandWidth { get; set; } = 12;
         public bool HotFontBold { get; set; }
         public bool HotFontUnderline { get; set; }
         public Color ForeColor { get; set; }
@@ -191,15 +191,31 @@ namespace DevComponents.DotNetBar
         internal override Size PreferredSize()
         {
             var v = GetView(); var t = TextRenderer.MeasureText(ShownText, v.Font);
-            var s = new Size((ShownText.Length > 0 ? t.Width + 8 : 0) + (Image != null ? Image.Width + 8 : 0) + (SubItems.Count > 0 ? 8 : 0) + 4, Math.Max(t.Height, Image?.Height ?? 0) + 8);
+            var s = new Size((ShownText.Length > 0 ? t.Width + 8 : 0) + (Image != null ? Image.Width + 8 : 0) + (SubItems.Count > 0 ? SubItemsExpandWidth : 0) + 4, Math.Max(t.Height, Image?.Height ?? 0) + 8);
             return new Size(fixedSize.Width > 0 ? fixedSize.Width : s.Width, fixedSize.Height > 0 ? fixedSize.Height : s.Height);
         }
         protected override Control CreateView()
         {
             var b = new Button { FlatStyle = FlatStyle.Flat, Image = Image, TextImageRelation = TextImageRelation.ImageBeforeText, UseMnemonic = false };
             b.FlatAppearance.BorderSize = 0;
-            b.Click += (s, e) => RaiseClick();
+            int pressedX = -1;
+            b.MouseDown += (s, e) => pressedX = e.X;
+            b.Click += (s, e) => { var x = pressedX; pressedX = -1; if (!OnSplitClick(b, x)) RaiseClick(); };
+            b.Paint += (s, e) => DrawExpand(e.Graphics, b);
             return b;
+        }
+        // With sub-items and AutoExpandOnClick false a button is split: a click on its body raises Click only, a click on its
+        // expand part (its last SubItemsExpandWidth pixels, drawn with ▾) pops the sub-items; AutoExpandOnClick pops them on any click.
+        // Returns whether the click popped them.
+        internal bool OnSplitClick(Control b, int x)
+        {
+            if (SubItems.Count == 0 || (!AutoExpandOnClick && x < b.Width - SubItemsExpandWidth)) return false;
+            Popup(b.PointToScreen(new Point(0, b.Height)));
+            return true;
+        }
+        internal void DrawExpand(Graphics g, Control b)
+        {
+            if (SubItems.Count > 0) TextRenderer.DrawText(g, "▾", b.Font, new Rectangle(b.Width - SubItemsExpandWidth, 0, SubItemsExpandWidth, b.Height), b.ForeColor);
         }
         internal override ToolStripItem CreateMenuItem()
         {
@@ -212,8 +228,6 @@ namespace DevComponents.DotNetBar
             if (OptionGroup != null && Collection != null)
                 foreach (var b in Collection.OfType<ButtonItem>().Where(b => b.OptionGroup == OptionGroup)) b.Checked = b == this;
             base.RaiseClick();
-            if (SubItems.Count > 0 && view != null && view.Parent != null)
-                Popup(view.PointToScreen(new Point(0, view.Height)));
         }
     }
 
