@@ -196,7 +196,7 @@ namespace DevComponents.DotNetBar
         }
         protected override Control CreateView()
         {
-            var b = new Button { FlatStyle = FlatStyle.Flat, Image = Image, TextImageRelation = TextImageRelation.ImageBeforeText, UseMnemonic = false };
+            var b = new Button { FlatStyle = FlatStyle.Flat, Image = Image, TextImageRelation = TextImageRelation.ImageBeforeText };
             b.FlatAppearance.BorderSize = 0;
             int pressedX = -1;
             b.MouseDown += (s, e) => pressedX = e.X;
