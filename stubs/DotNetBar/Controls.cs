@@ -161,6 +161,13 @@ namespace DevComponents.DotNetBar
         public SuperTabStrip()
         {
             ControlBox.SubItems.Changed += () => { foreach (BaseItem i in ControlBox.SubItems) i.ItemAlignment = eItemAlignment.Far; Relayout(); };
+            // the menu box pops one entry per tab; choosing one selects that tab
+            ControlBox.MenuBox.Click += (s, e) =>
+            {
+                var m = new ContextMenuStrip();
+                foreach (var t in Tabs.OfType<SuperTabItem>().Where(t => t.Visible)) m.Items.Add(new ToolStripMenuItem(t.Text, t.Icon?.ToBitmap() ?? t.Image, (o, a) => SelectedTab = t) { Checked = t.IsSelected });
+                m.Show(ControlBox.MenuBox.view, new Point(0, ControlBox.MenuBox.view.Height));
+            };
         }
         public SubItemsCollection Tabs => Items;
         public SuperTabControlBox ControlBox { get; } = new SuperTabControlBox();
