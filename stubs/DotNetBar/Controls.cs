@@ -14,7 +14,15 @@ namespace DevComponents.DotNetBar
         internal static readonly ToolTip Tips = new ToolTip { ShowAlways = true };
         private int init;
         private HashSet<Control> shown = new HashSet<Control>();
-        public ItemHost() { SetStyle(ControlStyles.SupportsTransparentBackColor, true); Items = new SubItemsCollection(null); Items.Changed += OnItemsChanged; }
+        private readonly Button overflow = new Button { Text = "»", FlatStyle = FlatStyle.Flat, Visible = false };
+        private readonly List<BaseItem> overflowItems = new List<BaseItem>();
+        public ItemHost()
+        {
+            SetStyle(ControlStyles.SupportsTransparentBackColor, true); Items = new SubItemsCollection(null); Items.Changed += OnItemsChanged;
+            // the overflow button pops the items the bar has no room for
+            overflow.FlatAppearance.BorderSize = 0;
+            overflow.Click += (s, e) => { var m = new ContextMenuStrip(); foreach (var i in overflowItems) BaseItem.AddMenuItem(m.Items, i); m.Show(overflow, new Point(0, overflow.Height)); };
+        }
         public SubItemsCollection Items { get; }
         public ElementStyle BackgroundStyle { get; } = new ElementStyle();
         public eDotNetBarStyle Style { get; set; }
@@ -42,7 +50,7 @@ namespace DevComponents.DotNetBar
             return new Size(w, h + PaddingTop + PaddingBottom);
         }
         protected virtual Size ItemSize(BaseItem i) => i.PreferredSize();
-        const int MinStretch = 100;
+        const int MinStretch = 100, OverflowWidth = 16;
         internal virtual void Relayout()
         {
             if (init > 0 || IsDisposed) return;
@@ -59,8 +67,13 @@ namespace DevComponents.DotNetBar
             int stretch = visible.Count(i => i.Stretch), rest = right - x - visible.Sum(i => (i.Stretch ? 0 : sizes[i].Width) + Spacing);
             // as in DotNetBar, the last items that leave a Stretch item under MinStretch go out of the bar (its overflow)
             foreach (var i in visible) i.GetView().Visible = true;
+            overflowItems.Clear();
             for (var k = visible.Count - 1; !Vertical && !Wrap && stretch > 0 && rest / stretch < MinStretch && k >= 0; k--)
-                if (!visible[k].Stretch && visible[k].ItemAlignment != eItemAlignment.Far) { rest += sizes[visible[k]].Width + Spacing; visible[k].GetView().Visible = false; visible.RemoveAt(k); }
+                if (!visible[k].Stretch && visible[k].ItemAlignment != eItemAlignment.Far)
+                {
+                    rest += sizes[visible[k]].Width + Spacing - (overflowItems.Count == 0 ? OverflowWidth + Spacing : 0);
+                    visible[k].GetView().Visible = false; overflowItems.Insert(0, visible[k]); visible.RemoveAt(k);
+                }
             foreach (var i in visible.Where(i => Wrap || i.ItemAlignment != eItemAlignment.Far))
             {
                 var s = sizes[i];
@@ -70,6 +83,9 @@ namespace DevComponents.DotNetBar
                 i.GetView().SetBounds(x, y + Math.Max(0, (Height - PaddingTop - PaddingBottom - s.Height) / 2) * (Wrap ? 0 : 1), s.Width, s.Height);
                 x += s.Width + Spacing; line = Math.Max(line, s.Height);
             }
+            overflow.Visible = overflowItems.Count > 0;
+            if (overflow.Visible && overflow.Parent != this) Controls.Add(overflow);
+            if (overflow.Visible) overflow.SetBounds(x, PaddingTop, OverflowWidth, Height - PaddingTop - PaddingBottom);
             foreach (var i in visible.Where(i => !Wrap && i.ItemAlignment == eItemAlignment.Far).Reverse())
             {
                 var s = sizes[i]; right -= s.Width;
