@@ -322,8 +322,11 @@ namespace DevComponents.DotNetBar
 
     public class LabelX : Label
     {
-        // DotNetBar draws the text markup (<b>, <a>, <br/>); the stand-in draws and returns the text without its tags
-        public override string Text { get => base.Text; set => base.Text = System.Text.RegularExpressions.Regex.Replace(System.Text.RegularExpressions.Regex.Replace(value ?? "", "<br ?/?>", "\n"), "<[^>]+>", ""); }
+        // DotNetBar draws the text markup (<b>, <a>, <br/>); the stand-in keeps the text as set and draws and sizes it without its tags
+        private bool drawing;
+        public override string Text { get => drawing ? System.Text.RegularExpressions.Regex.Replace(System.Text.RegularExpressions.Regex.Replace(base.Text, "<br ?/?>", "\n"), "<[^>]+>", "") : base.Text; set => base.Text = value; }
+        protected override void OnPaint(PaintEventArgs e) { drawing = true; try { base.OnPaint(e); } finally { drawing = false; } }
+        public override Size GetPreferredSize(Size proposedSize) { drawing = true; try { return base.GetPreferredSize(proposedSize); } finally { drawing = false; } }
         public ElementStyle BackgroundStyle { get; } = new ElementStyle();
         public bool TextMarkupEnabled { get; set; }
         public string Symbol { get; set; }
