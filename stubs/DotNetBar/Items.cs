@@ -353,9 +353,7 @@ namespace DevComponents.DotNetBar
             if (!e.Cancel) Value = e.NewValue;
             return !e.Cancel;
         }
-        // the item's Click is the user's click on its label (the track, pressed or dragged, changes the value); RaiseClick from
-        // code, as the window makes at start, raises nothing
-        public override void RaiseClick() { }
+        // the item's Click is the user's click on its label (the track, pressed or dragged, changes the value)
         private TrackBar Track => (TrackBar)GetView().Controls[0];
         public override string Text { get => base.Text; set { base.Text = value; if (view != null) view.Controls[1].Text = value; } }
         protected override Control CreateView()
