@@ -144,7 +144,7 @@ namespace CefSharp.WinForms
         public event EventHandler<FrameLoadStartEventArgs> FrameLoadStart;
         public event EventHandler<FrameLoadEndEventArgs> FrameLoadEnd;
         public event EventHandler<LoadErrorEventArgs> LoadError;
-        public event EventHandler<StatusMessageEventArgs> StatusMessage;
+        public event EventHandler<StatusMessageEventArgs> StatusMessage { add { } remove { } } // no page is drawn, so no link is hovered: no status text comes
         public event EventHandler<IsBrowserInitializedChangedEventArgs> IsBrowserInitializedChanged;
 
         public IBrowser GetBrowser() => browser;

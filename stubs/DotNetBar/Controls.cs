@@ -105,7 +105,6 @@ namespace DevComponents.DotNetBar
         public Color SingleLineColor { get; set; }
         public bool Stretch { get; set; }
         public bool WrapItemsDock { get; set; }
-        public event EventHandler<BarStateChangedEventArgs> BarStateChanged;
     }
 
     // The context menus of DotNetBar live on a hidden bar; each of its ButtonItems pops its SubItems.
@@ -128,13 +127,14 @@ namespace DevComponents.DotNetBar
     public class SuperTabItem : BaseItem
     {
         private Image image;
+        private bool closeButtonVisible = true;
         public SuperTabStrip TabStrip => ContainerControl as SuperTabStrip;
         public Control AttachedControl { get; set; }
         public Image Image { get => image; set { image = value; if (view is Button b) b.Image = value; } }
         public bool EnableImageAnimation { get; set; }
         public eTabItemColor PredefinedColor { get; set; }
         public Icon Icon { get; set; }
-        public bool CloseButtonVisible { get; set; } = true;
+        public bool CloseButtonVisible { get => closeButtonVisible; set { closeButtonVisible = value; TabStrip?.Relayout(); } }
         public Size FixedTabSize { get; set; }
         public eItemAlignment TextAlignment { get; set; }
         public bool IsSelected => TabStrip?.SelectedTab == this;
@@ -155,7 +155,7 @@ namespace DevComponents.DotNetBar
         internal void UpdateLook(bool closeVisible, Font font, Font selFont)
         {
             var b = (Button)GetView();
-            b.Image = Image ?? Icon?.ToBitmap(); b.Text = Text;
+            b.Image = Icon?.ToBitmap() ?? Image; b.Text = Text; // as in DotNetBar, the Icon goes before the Image
             b.Controls[0].Visible = closeVisible && CloseButtonVisible;
             b.BackColor = IsSelected ? SystemColors.Window : SystemColors.Control;
             b.Font = IsSelected ? selFont ?? font ?? b.Font : font ?? b.Font;
