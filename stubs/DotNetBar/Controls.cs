@@ -1,5 +1,5 @@
 // Stands in for DevComponents DotNetBar (not served): the bars, tab strip and controls as a small working replacement
-// on plain WinForms. Items are laid out as ordinary controls; no custom drawing beyond the tab buttons.
+// on plain WinForms. Items are laid out as ordinary controls; no custom drawing beyond the tab buttons and the ▾ of split buttons.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -11,10 +11,18 @@ namespace DevComponents.DotNetBar
 {
     public class ItemHost : Control, ISupportInitialize
     {
-        internal static readonly ToolTip Tips = new ToolTip();
+        internal static readonly ToolTip Tips = new ToolTip { ShowAlways = true };
         private int init;
         private HashSet<Control> shown = new HashSet<Control>();
-        public ItemHost() { SetStyle(ControlStyles.SupportsTransparentBackColor, true); Items = new SubItemsCollection(null); Items.Changed += OnItemsChanged; }
+        private readonly Button overflow = new Button { Text = "»", FlatStyle = FlatStyle.Flat, Visible = false };
+        private readonly List<BaseItem> overflowItems = new List<BaseItem>();
+        public ItemHost()
+        {
+            SetStyle(ControlStyles.SupportsTransparentBackColor, true); Items = new SubItemsCollection(null); Items.Changed += OnItemsChanged;
+            // the overflow button pops the items the bar has no room for
+            overflow.FlatAppearance.BorderSize = 0;
+            overflow.Click += (s, e) => { var m = new ContextMenuStrip(); foreach (var i in overflowItems) BaseItem.AddMenuItem(m.Items, i); m.Show(overflow, new Point(0, overflow.Height)); };
+        }
         public SubItemsCollection Items { get; }
         public ElementStyle BackgroundStyle { get; } = new ElementStyle();
         public eDotNetBarStyle Style { get; set; }
@@ -42,7 +50,7 @@ namespace DevComponents.DotNetBar
             return new Size(w, h + PaddingTop + PaddingBottom);
         }
         protected virtual Size ItemSize(BaseItem i) => i.PreferredSize();
-        const int MinStretch = 100;
+        const int MinStretch = 100, OverflowWidth = 16;
         internal virtual void Relayout()
         {
             if (init > 0 || IsDisposed) return;
@@ -59,8 +67,13 @@ namespace DevComponents.DotNetBar
             int stretch = visible.Count(i => i.Stretch), rest = right - x - visible.Sum(i => (i.Stretch ? 0 : sizes[i].Width) + Spacing);
             // as in DotNetBar, the last items that leave a Stretch item under MinStretch go out of the bar (its overflow)
             foreach (var i in visible) i.GetView().Visible = true;
+            overflowItems.Clear();
             for (var k = visible.Count - 1; !Vertical && !Wrap && stretch > 0 && rest / stretch < MinStretch && k >= 0; k--)
-                if (!visible[k].Stretch && visible[k].ItemAlignment != eItemAlignment.Far) { rest += sizes[visible[k]].Width + Spacing; visible[k].GetView().Visible = false; visible.RemoveAt(k); }
+                if (!visible[k].Stretch && visible[k].ItemAlignment != eItemAlignment.Far)
+                {
+                    rest += sizes[visible[k]].Width + Spacing - (overflowItems.Count == 0 ? OverflowWidth + Spacing : 0);
+                    visible[k].GetView().Visible = false; overflowItems.Insert(0, visible[k]); visible.RemoveAt(k);
+                }
             foreach (var i in visible.Where(i => Wrap || i.ItemAlignment != eItemAlignment.Far))
             {
                 var s = sizes[i];
@@ -70,6 +83,9 @@ namespace DevComponents.DotNetBar
                 i.GetView().SetBounds(x, y + Math.Max(0, (Height - PaddingTop - PaddingBottom - s.Height) / 2) * (Wrap ? 0 : 1), s.Width, s.Height);
                 x += s.Width + Spacing; line = Math.Max(line, s.Height);
             }
+            overflow.Visible = overflowItems.Count > 0;
+            if (overflow.Visible && overflow.Parent != this) Controls.Add(overflow);
+            if (overflow.Visible) overflow.SetBounds(x, PaddingTop, OverflowWidth, Height - PaddingTop - PaddingBottom);
             foreach (var i in visible.Where(i => !Wrap && i.ItemAlignment == eItemAlignment.Far).Reverse())
             {
                 var s = sizes[i]; right -= s.Width;
@@ -89,7 +105,6 @@ namespace DevComponents.DotNetBar
         public Color SingleLineColor { get; set; }
         public bool Stretch { get; set; }
         public bool WrapItemsDock { get; set; }
-        public event EventHandler<BarStateChangedEventArgs> BarStateChanged;
     }
 
     // The context menus of DotNetBar live on a hidden bar; each of its ButtonItems pops its SubItems.
@@ -112,13 +127,14 @@ namespace DevComponents.DotNetBar
     public class SuperTabItem : BaseItem
     {
         private Image image;
+        private bool closeButtonVisible = true;
         public SuperTabStrip TabStrip => ContainerControl as SuperTabStrip;
         public Control AttachedControl { get; set; }
         public Image Image { get => image; set { image = value; if (view is Button b) b.Image = value; } }
         public bool EnableImageAnimation { get; set; }
         public eTabItemColor PredefinedColor { get; set; }
         public Icon Icon { get; set; }
-        public bool CloseButtonVisible { get; set; } = true;
+        public bool CloseButtonVisible { get => closeButtonVisible; set { closeButtonVisible = value; TabStrip?.Relayout(); } }
         public Size FixedTabSize { get; set; }
         public eItemAlignment TextAlignment { get; set; }
         public bool IsSelected => TabStrip?.SelectedTab == this;
@@ -139,7 +155,7 @@ namespace DevComponents.DotNetBar
         internal void UpdateLook(bool closeVisible, Font font, Font selFont)
         {
             var b = (Button)GetView();
-            b.Image = Image ?? Icon?.ToBitmap(); b.Text = Text;
+            b.Image = Icon?.ToBitmap() ?? Image; b.Text = Text; // as in DotNetBar, the Icon goes before the Image
             b.Controls[0].Visible = closeVisible && CloseButtonVisible;
             b.BackColor = IsSelected ? SystemColors.Window : SystemColors.Control;
             b.Font = IsSelected ? selFont ?? font ?? b.Font : font ?? b.Font;
@@ -161,6 +177,13 @@ namespace DevComponents.DotNetBar
         public SuperTabStrip()
         {
             ControlBox.SubItems.Changed += () => { foreach (BaseItem i in ControlBox.SubItems) i.ItemAlignment = eItemAlignment.Far; Relayout(); };
+            // the menu box pops one entry per tab; choosing one selects that tab
+            ControlBox.MenuBox.Click += (s, e) =>
+            {
+                var m = new ContextMenuStrip();
+                foreach (var t in Tabs.OfType<SuperTabItem>().Where(t => t.Visible)) m.Items.Add(new ToolStripMenuItem(t.Text, t.Icon?.ToBitmap() ?? t.Image, (o, a) => SelectedTab = t) { Checked = t.IsSelected });
+                m.Show(ControlBox.MenuBox.view, new Point(0, ControlBox.MenuBox.view.Height));
+            };
         }
         public SubItemsCollection Tabs => Items;
         public SuperTabControlBox ControlBox { get; } = new SuperTabControlBox();
@@ -267,7 +290,8 @@ namespace DevComponents.DotNetBar
     public class ButtonX : Button
     {
         private readonly ButtonItem popup = new ButtonItem();
-        public ButtonX() { FlatStyle = FlatStyle.Flat; }
+        private int pressedX = -1;
+        public ButtonX() { FlatStyle = FlatStyle.Flat; popup.PopupOpen += (s, e) => PopupOpen?.Invoke(this, e); }
         public eButtonColor ColorTable { get; set; }
         public bool FadeEffect { get; set; }
         public bool FocusCuesEnabled { get; set; }
@@ -277,7 +301,7 @@ namespace DevComponents.DotNetBar
         public string Symbol { get; set; }
         public Color SymbolColor { get; set; }
         public float SymbolSize { get; set; }
-        public bool AutoExpandOnClick { get; set; }
+        public bool AutoExpandOnClick { get => popup.AutoExpandOnClick; set => popup.AutoExpandOnClick = value; }
         public SubItemsCollection SubItems => popup.SubItems;
         public event EventHandler PopupOpen;
         private string tip;
@@ -286,19 +310,23 @@ namespace DevComponents.DotNetBar
         public void Pulse() => IsPulsing = true;
         public void StopPulse() => IsPulsing = false;
         public void MoveToRightTop() { if (Parent != null) Location = new Point(Parent.ClientSize.Width - Width, 0); }
+        protected override void OnMouseDown(MouseEventArgs e) { pressedX = e.X; base.OnMouseDown(e); }
+        // split as a ButtonItem: the body raises Click, the expand part (▾) opens the sub-items
         protected override void OnClick(EventArgs e)
         {
-            base.OnClick(e);
-            if (SubItems.Count == 0) return;
-            PopupOpen?.Invoke(this, e);
-            popup.Popup(PointToScreen(new Point(0, Height)));
+            var x = pressedX; pressedX = -1;
+            if (!popup.OnSplitClick(this, x)) base.OnClick(e);
         }
+        protected override void OnPaint(PaintEventArgs e) { base.OnPaint(e); popup.DrawExpand(e.Graphics, this); }
     }
 
     public class LabelX : Label
     {
-        // DotNetBar draws the text markup (<b>, <a>, <br/>); the stand-in draws and returns the text without its tags
-        public override string Text { get => base.Text; set => base.Text = System.Text.RegularExpressions.Regex.Replace(System.Text.RegularExpressions.Regex.Replace(value ?? "", "<br ?/?>", "\n"), "<[^>]+>", ""); }
+        // DotNetBar draws the text markup (<b>, <a>, <br/>); the stand-in keeps the text as set and draws and sizes it without its tags
+        private bool drawing;
+        public override string Text { get => drawing ? System.Text.RegularExpressions.Regex.Replace(System.Text.RegularExpressions.Regex.Replace(base.Text, "<br ?/?>", "\n"), "<[^>]+>", "") : base.Text; set => base.Text = value; }
+        protected override void OnPaint(PaintEventArgs e) { drawing = true; try { base.OnPaint(e); } finally { drawing = false; } }
+        public override Size GetPreferredSize(Size proposedSize) { drawing = true; try { return base.GetPreferredSize(proposedSize); } finally { drawing = false; } }
         public ElementStyle BackgroundStyle { get; } = new ElementStyle();
         public bool TextMarkupEnabled { get; set; }
         public string Symbol { get; set; }
