@@ -226,7 +226,6 @@ namespace DevComponents.DotNetBar
             Relayout();
             SelectedTabChanged?.Invoke(this, new SuperTabStripSelectedTabChangedEventArgs(old, tab, eEventSource.Code));
         }
-        public bool CloseTab() => SelectedTab != null && CloseTab(SelectedTab);
         public bool CloseTab(SuperTabItem tab)
         {
             var e = new SuperTabStripTabItemCloseEventArgs(tab);
@@ -272,7 +271,7 @@ namespace DevComponents.DotNetBar
             dragged = tab;
             Tabs.Move(tab, index);
             dragged = null;
-            TabMoved?.Invoke(this, new SuperTabStripTabMovedEventArgs(tab, old, index));
+            TabMoved?.Invoke(this, new SuperTabStripTabMovedEventArgs(tab));
         }
         protected override System.Collections.Generic.IEnumerable<BaseItem> LaidOut() => Tabs.Cast<BaseItem>().Concat(ControlBox.SubItems.Cast<BaseItem>());
         private bool measuring;
@@ -298,17 +297,11 @@ namespace DevComponents.DotNetBar
         public Image HoverImage { get; set; }
         public ShapeDescriptor Shape { get; set; }
         public eDotNetBarStyle Style { get; set; }
-        public string Symbol { get; set; }
-        public Color SymbolColor { get; set; }
-        public float SymbolSize { get; set; }
-        public bool AutoExpandOnClick { get => popup.AutoExpandOnClick; set => popup.AutoExpandOnClick = value; }
         public SubItemsCollection SubItems => popup.SubItems;
         public event EventHandler PopupOpen;
         private string tip;
         public string Tooltip { get => tip; set { tip = value; ItemHost.Tips.SetToolTip(this, value); } }
-        public bool IsPulsing { get; private set; }
-        public void Pulse() => IsPulsing = true;
-        public void StopPulse() => IsPulsing = false;
+        public void StopPulse() { }
         public void MoveToRightTop() { if (Parent != null) Location = new Point(Parent.ClientSize.Width - Width, 0); }
         protected override void OnMouseDown(MouseEventArgs e) { pressedX = e.X; base.OnMouseDown(e); }
         // split as a ButtonItem: the body raises Click, the expand part (▾) opens the sub-items
@@ -328,9 +321,6 @@ namespace DevComponents.DotNetBar
         protected override void OnPaint(PaintEventArgs e) { drawing = true; try { base.OnPaint(e); } finally { drawing = false; } }
         public override Size GetPreferredSize(Size proposedSize) { drawing = true; try { return base.GetPreferredSize(proposedSize); } finally { drawing = false; } }
         public ElementStyle BackgroundStyle { get; } = new ElementStyle();
-        public bool TextMarkupEnabled { get; set; }
-        public string Symbol { get; set; }
-        public Color SymbolColor { get; set; }
     }
 
     public class PanelEx : Panel
@@ -351,7 +341,6 @@ namespace DevComponents.DotNetBar
 
     public class StyleManager : Component
     {
-        public StyleManager() { }
         public StyleManager(IContainer container) { container?.Add(this); }
         public Color ManagerColorTint { get; set; }
         public eStyle ManagerStyle { get; set; }
@@ -427,7 +416,6 @@ namespace DevComponents.DotNetBar
     public class ExpandableSplitter : Splitter
     {
         public Control ExpandableControl { get; set; }
-        public bool Expandable { get; set; } = true;
     }
 }
 
@@ -440,7 +428,6 @@ namespace DevComponents.DotNetBar.Controls
         public ElementStyle Style { get; } = new ElementStyle();
         public ElementStyle StyleMouseDown { get; } = new ElementStyle();
         public ElementStyle StyleMouseOver { get; } = new ElementStyle();
-        public Color CanvasColor { get; set; }
         public eDotNetBarStyle ColorSchemeStyle { get; set; }
         public Color DisabledBackColor { get; set; }
     }
@@ -455,7 +442,6 @@ namespace DevComponents.DotNetBar.Controls
         public TextBoxX()
         {
             ButtonCustom.Clicked += () => ButtonCustomClick?.Invoke(this, EventArgs.Empty);
-            ButtonCustom2.Clicked += () => ButtonCustom2Click?.Invoke(this, EventArgs.Empty);
         }
         public ElementStyle Border { get; } = new ElementStyle();
         public InputButtonSettings ButtonCustom { get; } = new InputButtonSettings();
@@ -464,8 +450,7 @@ namespace DevComponents.DotNetBar.Controls
         public bool PreventEnterBeep { get; set; }
         public Image WatermarkImage { get; set; }
         public string WatermarkText { get; set; }
-        public Color WatermarkColor { get; set; }
-        public event EventHandler ButtonCustomClick, ButtonCustom2Click;
+        public event EventHandler ButtonCustomClick;
         protected override void OnCreateControl()
         {
             base.OnCreateControl();
@@ -487,6 +472,5 @@ namespace DevComponents.DotNetBar.Controls
         public BaseItem ItemReference { get; set; }
         public string Tooltip { get => tip; set { tip = value; ItemHost.Tips.SetToolTip(Button, value); } }
         private string tip;
-        public void PerformClick() => Clicked?.Invoke();
     }
 }

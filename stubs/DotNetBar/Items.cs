@@ -15,7 +15,6 @@ namespace DevComponents.DotNetBar
         internal event Action Changed;
         public SubItemsCollection(BaseItem owner) { Owner = owner; }
         public BaseItem this[int index] => (BaseItem)List[index];
-        public BaseItem this[string name] => List.Cast<BaseItem>().FirstOrDefault(i => i.Name == name);
         public int Add(BaseItem item) => List.Add(item);
         public void AddRange(BaseItem[] items) { foreach (var i in items) List.Add(i); }
         public void Insert(int index, BaseItem item) => List.Insert(index, item);
@@ -108,7 +107,6 @@ namespace DevComponents.DotNetBar
         protected virtual void OnClick(EventArgs e) => Click?.Invoke(this, e);
         public virtual void Focus() => GetView().Focus();
         public void RecalcSize() => Host?.Relayout();
-        public void Refresh() => view?.Refresh();
         public virtual BaseItem Copy()
         {
             var c = (BaseItem)MemberwiseClone();
@@ -152,14 +150,12 @@ namespace DevComponents.DotNetBar
             foreach (BaseItem i in SubItems) AddMenuItem(PopupMenu.Items, i);
             PopupMenu.Show(p);
         }
-        public void ClosePopup() => PopupMenu?.Close();
     }
 
     public class ButtonItem : PopupItem
     {
         private Size fixedSize;
         public ButtonItem() { }
-        public ButtonItem(string name) : base(name, "") { }
         public ButtonItem(string name, string text) : base(name, text) { }
         public bool AutoExpandOnClick { get; set; }
         public bool Checked { get; set; }
@@ -234,7 +230,6 @@ namespace DevComponents.DotNetBar
     public class LabelItem : BaseItem
     {
         public LabelItem() { }
-        public LabelItem(string name, string text) : base(name, text) { }
         public Color ForeColor { get; set; }
         public Color BackColor { get; set; }
         public string Symbol { get; set; }
@@ -258,12 +253,11 @@ namespace DevComponents.DotNetBar
             set
             {
                 if (value == isChecked) return;
-                CheckBoxItem old = null;
                 if (value && CheckBoxStyle == eCheckBoxStyle.RadioButton && Collection != null)
-                    foreach (var c in Collection.OfType<CheckBoxItem>().Where(c => c != this && c.isChecked && c.CheckBoxStyle == eCheckBoxStyle.RadioButton)) { old = c; c.SetView(c.isChecked = false); }
+                    foreach (var c in Collection.OfType<CheckBoxItem>().Where(c => c != this && c.isChecked && c.CheckBoxStyle == eCheckBoxStyle.RadioButton)) c.SetView(c.isChecked = false);
                 SetView(isChecked = value);
                 if (value || CheckBoxStyle != eCheckBoxStyle.RadioButton)
-                    CheckedChanged?.Invoke(this, new CheckBoxChangeEventArgs { NewChecked = value ? this : null, OldChecked = value ? old : this });
+                    CheckedChanged?.Invoke(this, new CheckBoxChangeEventArgs { NewChecked = value ? this : null });
             }
         }
         private void SetView(bool v) { if (view is CheckBox c) c.Checked = v; if (view is RadioButton r) r.Checked = v; }
@@ -292,7 +286,6 @@ namespace DevComponents.DotNetBar
     {
         private Control control;
         public ControlContainerItem() { }
-        public ControlContainerItem(string name, string text) : base(name, text) { }
         public bool AllowItemResize { get; set; }
         public eMenuVisibility MenuVisibility { get; set; }
         public Control Control { get => control; set { control = value; view = value; if (value != null) { value.Visible = Visible; } Host?.Relayout(); } }
@@ -326,7 +319,6 @@ namespace DevComponents.DotNetBar
     {
         private int value, min, max = 100;
         public SliderItem() { }
-        public SliderItem(string name, string text) : base(name, text) { }
         public bool EnableMarkup { get; set; }
         public int LabelWidth { get; set; }
         public int Step { get; set; } = 1;
@@ -372,7 +364,6 @@ namespace DevComponents.DotNetBar
     public class ColorPickerDropDown : ButtonItem
     {
         private Color color;
-        public ColorPickerDropDown() { }
         public ColorPickerDropDown(string name, string text) : base(name, text) { }
         public event EventHandler ExpandChange, SelectedColorChanged;
         public event EventHandler<ColorPreviewEventArgs> ColorPreview;

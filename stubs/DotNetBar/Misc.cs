@@ -93,7 +93,6 @@ namespace DevComponents.DotNetBar
     public class CheckBoxChangeEventArgs : EventArgs
     {
         public CheckBoxItem NewChecked { get; set; }
-        public CheckBoxItem OldChecked { get; set; }
     }
     public class ColorPreviewEventArgs : EventArgs
     {
@@ -128,10 +127,8 @@ namespace DevComponents.DotNetBar
     }
     public class SuperTabStripTabMovedEventArgs : EventArgs
     {
-        public SuperTabStripTabMovedEventArgs(BaseItem tab, int oldIndex, int newIndex) { Tab = tab; OldIndex = oldIndex; NewIndex = newIndex; }
+        public SuperTabStripTabMovedEventArgs(BaseItem tab) { Tab = tab; }
         public BaseItem Tab { get; }
-        public int OldIndex { get; }
-        public int NewIndex { get; }
     }
     public class SuperTabStripTabRemovedEventArgs : EventArgs
     {
@@ -148,7 +145,6 @@ namespace DevComponents.DotNetBar.Rendering
     }
     public class SuperTabLinearGradientColorTable
     {
-        public SuperTabLinearGradientColorTable() { }
         public SuperTabLinearGradientColorTable(Color start, Color end, int gradientAngle) { Colors = new[] { start, end }; GradientAngle = gradientAngle; }
         public Color[] Colors { get; set; }
         public int GradientAngle { get; set; } = 90;
@@ -159,9 +155,7 @@ namespace DevComponents.DotNetBar.Metro.ColorTables
 {
     public class MetroColorGeneratorParameters
     {
-        public MetroColorGeneratorParameters() { }
-        public MetroColorGeneratorParameters(Color canvasColor, Color baseColor) { CanvasColor = canvasColor; BaseColor = baseColor; }
+        public MetroColorGeneratorParameters(Color canvasColor, Color baseColor) { CanvasColor = canvasColor; }
         public Color CanvasColor { get; set; }
-        public Color BaseColor { get; set; }
     }
 }

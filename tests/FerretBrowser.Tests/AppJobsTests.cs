@@ -129,7 +129,7 @@ namespace FerretBrowser.Tests
                 var menuItem = App.Ui(() => App.Field<ButtonX>("btnSkin").SubItems.OfType<CheckBoxItem>().Single(i => i.Name == "Office2007Silver"));
                 App.Ui(() => menuItem.RaiseClick());
                 Assert.Equal(eStyle.Office2007Silver, JsonConvert.DeserializeObject<LxStyleManager>(File.ReadAllText(file)).ManagerStyle);
-                var tabStyles = App.Ui(() => App.Field<ButtonX>("btnSkin").SubItems["CustomTabStyle"].SubItems.OfType<CheckBoxItem>().ToList());
+                var tabStyles = App.Ui(() => App.Field<ButtonX>("btnSkin").SubItems.Cast<BaseItem>().Single(i => i.Name == "CustomTabStyle").SubItems.OfType<CheckBoxItem>().ToList());
                 App.Ui(() => tabStyles.Single(i => i.Name == "Office2010").RaiseClick()); // the saved one first, so that Office2007 is a change
                 App.Ui(() => tabStyles.Single(i => i.Name == "Office2007").RaiseClick());
                 Assert.Equal(eSuperTabStyle.Office2007, JsonConvert.DeserializeObject<LxStyleManager>(File.ReadAllText(file)).TabStyle);

@@ -120,7 +120,7 @@ namespace FerretBrowser.Tests
             {
                 Assert.True(menu.PopupMenu?.Visible);
                 menu.SubItems.OfType<ButtonItem>().Single(i => i.Text == "删除").RaiseClick();
-                menu.ClosePopup();
+                menu.PopupMenu.Close();
             });
             Assert.Equal(0L, TestDb.Scalar("select count(*) from Bookmark where ID = @p0", false, id));
             TestDb.WaitFor(() => BarItem(id) == null);

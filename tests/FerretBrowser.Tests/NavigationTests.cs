@@ -239,7 +239,7 @@ namespace FerretBrowser.Tests
         public void SearchBox_SearchesWithTheChosenEngine()
         {
             var tab = Open("http://search.test/box");
-            App.Ui(() => App.Field<ButtonItem>("btiSearchEngines").SubItems["必应"].RaiseClick());
+            App.Ui(() => App.Field<ButtonItem>("btiSearchEngines").SubItems.OfType<ButtonItem>().Single(i => i.Text == "必应").RaiseClick());
             Assert.Equal("必应", Ui(() => App.Field<ButtonItem>("btiSearchEngines").Text));
             Assert.Equal("https://cn.bing.com/search?q=", Url(tab));
             var box = App.Field<LxTextBox>("tbiSearch").TextBox;
@@ -247,7 +247,7 @@ namespace FerretBrowser.Tests
             Call(box, "OnKeyPress", new KeyPressEventArgs('\r'));
             TestDb.WaitFor(() => Ui(() => Form.CurTab != tab));
             Assert.Equal("https://cn.bing.com/search?q=a%26b", Url(Ui(() => Form.CurTab)));
-            App.Ui(() => App.Field<ButtonItem>("btiSearchEngines").SubItems["百度"].RaiseClick());
+            App.Ui(() => App.Field<ButtonItem>("btiSearchEngines").SubItems.OfType<ButtonItem>().Single(i => i.Text == "百度").RaiseClick());
         }
 
         /// <summary>The engine marked default in the database is the one chosen at start and searches the address bar's words.</summary>

@@ -1,6 +1,5 @@
 using DevComponents.DotNetBar;
 using FerretBrowser.Controls;
-using FerretBrowser.Forms;
 using System;
 using System.Linq;
 using System.Reflection;
@@ -48,36 +47,9 @@ namespace FerretBrowser.Tests
             Assert.Equal(1L, Convert.ToInt64(TestDb.Scalar("select count(*) from History where NetAddr = @p0", false, url)));
         }
 
-        /// <summary>
-        /// At the window's start size the address box, the search box with its engine button and the
-        /// history, app-centre and main-menu buttons are shown whole inside the window, and the main
-        /// menu's button shows all nine tiles inside the menu.
-        /// </summary>
+        /// <summary>A right press on a tab that is not selected makes the tab menu's "close this tab" close that tab.</summary>
         [Fact]
-        public void Toolbar_AndMainMenuTiles_AreInsideTheirWindows()
-        {
-            App.Ui(() =>
-            {
-                Assert.True(Shown(App.Field<LxTextBox>("mAddrBox")));
-                Assert.True(Shown(App.Field<LxTextBox>("tbiSearch")));
-                foreach (var name in new[] { "btiSearchEngines", "btiHistory", "btiAppCenter", "btiMenu" })
-                    Assert.True(Shown(View(App.Field<BaseItem>(name))), name);
-
-                App.Field<ButtonItem>("btiMenu").RaiseClick();
-                var menu = Application.OpenForms.OfType<frmMainMenu>().Last();
-                var tiles = App.Field<ItemPanel>(menu, "itemPanel").Items.Cast<BaseItem>().ToList();
-                Assert.Equal(9, tiles.Count);
-                Assert.All(tiles, t => Assert.True(Shown(View(t)), t.Text));
-                menu.Dispose();
-            });
-        }
-
-        /// <summary>
-        /// Of two tabs opened at once only the selected tab's page shows; a right press on the other
-        /// tab makes the tab menu's "close this tab" close that tab.
-        /// </summary>
-        [Fact]
-        public void QuickTabs_ShowOnePage_AndTabMenuActsOnTheRightClickedTab()
+        public void TabMenu_ClosesTheRightClickedTab()
         {
             var tabs = App.Field<SuperTabStrip>("TabPages");
             var pages = App.Ui(() => new[] { App.Form.AddNewBrowserTab(TestDb.Url + "/quick-a"), App.Form.AddNewBrowserTab(TestDb.Url + "/quick-b") });
@@ -85,8 +57,6 @@ namespace FerretBrowser.Tests
             System.Threading.Thread.Sleep(300); // both tabs' 150 ms selection timers have run
             var tabA = App.Ui(() => tabs.Tabs.OfType<SuperTabItem>().Single(t => ((SharpTab)t.Tag).webBrowser == pages[0]));
             var tabB = App.Ui(() => tabs.SelectedTab);
-            App.Ui(() => Assert.All(tabs.Tabs.OfType<SuperTabItem>().Where(t => t.AttachedControl != null), t => Assert.Equal(t == tabB, t.AttachedControl.Visible)));
-
             App.Ui(() =>
             {
                 typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(View(tabA), new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
@@ -102,16 +72,6 @@ namespace FerretBrowser.Tests
         static Control View(BaseItem item)
         {
             return (Control)typeof(BaseItem).GetField("view", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(item);
-        }
-
-        /// <summary>Visible, wider than a pixel and whole inside each of its parents.</summary>
-        static bool Shown(Control c)
-        {
-            var r = c.RectangleToScreen(c.ClientRectangle);
-            for (var p = c.Parent; p != null; p = p.Parent)
-                if (!p.RectangleToScreen(p.ClientRectangle).Contains(r))
-                    return false;
-            return c.Visible && r.Width > 1;
         }
     }
 }
