@@ -8,15 +8,15 @@ using System.Threading.Tasks;
 
 namespace CefSharp
 {
-    public enum CefState { Default, Enabled, Disabled }
+    public enum CefState { Enabled = 1, Disabled = 2 }
     public enum CefReturnValue { Cancel, Continue, ContinueAsync }
-    public enum LogSeverity { Default, Verbose, Info, Warning, Error, Disable = 99 }
-    public enum ContextMenuMediaType { None, Image, Video, Audio, File, Plugin }
-    public enum UrlRequestStatus { Unknown, Success, IoPending, Canceled, Failed }
-    public enum KeyType { RawKeyDown, KeyDown, KeyUp, Char }
-    public enum WindowOpenDisposition { Unknown, CurrentTab, SingletonTab, NewForegroundTab, NewBackgroundTab, NewPopup, NewWindow }
-    [Flags] public enum CefEventFlags { None = 0, ShiftDown = 2, ControlDown = 4, AltDown = 8, LeftMouseButton = 16 }
-    public enum CefErrorCode { None = 0, Aborted = -3, FileNotFound = -6, AccessDenied = -10, ConnectionTimedOut = -7, NameNotResolved = -105, NameResolutionFailed = -137, InvalidUrl = -300, UnknownUrlScheme = -302 }
+    public enum LogSeverity { Disable = 99 }
+    public enum ContextMenuMediaType { Image = 1, Video = 2, File = 4 }
+    public enum UrlRequestStatus { Success = 1 }
+    public enum KeyType { RawKeyDown, KeyDown, KeyUp }
+    public enum WindowOpenDisposition { CurrentTab = 1, NewForegroundTab = 3, NewBackgroundTab = 4 }
+    [Flags] public enum CefEventFlags { None = 0, ShiftDown = 2, ControlDown = 4, AltDown = 8 }
+    public enum CefErrorCode { Aborted = -3, FileNotFound = -6, AccessDenied = -10, ConnectionTimedOut = -7, NameNotResolved = -105, NameResolutionFailed = -137, InvalidUrl = -300, UnknownUrlScheme = -302 }
     public enum CefMenuCommand
     {
         NotFound = -1, Copy = 111, ViewSource = 132,
