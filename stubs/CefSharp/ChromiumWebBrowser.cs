@@ -76,6 +76,7 @@ namespace CefSharp
     {
         private static long lastId;
         internal readonly List<string> Scripts = new List<string>();
+        internal const string ViewSource = "view-source:";
         internal Task<string> Source = Task.FromResult("");
         internal readonly CefBrowser Browser;
         public CefFrame(CefBrowser browser, string url) { Browser = browser; Url = url; Identifier = ++lastId; }
@@ -94,7 +95,7 @@ namespace CefSharp
         // to the cookie store), the file for file:, a registered scheme handler's answer; view-source: loads the address it names.
         internal string Fetch(string url)
         {
-            if (url.StartsWith("view-source:")) url = url.Substring("view-source:".Length);
+            if (url.StartsWith(ViewSource)) url = url.Substring(ViewSource.Length);
             try
             {
                 var uri = new Uri(url);
@@ -230,7 +231,7 @@ namespace CefSharp.WinForms
             Address = url; frame.Url = url;
             lock (frame.Scripts) frame.Scripts.Clear();
             frame.Source = Task.Run(() => frame.Fetch(url));
-            if (url.StartsWith("view-source:")) frame.Source.ContinueWith(t => BeginInvoke(new Action(Invalidate)));
+            if (url.StartsWith(CefFrame.ViewSource)) frame.Source.ContinueWith(t => BeginInvoke(new Action(Invalidate)));
             b.IsLoading = true;
             var loading = new LoadingStateChangedEventArgs(b, b.CanGoBack, b.CanGoForward, true);
             LoadingStateChanged?.Invoke(this, loading);
@@ -384,7 +385,7 @@ namespace CefSharp.WinForms
         {
             base.OnPaint(e);
             TextRenderer.DrawText(e.Graphics, Address ?? "", Font, new Point(8, 8), Color.Gray);
-            var source = browser?.MainFrame is CefFrame f && Address.StartsWith("view-source:") && f.Source.IsCompleted ? f.Source.Result : "";
+            var source = browser?.MainFrame is CefFrame f && Address.StartsWith(CefFrame.ViewSource) && f.Source.IsCompleted ? f.Source.Result : "";
             TextRenderer.DrawText(e.Graphics, source, Font, new Rectangle(8, 28, Width - 16, Height - 36), ForeColor, TextFormatFlags.WordBreak);
         }
 

@@ -221,7 +221,7 @@ namespace CefSharp
 
     public interface ICookieManager
     {
-        bool DeleteCookies(string url = null, string name = null);
+        bool DeleteCookies();
         Task<List<Cookie>> VisitUrlCookiesAsync(string url, bool includeHttpOnly);
     }
 

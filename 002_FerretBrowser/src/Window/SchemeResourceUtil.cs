@@ -57,8 +57,9 @@ namespace FerretBrowser
                     return new SchemeHandler(null).GetFileName(url);
                 if (host != "storage")
                     return "";
-                var file = Path.Combine(appPath, host) + uri.AbsolutePath;
-                return SchemeHandler.IsInsideFolder(file, Path.Combine(appPath, host)) ? Path.GetFullPath(Uri.UnescapeDataString(file)) : "";
+                var root = Path.Combine(appPath, host);
+                var file = root + uri.AbsolutePath;
+                return SchemeHandler.IsInsideFolder(file, root) ? Path.GetFullPath(Uri.UnescapeDataString(file)) : "";
             }
             catch (Exception)
             {
