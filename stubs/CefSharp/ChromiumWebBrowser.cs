@@ -1,8 +1,9 @@
 // Stands in for CefSharp.WinForms.ChromiumWebBrowser (Chromium, not served): a plain WinForms control that keeps the
 // address, back/forward list, zoom level and bound JS objects, raises a load's events through the handlers the browser
-// sets on it, keeps the body that loading the address returns (the page source), and paints only the address (a
-// view-source: page also its text). What only a real engine starts (popup, download, context menu, a response, a loaded resource, a page calling
-// a bound object) happens through the Raise... methods below.
+// sets on it, keeps the body that loading the address returns (the page source) and its title, hands a response it would
+// not show on as a download, shows the page menu on a right click, and paints only the address (a view-source: page also
+// its text). What else only a real engine starts (popup, a page's own download or menu, a response, a loaded resource, a
+// page calling a bound object) happens through the Raise... methods below.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -23,6 +24,8 @@ namespace CefSharp
         internal readonly List<string> History = new List<string>();
         internal int Index = -1;
         internal double Zoom;
+        private string findText;
+        private int findActive;
         public CefBrowser(WinForms.ChromiumWebBrowser control, bool popup, string url)
         {
             Control = control; IsPopup = popup; Identifier = ++lastId; MainFrame = new CefFrame(this, url);
@@ -42,7 +45,8 @@ namespace CefSharp
         public void SetZoomLevel(double zoomLevel) { Zoom = zoomLevel; Control?.Invalidate(); }
         public Task<double> GetZoomLevelAsync() => Task.FromResult(Zoom);
         // counts the text in the page's text (its source without head, scripts, styles and tags) once it is loaded, and
-        // reports it as the engine does (off the UI thread); the first match is the active one
+        // reports it as the engine does (off the UI thread); a new text starts at the first match, findNext moves the active
+        // one forward or backward, round the page
         public void Find(int identifier, string searchText, bool forward, bool matchCase, bool findNext)
         {
             MainFrame.GetSourceAsync().ContinueWith(t =>
@@ -52,10 +56,16 @@ namespace CefSharp
                 int count = 0;
                 for (int i = text.IndexOf(searchText, how); searchText.Length > 0 && i >= 0; i = text.IndexOf(searchText, i + searchText.Length, how))
                     count++;
-                Control?.FindHandler?.OnFindResult(Control, this, identifier, count, Rectangle.Empty, count > 0 ? 1 : 0, true);
+                int active;
+                lock (History)
+                {
+                    active = count == 0 ? 0 : !findNext || searchText != findText ? 1 : forward ? findActive % count + 1 : (findActive + count - 2) % count + 1;
+                    findText = searchText; findActive = active;
+                }
+                Control?.FindHandler?.OnFindResult(Control, this, identifier, count, Rectangle.Empty, active, true);
             });
         }
-        public void StopFinding(bool clearSelection) { }
+        public void StopFinding(bool clearSelection) => findText = null;
         public void ShowDevTools() { }
         public void CloseDevTools() { }
         public IntPtr GetWindowHandle() => Control != null && Control.IsHandleCreated ? Control.Handle : IntPtr.Zero;
@@ -91,8 +101,10 @@ namespace CefSharp
         }
         public Task<string> GetSourceAsync() => Source;
 
-        // What loading the address returns: the body of a GET for http(s) (an error page's too; the response's cookies go
-        // to the cookie store), the file for file:, a registered scheme handler's answer; view-source: loads the address it names.
+        // What loading the address returns: the body of a GET for http(s) (an error page's too), read in the charset its
+        // Content-Type names (else UTF-8), the file for file:, a registered scheme handler's answer; view-source: loads the
+        // address it names. The request carries the cookie store's cookies and the response's go to it, a cookie without
+        // Path taking the directory of the request's path (RFC 6265). A response handed on as a download returns null.
         internal string Fetch(string url)
         {
             if (url.StartsWith(ViewSource)) url = url.Substring(ViewSource.Length);
@@ -103,21 +115,29 @@ namespace CefSharp
                 if (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps)
                 {
                     var request = (HttpWebRequest)WebRequest.Create(uri);
-                    request.CookieContainer = Cef.CookieStore;
+                    request.Headers[HttpRequestHeader.Cookie] = Cef.CookieStore.GetCookieHeader(uri);
                     WebResponse response;
                     try { response = request.GetResponse(); }
                     catch (WebException e) when (e.Response != null) { response = e.Response; }
                     using (response)
                     {
+                        var dir = uri.AbsolutePath.LastIndexOf('/') > 0 ? uri.AbsolutePath.Substring(0, uri.AbsolutePath.LastIndexOf('/')) : "/";
+                        foreach (var cookie in Regex.Split(response.Headers["Set-Cookie"] ?? "", ",(?=\\s*[^;,=\\s]+=)").Where(c => c.Trim().Length > 0))
+                            try { Cef.CookieStore.SetCookies(uri, Regex.IsMatch(cookie, ";\\s*path=", RegexOptions.IgnoreCase) ? cookie : cookie + "; Path=" + dir); }
+                            catch (CookieException) { }
                         var body = new MemoryStream();
                         response.GetResponseStream().CopyTo(body);
                         // what the engine does not show (an attachment, a type other than text, images, scripts) is downloaded
-                        if ((response.Headers["Content-Disposition"] ?? "").StartsWith("attachment") || !Regex.IsMatch(response.ContentType ?? "", "^(text/|image/|$)|json|javascript|xml"))
+                        if ((response.Headers["Content-Disposition"] ?? "").StartsWith("attachment", StringComparison.OrdinalIgnoreCase) || !Regex.IsMatch(response.ContentType ?? "", "^(text/|image/|$)|json|javascript|xml", RegexOptions.IgnoreCase))
                         {
                             Browser.Control?.RaiseDownload(url, null, body.ToArray(), response.ContentType);
-                            return "";
+                            return null;
                         }
-                        return System.Text.Encoding.UTF8.GetString(body.ToArray());
+                        var charset = Regex.Match(response.ContentType ?? "", "charset=[\"']?([^\"';\\s]+)", RegexOptions.IgnoreCase).Groups[1].Value;
+                        System.Text.Encoding encoding;
+                        try { encoding = charset.Length > 0 ? System.Text.Encoding.GetEncoding(charset) : System.Text.Encoding.UTF8; }
+                        catch (ArgumentException) { encoding = System.Text.Encoding.UTF8; }
+                        return encoding.GetString(body.ToArray());
                     }
                 }
                 var handler = Cef.RaiseSchemeRequest(url, Browser, this) as ResourceHandler;
@@ -151,6 +171,7 @@ namespace CefSharp.WinForms
     public class ChromiumWebBrowser : Control, IWebBrowser
     {
         private static int lastDownloadId;
+        private int navigations;
         private CefBrowser browser;
         private readonly Dictionary<string, Tuple<object, bool>> jsObjects = new Dictionary<string, Tuple<object, bool>>();
 
@@ -217,46 +238,65 @@ namespace CefSharp.WinForms
         public void Load(string url)
         {
             if (browser == null) { Address = url; return; }
-            browser.History.RemoveRange(browser.Index + 1, browser.History.Count - browser.Index - 1);
-            browser.History.Add(url);
-            browser.Index = browser.History.Count - 1;
-            Navigate(url);
+            Navigate(url, true);
         }
         public void Reload() => browser?.Reload();
 
-        internal void Navigate(string url)
+        // As the engine: the load starts at once; the address, title, icon and load end follow once the response is known (on
+        // the control's thread), and only for a response that is shown: one handed on as a download leaves the page as it was.
+        // A new load (isNew) enters the back/forward list then; a later load drops the ones before it.
+        internal void Navigate(string url, bool isNew = false)
         {
             var b = browser;
             var frame = (CefFrame)b.MainFrame;
-            Address = url; frame.Url = url;
-            lock (frame.Scripts) frame.Scripts.Clear();
-            frame.Source = Task.Run(() => frame.Fetch(url));
-            if (url.StartsWith(CefFrame.ViewSource)) frame.Source.ContinueWith(t => BeginInvoke(new Action(Invalidate)));
+            var id = ++navigations;
             b.IsLoading = true;
             var loading = new LoadingStateChangedEventArgs(b, b.CanGoBack, b.CanGoForward, true);
             LoadingStateChanged?.Invoke(this, loading);
             LoadHandler?.OnLoadingStateChange(this, loading);
-            var start = new FrameLoadStartEventArgs(b, frame);
-            LoadHandler?.OnFrameLoadStart(this, start);
-            FrameLoadStart?.Invoke(this, start);
-            var address = new AddressChangedEventArgs(b, url);
-            AddressChanged?.Invoke(this, address);
-            DisplayHandler?.OnAddressChanged(this, address);
-            Title = url;
-            var title = new TitleChangedEventArgs(url);
-            TitleChanged?.Invoke(this, title);
-            DisplayHandler?.OnTitleChanged(this, title);
-            // a page that names no icon has it at /favicon.ico of its origin
-            if (Uri.TryCreate(url, UriKind.Absolute, out var page) && page.Scheme.StartsWith(Uri.UriSchemeHttp))
-                DisplayHandler?.OnFaviconUrlChange(this, b, new List<string> { page.GetLeftPart(UriPartial.Authority) + "/favicon.ico" });
-            var end = new FrameLoadEndEventArgs(b, frame, 200);
-            LoadHandler?.OnFrameLoadEnd(this, end);
-            FrameLoadEnd?.Invoke(this, end);
+            Task.Run(() => frame.Fetch(url)).ContinueWith(t =>
+            {
+                try { BeginInvoke(new Action(() => { if (id == navigations && !IsDisposed) Commit(b, frame, url, isNew, t.Result); })); }
+                catch (InvalidOperationException) { } // the control is gone
+            });
+        }
+        private void Commit(CefBrowser b, CefFrame frame, string url, bool isNew, string body)
+        {
+            if (body != null)
+            {
+                if (isNew)
+                {
+                    b.History.RemoveRange(b.Index + 1, b.History.Count - b.Index - 1);
+                    b.History.Add(url);
+                    b.Index = b.History.Count - 1;
+                }
+                Address = url; frame.Url = url;
+                lock (frame.Scripts) frame.Scripts.Clear();
+                frame.Source = Task.FromResult(body);
+                var start = new FrameLoadStartEventArgs(b, frame);
+                LoadHandler?.OnFrameLoadStart(this, start);
+                FrameLoadStart?.Invoke(this, start);
+                var address = new AddressChangedEventArgs(b, url);
+                AddressChanged?.Invoke(this, address);
+                DisplayHandler?.OnAddressChanged(this, address);
+                // the page's <title>, else its address
+                var named = Regex.Match(body, "<title[^>]*>(.*?)</title>", RegexOptions.Singleline | RegexOptions.IgnoreCase);
+                Title = named.Success ? Regex.Replace(WebUtility.HtmlDecode(named.Groups[1].Value), "\\s+", " ").Trim() : url;
+                var title = new TitleChangedEventArgs(Title);
+                TitleChanged?.Invoke(this, title);
+                DisplayHandler?.OnTitleChanged(this, title);
+                // a page that names no icon has it at /favicon.ico of its origin
+                if (Uri.TryCreate(url, UriKind.Absolute, out var page) && page.Scheme.StartsWith(Uri.UriSchemeHttp))
+                    DisplayHandler?.OnFaviconUrlChange(this, b, new List<string> { page.GetLeftPart(UriPartial.Authority) + "/favicon.ico" });
+                var end = new FrameLoadEndEventArgs(b, frame, 200);
+                LoadHandler?.OnFrameLoadEnd(this, end);
+                FrameLoadEnd?.Invoke(this, end);
+            }
             b.IsLoading = false;
             var loaded = new LoadingStateChangedEventArgs(b, b.CanGoBack, b.CanGoForward, false);
             LoadingStateChanged?.Invoke(this, loaded);
             LoadHandler?.OnLoadingStateChange(this, loaded);
-            if (IsHandleCreated) Invalidate();
+            Invalidate();
         }
 
         // A page that cannot be loaded: the engine reports it through LoadError and the LoadHandler.
@@ -368,6 +408,13 @@ namespace CefSharp.WinForms
             if (v == null || t.IsInstanceOfType(v)) return v;
             var u = Nullable.GetUnderlyingType(t) ?? t;
             return u.IsEnum ? Enum.ToObject(u, v) : System.Convert.ChangeType(v, u, System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        // A right click in the page raises its menu there: no page is drawn, so no link, image or selection is under it.
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            base.OnMouseUp(e);
+            if (e.Button == MouseButtons.Right && browser != null) RaiseContextMenu(new ContextMenuParams { PageUrl = Address, XCoord = e.X, YCoord = e.Y });
         }
 
         protected override void OnKeyDown(KeyEventArgs e) { base.OnKeyDown(e); e.Handled |= Key(KeyType.RawKeyDown, e); }

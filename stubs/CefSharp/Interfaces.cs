@@ -208,6 +208,7 @@ namespace CefSharp
         bool AddItem(CefMenuCommand commandId, string label);
         bool AddSeparator();
         bool Clear();
+        CefMenuCommand GetCommandIdAt(int index);
     }
 
     public class MenuModel : IMenuModel
@@ -217,6 +218,7 @@ namespace CefSharp
         public bool AddItem(CefMenuCommand commandId, string label) { Items.Add(Tuple.Create(commandId, label)); return true; }
         public bool AddSeparator() { Items.Add(Tuple.Create(CefMenuCommand.NotFound, (string)null)); return true; }
         public bool Clear() { Items.Clear(); return true; }
+        public CefMenuCommand GetCommandIdAt(int index) => index >= 0 && index < Items.Count ? Items[index].Item1 : CefMenuCommand.NotFound;
     }
 
     public interface ICookieManager

@@ -35,7 +35,11 @@ namespace DevComponents.DotNetBar
         private string text = "";
         private bool visible = true, enabled = true;
         protected internal Control view;
-        public BaseItem() { SubItems = new SubItemsCollection(this); }
+        public BaseItem()
+        {
+            SubItems = new SubItemsCollection(this);
+            SubItems.Changed += () => { view?.Invalidate(); Host?.Relayout(); }; // the expand part comes and goes with the sub-items
+        }
         public BaseItem(string name, string text) : this() { Name = name; this.text = text ?? ""; }
         public string Name { get; set; } = "";
         public object Tag { get; set; }

@@ -226,40 +226,72 @@ namespace FerretBrowser.Tests
         }
 
         /// <summary>
-        /// A download the page starts: a file type on the remote config's list is saved by the browser
-        /// itself into the settings' default folder (and its tab, opened only for the download, closes);
-        /// any other is handed to the outside download manager (Windows only): the browser writes the
-        /// item for it and does not save the file. The default path of a download is LastSavePath plus
-        /// the file's name.
+        /// An address whose response is a file, typed in a page's tab: the page and its tab stay (no history row for the
+        /// file), the request carries the page's cookie, and a file type on the remote config's list is saved by the
+        /// browser itself into the settings' default folder; any other is handed to the outside download manager
+        /// (Windows only) with the page as referer: the browser writes the item for it and does not save the file. A tab
+        /// opened only for a download closes. The default path of a download is LastSavePath plus the file's name.
         /// </summary>
         [Theory]
-        [InlineData(true)]
-        [InlineData(false)]
-        public void Download_ListedTypeSavedToDefaultFolder_OtherHandedToManager(bool listed)
+        [InlineData(".zip", false)]
+        [InlineData(".bin", false)]
+        [InlineData(".zip", true)]
+        public void Download_ListedTypeSavedToDefaultFolder_OtherHandedToManager(string type, bool ownTab)
         {
             var dir = Path.Combine(TestDb.Home, "downloads");
             Directory.CreateDirectory(dir);
             Assert.NotNull(Form); // the shipped settings files are in the user's folder once the program has started
             CommonSettings.DefaultSavePath = dir;
-            var url = TestDb.Url + "/files/" + listed + (listed ? ".zip" : ".bin"); // the types of the stand-in's RemoteConfig
-            var name = Path.GetFileName(url);
-            File.Delete(Path.Combine(dir, name));
+            var cookies = new List<string>();
+            var web = TestDb.Serve(c =>
+            {
+                if (c.Request.Url.AbsolutePath.EndsWith(".html"))
+                    c.Response.AppendHeader("Set-Cookie", "sid=abc123");
+                if (!c.Request.Url.AbsolutePath.StartsWith("/dir/file"))
+                    return; // the page, its icon
+                lock (cookies) cookies.Add(c.Request.Headers["Cookie"]);
+                System.Threading.Thread.Sleep(500); // a new tab is selected 150 ms after it opens
+                c.Response.ContentType = "application/octet-stream";
+                c.Response.OutputStream.Write(new byte[] { 1, 2, 3 }, 0, 3);
+            });
+            var page = web + "/dir/page.html";
+            var url = web + "/dir/file-" + ownTab + type; // .zip is on the stand-in's RemoteConfig list
+            bool listed = type == ".zip";
+            var saved = Path.Combine(dir, Path.GetFileName(url));
             DownloadSetting.LastSavePath = dir + "/last";
-            Assert.Equal(Path.Combine(dir + "/last", name), App.Ui(() => Form.CalcDownloadPath(new DownloadItem { Url = url })));
+            Assert.Equal(Path.Combine(dir + "/last", Path.GetFileName(url)), App.Ui(() => Form.CalcDownloadPath(new DownloadItem { Url = url })));
 
-            var opened = listed ? url : TestDb.Url + "/page-with-link";
-            var b = Open(opened);
-            var item = Task.Run(() => b.RaiseDownload(url, null, new byte[] { 1, 2, 3 })).Result; // on the engine's thread
-            TestDb.WaitFor(() => File.Exists(CommonSettings.ChromeDownLoadJson) && File.ReadAllText(CommonSettings.ChromeDownLoadJson).Contains(url));
-            var handed = JObject.Parse(File.ReadAllText(CommonSettings.ChromeDownLoadJson));
+            var b = Open(page);
+            if (ownTab)
+                App.Ui(() => Form.AddNewBrowserTab(url));
+            else
+                App.Ui(() =>
+                {
+                    var addr = App.Field<Controls.LxTextBox>("mAddrBox").TextBox;
+                    addr.Text = url;
+                    typeof(Control).GetMethod("OnKeyUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(addr, new object[] { new KeyEventArgs(Keys.Return) });
+                });
+            string json = null; // read once: the browser may write it again meanwhile
+            TestDb.WaitFor(() => (json = File.Exists(CommonSettings.ChromeDownLoadJson) ? File.ReadAllText(CommonSettings.ChromeDownLoadJson) : "").Contains(url)
+                && (File.Exists(saved) && new FileInfo(saved).Length == 3) == listed);
+            var handed = JObject.Parse(json);
             Assert.Equal(url, (string)handed["Url"]);
             Assert.Equal(listed, (bool)handed["IsChrome"]);
-            Assert.Equal(listed, File.Exists(Path.Combine(dir, name)));
-            Assert.Equal(listed ? Path.Combine(dir, name) : null, item.FullPath);
+            Assert.Equal(listed ? new byte[] { 1, 2, 3 } : null, File.Exists(saved) ? File.ReadAllBytes(saved) : null);
+            Assert.Equal(new[] { "sid=abc123" }, cookies);
+            TestDb.WaitFor(() => App.Ui(() => Tabs.Tabs.OfType<SuperTabItem>().Count(t => (t.Tag as SharpTab)?.CurURL == url)) == 0);
+            App.Ui(() =>
+            {
+                Assert.DoesNotContain(Tabs.Tabs.OfType<SuperTabItem>(), t => (t.Tag as SharpTab)?.CurURL == url);
+                Assert.Same(b, Form.CurWebBrowser);
+                Assert.Equal(page, b.Address);
+            });
             if (!listed)
-                Assert.Equal(opened, (string)handed["Referer"]);
-            TestDb.WaitFor(() => App.Ui(() => Tabs.Tabs.OfType<SuperTabItem>().Any(t => t.Text == opened)) != listed);
-            Assert.NotEqual(listed, App.Ui(() => Tabs.Tabs.OfType<SuperTabItem>().Any(t => t.Text == opened)));
+            {
+                Assert.Equal(page, (string)handed["Referer"]);
+                Assert.Equal("sid=abc123", (string)handed["Cookie"]);
+            }
+            Assert.Equal(0L, TestDb.Scalar("select count(*) from History where NetAddr = @p0", false, url));
         }
 
         /// <summary>
@@ -329,7 +361,8 @@ namespace FerretBrowser.Tests
                 PageUrl = page, LinkUrl = TestDb.Url + "/link", SourceUrl = TestDb.Url + "/img.png",
                 SelectionText = "ferret words", MediaType = ContextMenuMediaType.Image
             };
-            App.Ui(() => { Clipboard.SetText("-"); b.RaiseContextMenu(p, command); });
+            var menu = App.Ui(() => { Clipboard.SetText("-"); return b.RaiseContextMenu(p, command); });
+            Assert.Contains(command, Enumerable.Range(0, menu.Count).Select(menu.GetCommandIdAt)); // the menu offers it
             if (clip != null)
                 Assert.Equal(TestDb.Url + clip, App.Ui(() => Clipboard.GetText()));
             if (tab != null)
@@ -346,7 +379,8 @@ namespace FerretBrowser.Tests
         {
             var page = TestDb.Url + "/devtools-page";
             var b = Open(page);
-            App.Ui(() => b.RaiseContextMenu(new ContextMenuParams { PageUrl = page }, CefMenuCommand.OpenDevTools));
+            var menu = App.Ui(() => b.RaiseContextMenu(new ContextMenuParams { PageUrl = page }, CefMenuCommand.OpenDevTools));
+            Assert.Contains(CefMenuCommand.OpenDevTools, Enumerable.Range(0, menu.Count).Select(menu.GetCommandIdAt));
             Assert.True(App.Ui(() => Form.CurTab.HasDevTools));
         }
 

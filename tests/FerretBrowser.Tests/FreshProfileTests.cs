@@ -1,5 +1,4 @@
 using CefSharp;
-using DevComponents.DotNetBar;
 using FerretBrowser.Common;
 using FerretBrowser.Controls;
 using Helper.AlvoLin;

@@ -150,15 +150,17 @@ namespace FerretBrowser.Tests
         {
             var tab = Open("http://nav.test/one");
             Enter(Addr, "http://nav.test/two");
+            Loaded(tab, "http://nav.test/two");
             Click("btiBack");
-            Assert.Equal("http://nav.test/one", Url(tab));
+            Assert.Equal("http://nav.test/one", Loaded(tab, "http://nav.test/one"));
             Assert.Equal("http://nav.test/one", Ui(() => Addr.Text));
             Assert.True(Ui(() => App.Field<ButtonItem>("btiForward").Enabled));
             Click("btiForward");
-            Assert.Equal("http://nav.test/two", Url(tab));
+            Assert.Equal("http://nav.test/two", Loaded(tab, "http://nav.test/two"));
             int loads = 0;
             App.Ui(() => tab.webBrowser.FrameLoadEnd += (s, e) => loads++);
             Key(Keys.F5);
+            TestDb.WaitFor(() => loads > 0);
             Assert.Equal(1, loads);
             Assert.Equal("http://nav.test/two", Url(tab));
             Click("btiHome");
@@ -177,8 +179,9 @@ namespace FerretBrowser.Tests
             var url = "http://err.test/" + code;
             var tab = Open(url);
             App.Ui(() => tab.webBrowser.RaiseLoadError(url, code, "denied"));
-            Assert.Equal(error == null ? url : GlobalConfig.RemoteConfig.CannotConnectURL
-                + $"?ErrorCode={code}&Error={Uri.EscapeDataString(error)}&path={Uri.EscapeDataString(url)}", Url(tab));
+            var expected = error == null ? url : GlobalConfig.RemoteConfig.CannotConnectURL
+                + $"?ErrorCode={code}&Error={Uri.EscapeDataString(error)}&path={Uri.EscapeDataString(url)}";
+            Assert.Equal(expected, Loaded(tab, expected));
         }
 
         /// <summary>A server that cannot be reached (502) gives the cannot-connect page; a missing page (404) stays and
@@ -191,7 +194,8 @@ namespace FerretBrowser.Tests
             var url = "http://down.test/" + status;
             var tab = Open(url);
             App.Ui(() => tab.webBrowser.RaiseResponse(url, status));
-            Assert.Equal(status == 502 ? GlobalConfig.RemoteConfig.CannotConnectURL + "?path=" + url : url, Url(tab));
+            var expected = status == 502 ? GlobalConfig.RemoteConfig.CannotConnectURL + "?path=" + url : url;
+            Assert.Equal(expected, Loaded(tab, expected));
             Assert.Equal(status == 502 ? null : url, tab.ErrorURL);
         }
 
@@ -474,6 +478,8 @@ namespace FerretBrowser.Tests
         static SliderItem Slider => App.Field<SliderItem>("sliderPageZoom");
         static T Ui<T>(Func<T> f) => App.Ui(f);
         static string Url(SharpTab t) => Ui(() => Form.GetBrowserByTab(t)?.MainFrame?.Url);
+        // the tab's address once it has loaded url (the engine answers a load later)
+        static string Loaded(SharpTab t, string url) { TestDb.WaitFor(() => Url(t) == url); return Url(t); }
         static double Level(SharpTab t) => Ui(() => Form.GetBrowserByTab(t).GetZoomLevelAsync().Result);
         static double LevelOf(double percent) => Math.Log(percent, 1.2);
 
@@ -493,11 +499,11 @@ namespace FerretBrowser.Tests
 
         static void Enter(TextBox box, string text) => App.Ui(() => { box.Text = text; Call(box, "OnKeyUp", new KeyEventArgs(Keys.Return)); });
 
-        // Opens url in a new tab as the window does and waits until the tab is selected with its browser made.
+        // Opens url in a new tab as the window does and waits until the tab is selected with its browser made and its page loaded.
         static SharpTab Open(string url)
         {
             var wb = Ui(() => Form.AddNewBrowserTab(url));
-            TestDb.WaitFor(() => Ui(() => Form.CurWebBrowser == wb && wb.IsBrowserInitialized));
+            TestDb.WaitFor(() => Ui(() => Form.CurWebBrowser == wb && wb.IsBrowserInitialized && !wb.IsLoading));
             return Ui(() => Form.CurTab);
         }
 

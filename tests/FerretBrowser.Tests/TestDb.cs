@@ -46,7 +46,10 @@ namespace FerretBrowser.Tests
         }
 
         /// <summary>A web server on 127.0.0.1 that answers every path with body; returns its address.</summary>
-        public static string Serve(byte[] body)
+        public static string Serve(byte[] body) => Serve(c => c.Response.OutputStream.Write(body, 0, body.Length));
+
+        /// <summary>A web server on 127.0.0.1 that answers each request with answer; returns its address.</summary>
+        public static string Serve(Action<HttpListenerContext> answer)
         {
             var url = "http://127.0.0.1:" + FreePort();
             var l = new HttpListener();
@@ -57,7 +60,7 @@ namespace FerretBrowser.Tests
                 while (true)
                 {
                     var c = l.GetContext();
-                    c.Response.OutputStream.Write(body, 0, body.Length);
+                    answer(c);
                     c.Response.Close();
                 }
             }) { IsBackground = true }.Start();

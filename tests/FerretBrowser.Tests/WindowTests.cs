@@ -12,7 +12,7 @@ namespace FerretBrowser.Tests
     {
         /// <summary>
         /// Starts the browser as Program.Main does, types an address into the address bar and presses
-        /// Enter: a tab opens with it, the address bar shows it and history records it.
+        /// Enter: a tab opens with it, the address bar shows it, and the tab and history show the page's title.
         /// </summary>
         [Fact]
         public void Start_OpensHomeTab_AndTypedAddressLoadsIntoHistory()
@@ -29,7 +29,7 @@ namespace FerretBrowser.Tests
                 Assert.NotNull(form.CurWebBrowser);
             });
 
-            var url = TestDb.Url + "/typed";
+            var url = TestDb.Serve(System.Text.Encoding.UTF8.GetBytes("<html><head><title>Quokka\n &amp; Co</title></head><body>typed</body></html>")) + "/typed";
             App.Ui(() =>
             {
                 addr.Text = url;
@@ -40,11 +40,11 @@ namespace FerretBrowser.Tests
             App.Ui(() =>
             {
                 Assert.NotSame(homeTab, tabs.SelectedTab);
-                Assert.Equal(url, tabs.SelectedTab.Text);
+                Assert.Equal("Quokka & Co", tabs.SelectedTab.Text);
                 Assert.Equal(url, form.CurTab.CurURL);
                 Assert.Contains("127.0.0.1", addr.Text);
             });
-            Assert.Equal(1L, Convert.ToInt64(TestDb.Scalar("select count(*) from History where NetAddr = @p0", false, url)));
+            Assert.Equal("Quokka & Co", TestDb.Scalar("select group_concat(Title) from History where NetAddr = @p0", false, url));
         }
 
         /// <summary>A right press on a tab that is not selected makes the tab menu's "close this tab" close that tab.</summary>
