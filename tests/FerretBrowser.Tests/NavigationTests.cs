@@ -340,8 +340,8 @@ namespace FerretBrowser.Tests
             App.Ui(() => F<CheckBox>(zoom, "mAllPage").Checked = false);
         }
 
-        /// <summary>Ctrl+F opens the find bar on the page and counts the word in the page as the user types; Esc closes it,
-        /// F3 opens it again.</summary>
+        /// <summary>Ctrl+F opens the find bar on the page and counts the word in the page as the user types; Enter goes to
+        /// the next match; Esc closes it, F3 opens it again.</summary>
         [Fact]
         public void FindInPage_CtrlFFinds_EscCloses_F3Reopens()
         {
@@ -352,6 +352,9 @@ namespace FerretBrowser.Tests
             App.Ui(() => F<TextBox>(bar, "textSearch").Text = "ferret");
             TestDb.WaitFor(() => Ui(() => F<Label>(bar, "lblResult").Text) == "1/4");
             Assert.Equal("1/4", Ui(() => F<Label>(bar, "lblResult").Text));
+            Call(F<TextBox>(bar, "textSearch"), "OnKeyDown", new KeyEventArgs(Keys.Enter));
+            TestDb.WaitFor(() => Ui(() => F<Label>(bar, "lblResult").Text) == "2/4");
+            Assert.Equal("2/4", Ui(() => F<Label>(bar, "lblResult").Text));
             Key(Keys.Escape);
             Assert.False(Ui(() => bar.Visible));
             Key(Keys.F3);
