@@ -115,7 +115,8 @@ namespace CefSharp
                 if (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps)
                 {
                     var request = (HttpWebRequest)WebRequest.Create(uri);
-                    request.Headers[HttpRequestHeader.Cookie] = Cef.CookieStore.GetCookieHeader(uri);
+                    var cookies = Cef.CookieStore.GetCookieHeader(uri);
+                    if (cookies.Length > 0) request.Headers[HttpRequestHeader.Cookie] = cookies;
                     WebResponse response;
                     try { response = request.GetResponse(); }
                     catch (WebException e) when (e.Response != null) { response = e.Response; }
@@ -279,9 +280,9 @@ namespace CefSharp.WinForms
                 var address = new AddressChangedEventArgs(b, url);
                 AddressChanged?.Invoke(this, address);
                 DisplayHandler?.OnAddressChanged(this, address);
-                // the page's <title>, else its address
+                // the page's <title>, else (and for its source) its address
                 var named = Regex.Match(body, "<title[^>]*>(.*?)</title>", RegexOptions.Singleline | RegexOptions.IgnoreCase);
-                Title = named.Success ? Regex.Replace(WebUtility.HtmlDecode(named.Groups[1].Value), "\\s+", " ").Trim() : url;
+                Title = named.Success && !url.StartsWith(CefFrame.ViewSource) ? Regex.Replace(WebUtility.HtmlDecode(named.Groups[1].Value), "\\s+", " ").Trim() : url;
                 var title = new TitleChangedEventArgs(Title);
                 TitleChanged?.Invoke(this, title);
                 DisplayHandler?.OnTitleChanged(this, title);
