@@ -38,7 +38,8 @@ namespace DevComponents.DotNetBar
         public BaseItem()
         {
             SubItems = new SubItemsCollection(this);
-            SubItems.Changed += () => { view?.Invalidate(); Host?.Relayout(); }; // the expand part comes and goes with the sub-items
+            // the expand part comes with the first sub-item and goes with the last: only then does the item's look change
+            SubItems.Changed += () => { if (SubItems.Count <= 1) { view?.Invalidate(); Host?.Relayout(); } };
         }
         public BaseItem(string name, string text) : this() { Name = name; this.text = text ?? ""; }
         public string Name { get; set; } = "";
