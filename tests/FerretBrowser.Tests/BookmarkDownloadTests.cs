@@ -56,6 +56,13 @@ namespace FerretBrowser.Tests
 
         static bool Starred() => App.Ui(() => App.Field<ButtonItem>("mLeftButton").HoverImage == null);
 
+        static string ReadShared(string path)
+        {
+            if (!File.Exists(path)) return "";
+            using (var r = new StreamReader(new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+                return r.ReadToEnd();
+        }
+
         static ResourceHandler Scheme(string url) => (ResourceHandler)Cef.RaiseSchemeRequest(url);
 
         /// <summary>The page's own calls of its bridge objects (obj.method( in its script) name methods the objects have.</summary>
@@ -271,8 +278,9 @@ namespace FerretBrowser.Tests
                     addr.Text = url;
                     typeof(Control).GetMethod("OnKeyUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(addr, new object[] { new KeyEventArgs(Keys.Return) });
                 });
-            string json = null; // read once: the browser may write it again meanwhile
-            TestDb.WaitFor(() => (json = File.Exists(CommonSettings.ChromeDownLoadJson) ? File.ReadAllText(CommonSettings.ChromeDownLoadJson) : "").Contains(url)
+            // read once, sharing the file: Mono truncates a file whose writer then fails on the share of a reader that has it open
+            string json = null;
+            TestDb.WaitFor(() => (json = ReadShared(CommonSettings.ChromeDownLoadJson)).Contains(url)
                 && (File.Exists(saved) && new FileInfo(saved).Length == 3) == listed);
             var handed = JObject.Parse(json);
             Assert.Equal(url, (string)handed["Url"]);
