@@ -44,9 +44,9 @@ namespace CefSharp
         public void StopLoad() => IsLoading = false;
         public void SetZoomLevel(double zoomLevel) { Zoom = zoomLevel; Control?.Invalidate(); }
         public Task<double> GetZoomLevelAsync() => Task.FromResult(Zoom);
-        // counts the text in the page's text (its source without head, scripts, styles and tags) once it is loaded, and
-        // reports it as the engine does (off the UI thread); a new text starts at the first match, findNext moves the active
-        // one forward or backward, round the page
+        // counts the text in the page's text (its source without head, scripts, styles and tags), and reports it as the
+        // engine does (off the UI thread); a new text starts at the first match, findNext moves the active one forward or
+        // backward, round the page
         public void Find(int identifier, string searchText, bool forward, bool matchCase, bool findNext)
         {
             MainFrame.GetSourceAsync().ContinueWith(t =>
@@ -103,35 +103,51 @@ namespace CefSharp
 
         // What loading the address returns: the body of a GET for http(s) (an error page's too), read in the charset its
         // Content-Type names (else UTF-8), the file for file:, a registered scheme handler's answer; view-source: loads the
-        // address it names. The request carries the cookie store's cookies and the response's go to it, a cookie without
-        // Path taking the directory of the request's path (RFC 6265). A response handed on as a download returns null.
-        internal string Fetch(string url)
+        // address it names. A redirect is followed and url becomes the address it ends at. Each request carries the cookie
+        // store's cookies for its own address and each response's go to the store for its own, a cookie without Path
+        // taking the directory of the request's path (RFC 6265). A response handed on as a download returns null.
+        internal string Fetch(ref string url)
         {
-            if (url.StartsWith(ViewSource)) url = url.Substring(ViewSource.Length);
+            var prefix = url.StartsWith(ViewSource) ? ViewSource : "";
+            var asked = url.Substring(prefix.Length);
+            var address = asked;
             try
             {
-                var uri = new Uri(url);
+                var uri = new Uri(address);
                 if (uri.IsFile) return File.ReadAllText(uri.LocalPath);
-                if (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps)
+                for (int redirects = 0; uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps; redirects++)
                 {
                     var request = (HttpWebRequest)WebRequest.Create(uri);
+                    request.AllowAutoRedirect = false;
                     var cookies = Cef.CookieStore.GetCookieHeader(uri);
                     if (cookies.Length > 0) request.Headers[HttpRequestHeader.Cookie] = cookies;
-                    WebResponse response;
-                    try { response = request.GetResponse(); }
-                    catch (WebException e) when (e.Response != null) { response = e.Response; }
+                    HttpWebResponse response;
+                    try { response = (HttpWebResponse)request.GetResponse(); }
+                    catch (WebException e) when (e.Response != null) { response = (HttpWebResponse)e.Response; }
                     using (response)
                     {
                         var dir = uri.AbsolutePath.LastIndexOf('/') > 0 ? uri.AbsolutePath.Substring(0, uri.AbsolutePath.LastIndexOf('/')) : "/";
                         foreach (var cookie in Regex.Split(response.Headers["Set-Cookie"] ?? "", ",(?=\\s*[^;,=\\s]+=)").Where(c => c.Trim().Length > 0))
                             try { Cef.CookieStore.SetCookies(uri, Regex.IsMatch(cookie, ";\\s*path=", RegexOptions.IgnoreCase) ? cookie : cookie + "; Path=" + dir); }
                             catch (CookieException) { }
+                        var location = response.Headers["Location"];
+                        if ((int)response.StatusCode / 100 == 3 && !string.IsNullOrEmpty(location) && redirects < 20)
+                        {
+                            uri = new Uri(uri, location);
+                            url = prefix + (address = uri.AbsoluteUri);
+                            continue;
+                        }
                         var body = new MemoryStream();
                         response.GetResponseStream().CopyTo(body);
-                        // what the engine does not show (an attachment, a type other than text, images, scripts) is downloaded
-                        if ((response.Headers["Content-Disposition"] ?? "").StartsWith("attachment", StringComparison.OrdinalIgnoreCase) || !Regex.IsMatch(response.ContentType ?? "", "^(text/|image/|$)|json|javascript|xml", RegexOptions.IgnoreCase))
+                        // what the engine does not show (an attachment, a type other than text, images, scripts) is downloaded,
+                        // named as the attachment names it, else after the address it ends at
+                        var disposition = response.Headers["Content-Disposition"] ?? "";
+                        if (disposition.StartsWith("attachment", StringComparison.OrdinalIgnoreCase) || !Regex.IsMatch(response.ContentType ?? "", "^(text/|image/|$)|json|javascript|xml", RegexOptions.IgnoreCase))
                         {
-                            Browser.Control?.RaiseDownload(url, null, body.ToArray(), response.ContentType);
+                            var name = Regex.Match(disposition, "filename=\"?([^\";]+)", RegexOptions.IgnoreCase).Groups[1].Value.Trim();
+                            // a fault in the download's handler leaves the page as it was
+                            try { Browser.Control?.RaiseDownload(address, name.Length > 0 ? name : null, body.ToArray(), response.ContentType, asked); }
+                            catch (Exception) { }
                             return null;
                         }
                         var charset = Regex.Match(response.ContentType ?? "", "charset=[\"']?([^\"';\\s]+)", RegexOptions.IgnoreCase).Groups[1].Value;
@@ -141,7 +157,7 @@ namespace CefSharp
                         return encoding.GetString(body.ToArray());
                     }
                 }
-                var handler = Cef.RaiseSchemeRequest(url, Browser, this) as ResourceHandler;
+                var handler = Cef.RaiseSchemeRequest(address, Browser, this) as ResourceHandler;
                 if (handler?.Stream != null) using (handler) return new StreamReader(handler.Stream).ReadToEnd();
             }
             catch (Exception) { }
@@ -255,9 +271,9 @@ namespace CefSharp.WinForms
             var loading = new LoadingStateChangedEventArgs(b, b.CanGoBack, b.CanGoForward, true);
             LoadingStateChanged?.Invoke(this, loading);
             LoadHandler?.OnLoadingStateChange(this, loading);
-            Task.Run(() => frame.Fetch(url)).ContinueWith(t =>
+            Task.Run(() => { var at = url; var body = frame.Fetch(ref at); return (Url: at, Body: body); }).ContinueWith(t =>
             {
-                try { BeginInvoke(new Action(() => { if (id == navigations && !IsDisposed) Commit(b, frame, url, isNew, t.Result); })); }
+                try { BeginInvoke(new Action(() => { if (id == navigations && !IsDisposed) Commit(b, frame, t.Result.Url, isNew, t.Result.Body); })); }
                 catch (InvalidOperationException) { } // the control is gone
             });
         }
@@ -280,9 +296,9 @@ namespace CefSharp.WinForms
                 var address = new AddressChangedEventArgs(b, url);
                 AddressChanged?.Invoke(this, address);
                 DisplayHandler?.OnAddressChanged(this, address);
-                // the page's <title>, else (and for its source) its address
-                var named = Regex.Match(body, "<title[^>]*>(.*?)</title>", RegexOptions.Singleline | RegexOptions.IgnoreCase);
-                Title = named.Success && !url.StartsWith(CefFrame.ViewSource) ? Regex.Replace(WebUtility.HtmlDecode(named.Groups[1].Value), "\\s+", " ").Trim() : url;
+                // the page's <title> unless empty, else (and for its source) its address
+                var named = Regex.Replace(WebUtility.HtmlDecode(Regex.Match(body, "<title[^>]*>(.*?)</title>", RegexOptions.Singleline | RegexOptions.IgnoreCase).Groups[1].Value), "\\s+", " ").Trim();
+                Title = named.Length > 0 && !url.StartsWith(CefFrame.ViewSource) ? named : url;
                 var title = new TitleChangedEventArgs(Title);
                 TitleChanged?.Invoke(this, title);
                 DisplayHandler?.OnTitleChanged(this, title);
@@ -340,17 +356,22 @@ namespace CefSharp.WinForms
             return false;
         }
 
-        // A download the page starts: OnBeforeDownload, then (when the handler continued it with a path) OnDownloadUpdated
-        // while in progress and once complete; content, if given, is written to the chosen path.
-        public DownloadItem RaiseDownload(string url, string suggestedFileName = null, byte[] content = null, string mimeType = null)
+        // A download the page starts (url: the address after redirects, originalUrl: the one asked for): OnBeforeDownload,
+        // then (when the handler continued it with a path) content, if given, is written to the chosen path, and
+        // OnDownloadUpdated follows while in progress and once complete.
+        public DownloadItem RaiseDownload(string url, string suggestedFileName = null, byte[] content = null, string mimeType = null, string originalUrl = null)
         {
-            var item = new DownloadItem { Id = ++lastDownloadId, Url = url, OriginalUrl = url, SuggestedFileName = suggestedFileName ?? Path.GetFileName(new Uri(url).LocalPath), MimeType = mimeType, IsValid = true, IsInProgress = true, TotalBytes = content?.Length ?? 0 };
+            var item = new DownloadItem { Id = ++lastDownloadId, Url = url, OriginalUrl = originalUrl ?? url, SuggestedFileName = suggestedFileName ?? Path.GetFileName(new Uri(url).LocalPath), MimeType = mimeType, IsValid = true, IsInProgress = true, TotalBytes = content?.Length ?? 0 };
             var cb = new DownloadCallback();
-            DownloadHandler?.OnBeforeDownload(this, browser, item, cb);
+            try { DownloadHandler?.OnBeforeDownload(this, browser, item, cb); }
+            finally
+            {
+                // the engine carries on a download the handler continued, whatever then becomes of the handler or its tab
+                if (cb.Continued && !string.IsNullOrEmpty(cb.Path) && content != null) File.WriteAllBytes(cb.Path, content);
+            }
             if (!cb.Continued || string.IsNullOrEmpty(cb.Path)) return item;
             item.FullPath = cb.Path;
             DownloadHandler?.OnDownloadUpdated(this, browser, item, cb);
-            if (content != null) File.WriteAllBytes(cb.Path, content);
             item.ReceivedBytes = item.TotalBytes; item.PercentComplete = 100; item.IsInProgress = false; item.IsComplete = true;
             DownloadHandler?.OnDownloadUpdated(this, browser, item, cb);
             return item;
@@ -433,7 +454,7 @@ namespace CefSharp.WinForms
         {
             base.OnPaint(e);
             TextRenderer.DrawText(e.Graphics, Address ?? "", Font, new Point(8, 8), Color.Gray);
-            var source = browser?.MainFrame is CefFrame f && Address.StartsWith(CefFrame.ViewSource) && f.Source.IsCompleted ? f.Source.Result : "";
+            var source = browser?.MainFrame is CefFrame f && Address.StartsWith(CefFrame.ViewSource) ? f.Source.Result : "";
             TextRenderer.DrawText(e.Graphics, source, Font, new Rectangle(8, 28, Width - 16, Height - 36), ForeColor, TextFormatFlags.WordBreak);
         }
 

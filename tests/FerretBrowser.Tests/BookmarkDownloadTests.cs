@@ -237,36 +237,46 @@ namespace FerretBrowser.Tests
         /// file), the request carries the page's cookie, and a file type on the remote config's list is saved by the
         /// browser itself into the settings' default folder; any other is handed to the outside download manager
         /// (Windows only) with the page as referer: the browser writes the item for it and does not save the file. A tab
-        /// opened only for a download closes. The default path of a download is LastSavePath plus the file's name.
+        /// opened only for a download closes. A file reached through a redirect (as the site's download route answers)
+        /// is saved under its own name, and the redirect's cookie goes with its request. The default path of a download
+        /// is LastSavePath plus the file's name.
         /// </summary>
         [Theory]
-        [InlineData(".zip", false)]
-        [InlineData(".bin", false)]
-        [InlineData(".zip", true)]
-        public void Download_ListedTypeSavedToDefaultFolder_OtherHandedToManager(string type, bool ownTab)
+        [InlineData(".zip", false, false)]
+        [InlineData(".bin", false, false)]
+        [InlineData(".zip", true, false)]
+        [InlineData(".zip", false, true)]
+        public void Download_ListedTypeSavedToDefaultFolder_OtherHandedToManager(string type, bool ownTab, bool redirected)
         {
             var dir = Path.Combine(TestDb.Home, "downloads");
             Directory.CreateDirectory(dir);
             Assert.NotNull(Form); // the shipped settings files are in the user's folder once the program has started
             CommonSettings.DefaultSavePath = dir;
             var cookies = new List<string>();
+            string url = null, file = null;
             var web = TestDb.Serve(c =>
             {
                 if (c.Request.Url.AbsolutePath.EndsWith(".html"))
                     c.Response.AppendHeader("Set-Cookie", "sid=abc123");
+                if (c.Request.Url.AbsolutePath == "/dir/download/7")
+                {
+                    c.Response.AppendHeader("Set-Cookie", "dl=7; Path=/");
+                    c.Response.Redirect(file);
+                }
                 if (!c.Request.Url.AbsolutePath.StartsWith("/dir/file"))
-                    return; // the page, its icon
+                    return; // the page, its icon, the redirect
                 lock (cookies) cookies.Add(c.Request.Headers["Cookie"]);
-                System.Threading.Thread.Sleep(500); // a new tab is selected 150 ms after it opens
+                TestDb.WaitFor(() => !ownTab || App.Ui(() => Form.CurTab.CurURL) == url); // answers once the tab opened for it is selected (150 ms after it opens)
                 c.Response.ContentType = "application/octet-stream";
                 c.Response.OutputStream.Write(new byte[] { 1, 2, 3 }, 0, 3);
             });
             var page = web + "/dir/page.html";
-            var url = web + "/dir/file-" + ownTab + type; // .zip is on the stand-in's RemoteConfig list
+            file = web + "/dir/file-" + ownTab + redirected + type; // .zip is on the stand-in's RemoteConfig list
+            url = redirected ? web + "/dir/download/7" : file;
             bool listed = type == ".zip";
-            var saved = Path.Combine(dir, Path.GetFileName(url));
+            var saved = Path.Combine(dir, Path.GetFileName(file));
             DownloadSetting.LastSavePath = dir + "/last";
-            Assert.Equal(Path.Combine(dir + "/last", Path.GetFileName(url)), App.Ui(() => Form.CalcDownloadPath(new DownloadItem { Url = url })));
+            Assert.Equal(Path.Combine(dir + "/last", Path.GetFileName(file)), App.Ui(() => Form.CalcDownloadPath(new DownloadItem { Url = file })));
 
             var b = Open(page);
             if (ownTab)
@@ -280,13 +290,13 @@ namespace FerretBrowser.Tests
                 });
             // read once, sharing the file: Mono truncates a file whose writer then fails on the share of a reader that has it open
             string json = null;
-            TestDb.WaitFor(() => (json = ReadShared(CommonSettings.ChromeDownLoadJson)).Contains(url)
+            TestDb.WaitFor(() => (json = ReadShared(CommonSettings.ChromeDownLoadJson)).Contains(file)
                 && (File.Exists(saved) && new FileInfo(saved).Length == 3) == listed);
             var handed = JObject.Parse(json);
-            Assert.Equal(url, (string)handed["Url"]);
+            Assert.Equal(file, (string)handed["Url"]);
             Assert.Equal(listed, (bool)handed["IsChrome"]);
             Assert.Equal(listed ? new byte[] { 1, 2, 3 } : null, File.Exists(saved) ? File.ReadAllBytes(saved) : null);
-            Assert.Equal(new[] { "sid=abc123" }, cookies);
+            Assert.Equal(redirected ? new[] { "dl=7", "sid=abc123" } : new[] { "sid=abc123" }, Assert.Single(cookies).Split(';').Select(c => c.Trim()).OrderBy(c => c));
             TestDb.WaitFor(() => App.Ui(() => Tabs.Tabs.OfType<SuperTabItem>().Count(t => (t.Tag as SharpTab)?.CurURL == url)) == 0);
             App.Ui(() =>
             {
@@ -299,7 +309,7 @@ namespace FerretBrowser.Tests
                 Assert.Equal(page, (string)handed["Referer"]);
                 Assert.Equal("sid=abc123", (string)handed["Cookie"]);
             }
-            Assert.Equal(0L, TestDb.Scalar("select count(*) from History where NetAddr = @p0", false, url));
+            Assert.Equal(0L, TestDb.Scalar("select count(*) from History where NetAddr in (@p0, @p1)", false, url, file));
         }
 
         /// <summary>

@@ -213,7 +213,7 @@ namespace FerretBrowser.Tests
             var tab = Ui(() => Form.CurTab);
             Assert.Equal(width == 0, cancelled);
             Assert.Equal(width > 0, tab.webBrowser is ChromiumWebBrowserPopup && Ui(() => Form.CurBrowser.IsPopup));
-            Assert.Equal(target, Url(tab));
+            Assert.Equal(target, Loaded(tab, target));
             Assert.Equal(target, Ui(() => tab.Tab.Text));
             Assert.Equal(target, Ui(() => Addr.Text));
         }
@@ -245,12 +245,12 @@ namespace FerretBrowser.Tests
             var tab = Open("http://search.test/box");
             App.Ui(() => App.Field<ButtonItem>("btiSearchEngines").SubItems.OfType<ButtonItem>().Single(i => i.Text == "必应").RaiseClick());
             Assert.Equal("必应", Ui(() => App.Field<ButtonItem>("btiSearchEngines").Text));
-            Assert.Equal("https://cn.bing.com/search?q=", Url(tab));
+            Assert.Equal("https://cn.bing.com/search?q=", Loaded(tab, "https://cn.bing.com/search?q="));
             var box = App.Field<LxTextBox>("tbiSearch").TextBox;
             App.Ui(() => box.Text = "a&b");
             Call(box, "OnKeyPress", new KeyPressEventArgs('\r'));
             TestDb.WaitFor(() => Ui(() => Form.CurTab != tab));
-            Assert.Equal("https://cn.bing.com/search?q=a%26b", Url(Ui(() => Form.CurTab)));
+            Assert.Equal("https://cn.bing.com/search?q=a%26b", Loaded(Ui(() => Form.CurTab), "https://cn.bing.com/search?q=a%26b"));
             App.Ui(() => App.Field<ButtonItem>("btiSearchEngines").SubItems.OfType<ButtonItem>().Single(i => i.Text == "百度").RaiseClick());
         }
 
@@ -265,7 +265,7 @@ namespace FerretBrowser.Tests
                 App.Call("InitSearchEngines");
                 Assert.Equal("搜狗", Ui(() => App.Field<ButtonItem>("btiSearchEngines").Text));
                 Enter(Addr, "default words");
-                Assert.Equal("https://www.sogou.com/web?query=default%20words", Url(tab));
+                Assert.Equal("https://www.sogou.com/web?query=default%20words", Loaded(tab, "https://www.sogou.com/web?query=default%20words"));
             }
             finally
             {
@@ -481,8 +481,12 @@ namespace FerretBrowser.Tests
         static SliderItem Slider => App.Field<SliderItem>("sliderPageZoom");
         static T Ui<T>(Func<T> f) => App.Ui(f);
         static string Url(SharpTab t) => Ui(() => Form.GetBrowserByTab(t)?.MainFrame?.Url);
-        // the tab's address once it has loaded url (the engine answers a load later)
-        static string Loaded(SharpTab t, string url) { TestDb.WaitFor(() => Url(t) == url); return Url(t); }
+        // the tab's address once it has loaded url and stopped loading (the engine answers a load later)
+        static string Loaded(SharpTab t, string url)
+        {
+            TestDb.WaitFor(() => Ui(() => Form.GetBrowserByTab(t) is IBrowser b && !b.IsLoading && b.MainFrame.Url == url));
+            return Url(t);
+        }
         static double Level(SharpTab t) => Ui(() => Form.GetBrowserByTab(t).GetZoomLevelAsync().Result);
         static double LevelOf(double percent) => Math.Log(percent, 1.2);
 
