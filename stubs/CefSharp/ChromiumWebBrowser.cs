@@ -145,9 +145,7 @@ namespace CefSharp
                         if (disposition.StartsWith("attachment", StringComparison.OrdinalIgnoreCase) || !Regex.IsMatch(response.ContentType ?? "", "^(text/|image/|$)|json|javascript|xml", RegexOptions.IgnoreCase))
                         {
                             var name = Regex.Match(disposition, "filename=\"?([^\";]+)", RegexOptions.IgnoreCase).Groups[1].Value.Trim();
-                            // a fault in the download's handler leaves the page as it was
-                            try { Browser.Control?.RaiseDownload(address, name.Length > 0 ? name : null, body.ToArray(), response.ContentType, asked); }
-                            catch (Exception) { }
+                            Browser.Control?.RaiseDownload(address, name.Length > 0 ? name : null, body.ToArray(), response.ContentType, asked);
                             return null;
                         }
                         var charset = Regex.Match(response.ContentType ?? "", "charset=[\"']?([^\"';\\s]+)", RegexOptions.IgnoreCase).Groups[1].Value;
@@ -357,21 +355,17 @@ namespace CefSharp.WinForms
         }
 
         // A download the page starts (url: the address after redirects, originalUrl: the one asked for): OnBeforeDownload,
-        // then (when the handler continued it with a path) content, if given, is written to the chosen path, and
-        // OnDownloadUpdated follows while in progress and once complete.
+        // then (when the handler continued it with a path) OnDownloadUpdated while in progress and once complete; content,
+        // if given, is written to the chosen path.
         public DownloadItem RaiseDownload(string url, string suggestedFileName = null, byte[] content = null, string mimeType = null, string originalUrl = null)
         {
             var item = new DownloadItem { Id = ++lastDownloadId, Url = url, OriginalUrl = originalUrl ?? url, SuggestedFileName = suggestedFileName ?? Path.GetFileName(new Uri(url).LocalPath), MimeType = mimeType, IsValid = true, IsInProgress = true, TotalBytes = content?.Length ?? 0 };
             var cb = new DownloadCallback();
-            try { DownloadHandler?.OnBeforeDownload(this, browser, item, cb); }
-            finally
-            {
-                // the engine carries on a download the handler continued, whatever then becomes of the handler or its tab
-                if (cb.Continued && !string.IsNullOrEmpty(cb.Path) && content != null) File.WriteAllBytes(cb.Path, content);
-            }
+            DownloadHandler?.OnBeforeDownload(this, browser, item, cb);
             if (!cb.Continued || string.IsNullOrEmpty(cb.Path)) return item;
             item.FullPath = cb.Path;
             DownloadHandler?.OnDownloadUpdated(this, browser, item, cb);
+            if (content != null) File.WriteAllBytes(cb.Path, content);
             item.ReceivedBytes = item.TotalBytes; item.PercentComplete = 100; item.IsInProgress = false; item.IsComplete = true;
             DownloadHandler?.OnDownloadUpdated(this, browser, item, cb);
             return item;

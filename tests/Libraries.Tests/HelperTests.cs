@@ -80,9 +80,18 @@ namespace Libraries.Tests
             Assert.Equal(1, n);
         }
 
+        /// <summary>An action that registers itself again runs again: the timer that fired removes only its own
+        /// entry, not a later one under the same key (as a tab opened right after another is still selected). After
+        /// DisposeAllTimer actions still run, untracked.</summary>
         [Fact]
-        public void Utils_RunOnceAfter_StillRunsAfterDisposeAllTimer()
+        public void Utils_RunOnceAfter_RegisteredAgainRunsAgain_AndStillRunsAfterDisposeAllTimer()
         {
+            int runs = 0;
+            var again = new ManualResetEventSlim();
+            Action act = null;
+            act = () => { if (Interlocked.Increment(ref runs) == 1) utils.RunOnceAfter(20, act, true); else again.Set(); };
+            utils.RunOnceAfter(20, act, true);
+            Assert.True(again.Wait(2000));
             var ev = new ManualResetEventSlim();
             utils.DisposeAllTimer();
             utils.RunOnceAfter(10, () => ev.Set());

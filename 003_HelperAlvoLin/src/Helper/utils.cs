@@ -44,13 +44,14 @@ namespace Helper
             //删除定时器
             if (cancelBefore)
                 DisposeTimer(key);
-            Timer timer = new Timer(o =>
+            Timer timer = null;
+            timer = new Timer(o =>
             {
-                // The action runs before its entry is removed, so a re-registration made inside
-                // the action is then deleted.
+                // The action runs before its entry is removed; only this timer's own entry goes, so a
+                // re-registration made inside the action or meanwhile still runs.
                 var hash = (int)o;
                 action?.Invoke();
-                DisposeTimer(hash);
+                DisposeTimer(hash, timer);
             }, key, millisecond, Timeout.Infinite);
 
             lock (timersLock)
@@ -88,15 +89,18 @@ namespace Helper
                 timer = null;
             }
         }
-        static void DisposeTimer(int id)
+        static void DisposeTimer(int id, Timer own = null)
         {
             try
             {
-                if (timers != null && timers.ContainsKey(id))
+                lock (timersLock)
                 {
-                    var tt = timers[id];
-                    timers.Remove(id);
-                    tt?.Dispose();
+                    if (timers != null && timers.ContainsKey(id) && (own == null || timers[id] == own))
+                    {
+                        var tt = timers[id];
+                        timers.Remove(id);
+                        tt?.Dispose();
+                    }
                 }
             }
             catch (Exception ex)
@@ -129,15 +133,19 @@ namespace Helper
             //删除定时器
             if (cancelBefore)
                 DisposeTimer(key);
-            Timer timer = new Timer(o =>
+            Timer timer = null;
+            timer = new Timer(o =>
             {
                 var hash = (int)o;
-                DisposeTimer(hash);
+                DisposeTimer(hash, timer);
                 action?.Invoke(state);
             }, key, millisecond, Timeout.Infinite);
 
-            if (timers != null)
-                timers[key] = timer;
+            lock (timersLock)
+            {
+                if (timers != null)
+                    timers[key] = timer;
+            }
         }
 
         public static void AnimateOnControlThread(Control ctrl, float fromValue, float toValue, int Times = 100, Action<Single> onNext = null, Action onCompletion = null)
