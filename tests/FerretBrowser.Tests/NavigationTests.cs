@@ -113,7 +113,7 @@ namespace FerretBrowser.Tests
         {
             var a = Open("http://switch.test/a");
             Key(Keys.Control | Keys.Oemplus);
-            TestDb.WaitFor(() => Math.Abs(Level(a) - LevelOf(1.05)) < 1e-6);
+            Zoomed(a, 1.05);
             Open("http://switch.test/b");
             Assert.Equal(100, Ui(() => Slider.Value));
             App.Ui(() => Tabs.SelectedTab = a.Tab);
@@ -302,15 +302,15 @@ namespace FerretBrowser.Tests
         {
             var a = Open("http://zoom.test/keys-a");
             Key(Keys.Control | Keys.Oemplus);
-            TestDb.WaitFor(() => Math.Abs(Level(a) - LevelOf(1.05)) < 1e-6);
+            Zoomed(a, 1.05);
             var b = Open("http://zoom.test/keys-b");
             Key(Keys.Control | Keys.Oemplus);
-            TestDb.WaitFor(() => Math.Abs(Level(b) - LevelOf(1.05)) < 1e-6);
+            Zoomed(b, 1.05);
             Key(Keys.Control | Keys.Oemplus);
-            TestDb.WaitFor(() => Math.Abs(Level(b) - LevelOf(1.10)) < 1e-6);
+            Zoomed(b, 1.10);
             Assert.Equal(110, Ui(() => Slider.Value));
             Call(b.webBrowser, "OnKeyDown", new KeyEventArgs(Keys.Control | Keys.OemMinus)); // pressed in the page
-            TestDb.WaitFor(() => Math.Abs(Level(b) - LevelOf(1.05)) < 1e-6);
+            Zoomed(b, 1.05);
             Assert.Equal(LevelOf(1.05), Level(b), 6);
             Key(Keys.Control | Keys.D0);
             Assert.Equal(0, Level(a), 6);
@@ -489,6 +489,9 @@ namespace FerretBrowser.Tests
         }
         static double Level(SharpTab t) => Ui(() => Form.GetBrowserByTab(t).GetZoomLevelAsync().Result);
         static double LevelOf(double percent) => Math.Log(percent, 1.2);
+        // waits until the tab's delayed zoom is applied and the window takes the next zoom key (mZoomLevel cleared after it)
+        static void Zoomed(SharpTab t, double percent) =>
+            TestDb.WaitFor(() => Math.Abs(Level(t) - LevelOf(percent)) < 1e-6 && Ui(() => F<double>(Form, "mZoomLevel")) == -100);
 
         // a private field, also one declared by a base class
         static T F<T>(object o, string name)

@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.IO;
 using System.Text;
 using System.Threading;
+using System.Windows.Forms;
 using Helper;
 using Xunit;
 
@@ -96,6 +98,21 @@ namespace Libraries.Tests
             utils.DisposeAllTimer();
             utils.RunOnceAfter(10, () => ev.Set());
             Assert.True(ev.Wait(5000));
+        }
+
+        /// <summary>Animations started and ended at once on several threads (one per download) all complete: the
+        /// running animations' table is no longer shared unguarded, whose corruption left ticks looping for good and the
+        /// pool without threads (no later tab got selected).</summary>
+        [Fact]
+        public void Utils_AnimateOnControlThread_AnimationsAtOnceAllComplete()
+        {
+            var done = new HashSet<int>();
+            var ctrl = new Control();
+            for (int round = 0; round < 5; round++, Thread.Sleep(200)) // a round starts as the last one's animations end
+                System.Threading.Tasks.Parallel.For(round * 10000, round * 10000 + 10000, id => utils.AnimateOnControlThread(ctrl, 0, 200, 1, null, () => { lock (done) done.Add(id); }));
+            for (int i = 0; i < 100 && done.Count < 50000; i++)
+                Thread.Sleep(100);
+            lock (done) Assert.Equal(50000, done.Count);
         }
     }
 }

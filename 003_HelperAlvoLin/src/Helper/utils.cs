@@ -175,7 +175,7 @@ namespace Helper
                     if (ctext.n >= ctext.Times)
                     {
                         var key = ctext.GetHashCode();
-                        animateTimers.Remove(key);
+                        lock (animateTimers) animateTimers.Remove(key);
                         ctext.Dispose();
                         ctext.ctrl.InvokeEx(() =>
                         {
@@ -185,7 +185,7 @@ namespace Helper
                 }
             }, context, interval, dueTime);
             context.timer = timer;
-            animateTimers[hash] = context;
+            lock (animateTimers) animateTimers[hash] = context;
         }
 
 
