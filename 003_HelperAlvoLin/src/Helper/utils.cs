@@ -95,9 +95,8 @@ namespace Helper
             {
                 lock (timersLock)
                 {
-                    if (timers != null && timers.ContainsKey(id) && (own == null || timers[id] == own))
+                    if (timers != null && timers.TryGetValue(id, out var tt) && (own == null || tt == own))
                     {
-                        var tt = timers[id];
                         timers.Remove(id);
                         tt?.Dispose();
                     }
@@ -110,15 +109,18 @@ namespace Helper
         {
             try
             {
-                if (timers == null) return;
-                // After this call timers is null, so later RunOnceAfter calls still run their
-                // actions but are no longer tracked.
-                foreach (var vv in timers)
+                lock (timersLock)
                 {
-                    vv.Value.Dispose();
+                    if (timers == null) return;
+                    // After this call timers is null, so later RunOnceAfter calls still run their
+                    // actions but are no longer tracked.
+                    foreach (var vv in timers)
+                    {
+                        vv.Value.Dispose();
+                    }
+                    timers.Clear();
+                    timers = null;
                 }
-                timers.Clear();
-                timers = null;
             }
             catch (Exception ex)
             { }
