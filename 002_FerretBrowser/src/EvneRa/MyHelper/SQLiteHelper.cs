@@ -1003,7 +1003,7 @@ namespace FerretBrowser.MyHelper
 
             FileHelper.Copy(dbMainPathFile, tmpFile);
 
-            var _newConn = OpenDb("Data Source=\"" + tmpFile + "\";Version=3;");
+            var _newConn = OpenDb(dbMainPath, pwd);
 
 
             string sql1 = string.Format("attach database '{0}' AS BDB key '{1}' ;", tmpFile, "") +
@@ -1013,9 +1013,11 @@ namespace FerretBrowser.MyHelper
 
             ExecuteNonQuery(_newConn, sql1, null);
 
+            FreeDbMem(_newConn, null, null);
+
             // Settings.Default is only assigned here; it reaches disk only after
             // Settings.Default.Save.
-            Settings.Default.NoPwdDbPath  = AesUtil.Encrypt(   dbMainPathFile, "YOUR_AES_KEY");
+            Settings.Default.NoPwdDbPath  = AesUtil.Encrypt(   tmpFile, "YOUR_AES_KEY");
            
 
         }
@@ -1222,7 +1224,8 @@ namespace FerretBrowser.MyHelper
 
             da.Dispose();
 
-            cmd.Connection.Close();
+            if (cmd.Transaction == null)
+                cmd.Connection.Close();
 
             cmd.Dispose();
 
@@ -1249,6 +1252,7 @@ namespace FerretBrowser.MyHelper
             //Create a command
             IDbCommand cmd = transaction.Connection.CreateCommand();
             cmd.CommandText = commandText;
+            cmd.Transaction = transaction;
 
             //Set up the command object
             foreach (SQLiteParameter p in commandParameters) cmd.Parameters.Add(p);
@@ -1284,6 +1288,7 @@ namespace FerretBrowser.MyHelper
 
             //Set up the command object
             cmd.CommandText = commandText;
+            cmd.Transaction = transaction;
             AttachParameters((SQLiteCommand)cmd, cmd.CommandText, commandParameters);
 
 
