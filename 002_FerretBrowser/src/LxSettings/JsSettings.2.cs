@@ -276,7 +276,7 @@ namespace FerretBrowser.LxSettings
                 }
                 else if (_callback == "BrowserOptions.updateSearchEngines")
                 {
-                    var allText = FileHelper.FileToString(_callback + ".json");
+                    var allText = FileHelper.FileToString(FileHelper.SettingsPath + "/" + _callback + ".json");
                     var DefaultSearchEngineIndex = Common.GlobalConfig.ReadKey("DefaultSearchEngineIndex", "0").toInt();
                     mFrame?.EvaluateScriptAsync(_callback + "(" + allText + "," + DefaultSearchEngineIndex + ",false);");
                     return;
