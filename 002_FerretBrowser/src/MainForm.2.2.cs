@@ -40,7 +40,7 @@ namespace FerretBrowser
                         var tid = wApi.GetWindowThreadProcessId(windowHandle, out int pid);//获取创建窗口线程的线程ID
 
                         tab.HookProc = new Helper.wApi.HookProc(BrowserMouseHookProc);
-                        tab.MouseHook = wApi.SetWindowsHookEx(wApi.WH_MOUSE, this.CurTab.HookProc, IntPtr.Zero, tid);
+                        tab.MouseHook = wApi.SetWindowsHookEx(wApi.WH_MOUSE, tab.HookProc, IntPtr.Zero, tid);
                         tab.LastUseMouseHook = DateTime.Now;
                     }
                 }
