@@ -58,6 +58,7 @@ namespace FerretBrowser
                     if (mtab != null)
                     {
                         TabPages.SelectedTab = mtab;
+                        panelAllPages.ResumeLayout(true);
                         return ((SharpTab)mtab.Tag).webBrowser;
                     }
                 }
@@ -608,7 +609,7 @@ namespace FerretBrowser
 
         private void CopyPicAsync(IFrame frame, IContextMenuParams state)
         {
-            if (state.SourceUrl.Contains("image/"))
+            if (state.SourceUrl.StartsWith("data:image/", StringComparison.OrdinalIgnoreCase))
             {
                 var bitmap = ImgHelper.Base64StringToImage(state.SourceUrl);
                 if (bitmap != null) System.Windows.Forms.Clipboard.SetImage(bitmap);

@@ -123,6 +123,28 @@ namespace FerretBrowser.Tests
             Key(Keys.Control | Keys.D0);
         }
 
+        /// <summary>Opening an address a tab already shows selects that tab, and the pages still follow the window's
+        /// size.</summary>
+        [Fact]
+        public void NewTab_AnOpenAddress_SelectsItsTab()
+        {
+            var a = Open("http://again.test/a");
+            Open("http://again.test/b");
+            Assert.Same(a.webBrowser, Ui(() => Form.AddNewBrowserTab("http://again.test/a")));
+            TestDb.WaitFor(() => Ui(() => Form.CurTab == a));
+            Assert.Same(a, Ui(() => Form.CurTab));
+            var pages = App.Field<Control>("panelAllPages");
+            App.Ui(() => Form.Height -= 40);
+            try
+            {
+                Assert.Equal(Ui(() => pages.ClientSize), Ui(() => a.SplitContainer.Size));
+            }
+            finally
+            {
+                App.Ui(() => Form.Height += 40);
+            }
+        }
+
         // ---- navigation
 
         /// <summary>Enter in the address bar of a page's tab loads an address there, or searches other words with the
@@ -407,6 +429,18 @@ namespace FerretBrowser.Tests
             Key(Keys.Control | Keys.S);
             TestDb.WaitFor(() => File.Exists(file) && new FileInfo(file).Length > 0);
             Assert.Equal(Png, File.ReadAllBytes(file));
+        }
+
+        /// <summary>The page menu's copy-picture command puts the picture at its address on the clipboard.</summary>
+        [Fact]
+        public void CopyPicture_PutsThePictureOnTheClipboard()
+        {
+            var tab = Open(Web.Value + "/pictures");
+            App.Ui(() => Clipboard.SetText("before"));
+            var p = new ContextMenuParams { PageUrl = Web.Value + "/pictures", SourceUrl = Web.Value + "/image/a.png", MediaType = ContextMenuMediaType.Image };
+            App.Ui(() => tab.webBrowser.RaiseContextMenu(p, CefMenuCommand.CopyPic));
+            TestDb.WaitFor(() => Ui(() => Clipboard.ContainsImage()));
+            Assert.True(Ui(() => Clipboard.ContainsImage()));
         }
 
         /// <summary>Ctrl+Shift+X shows the whole screen once; the rectangle dragged on it goes to the clipboard.</summary>
