@@ -165,7 +165,7 @@ namespace FerretBrowser
             settings.CefCommandLineArgs["disable-gpu-compositing"] = "0";
             settings.CefCommandLineArgs["enable-webgl"] = "1";
             settings.CefCommandLineArgs["ignore-gpu-blacklist"] = "1";
-            settings.CefCommandLineArgs["allow-file-access-from-files"] = "1";
+            settings.CefCommandLineArgs.Remove("allow-file-access-from-files");
             settings.CefCommandLineArgs.Add("run-all-flash-in-allow-mode", "1");
             settings.CefCommandLineArgs["enable-flash"] = "1";//启用Flash插件 
             settings.CefCommandLineArgs.Add("ppapi-flash-version", "27.0.0.187");
