@@ -145,6 +145,7 @@ namespace FerretBrowser
                     if (item != null)
                     {
                         TabPages.SelectedTab = item;
+                        panelAllPages.ResumeLayout(true);
                         return ((SharpTab)item.Tag).webBrowser;
                     }
                 }
