@@ -52,7 +52,8 @@ namespace FerretBrowser
                 // tsMain's location is taken relative to tco and brought into this form's client
                 // coordinates.
                 pt = tco.PointToScreen( pt );
-                lblDownAnimation.Location = PointToClient( pt );
+                pt = PointToClient( pt );
+                lblDownAnimation.Location = pt;
                 lblDownAnimation.BackgroundImageLayout = ImageLayout.Stretch;
                 lblDownAnimation.BackgroundImage = Resources.ic32_down;
                 lblDownAnimation.Text = string.IsNullOrWhiteSpace( fileName ) ? "" : fileName;
