@@ -208,8 +208,8 @@ namespace FerretBrowser
             setting.CefCommandLineArgs["enable-webgl"] = "1";
             //忽略gpu黑名单
             setting.CefCommandLineArgs["ignore-gpu-blacklist"] = "1";
-            //开启file协议读取 -
-            setting.CefCommandLineArgs["allow-file-access-from-files"] = "1";
+            //不开启file协议读取 -
+            setting.CefCommandLineArgs.Remove("allow-file-access-from-files");
             setting.CefCommandLineArgs.Add("run-all-flash-in-allow-mode", "1");
             //开启flash
             setting.CefCommandLineArgs["enable-flash"] = "1";
