@@ -624,8 +624,9 @@ namespace FerretBrowser
         private LxStyleManager ReadStyleFromFile(string skinFile = null)
         {
             var json = FileHelper.FileToString(skinFile ?? styleManagerFile);
-            // When the text fails the check nothing is applied, and the lxStyleManager field is
-            // returned as it already was, which may be non-null.
+            // When the text fails the check nothing is applied. For the settings file the
+            // lxStyleManager field is returned as it already was, which may be non-null; for a
+            // chosen skin file null is returned.
             if (StringExtensions.CheckIfValid(json))
             {
                 lxStyleManager = Helper.JsJsonHelper.JSONToObject<LxStyleManager>(json);
@@ -660,6 +661,8 @@ namespace FerretBrowser
                 if (lxStyleManager.styleManager == null)
                     lxStyleManager.styleManager = styleManager;
             }
+            else if (skinFile != null)
+                return null;
 
             return lxStyleManager;
         }

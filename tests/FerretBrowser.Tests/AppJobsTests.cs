@@ -125,6 +125,9 @@ namespace FerretBrowser.Tests
                     Assert.Equal(eSuperTabStyle.Office2010, tabs.TabStyle);
                     Assert.All(tabs.Tabs.OfType<SuperTabItem>(), t => Assert.Equal(eTabItemColor.Green, t.PredefinedColor));
                 });
+                var empty = Path.GetTempFileName();
+                Assert.Null(App.Call("ReadStyleFromFile", empty)); // a chosen skin file with no style is not loaded, nor copied
+                File.Delete(empty);
 
                 var menuItem = App.Ui(() => App.Field<ButtonX>("btnSkin").SubItems.OfType<CheckBoxItem>().Single(i => i.Name == "Office2007Silver"));
                 App.Ui(() => menuItem.RaiseClick());
