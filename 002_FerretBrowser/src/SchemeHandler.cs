@@ -142,6 +142,7 @@ namespace FerretBrowser
                             Stream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                             if (Stream != null)
                             {
+                                MimeType = ResourceHandler.GetMimeType(Path.GetExtension(fileName));
                                 Stream.Position = 0;
                                 ResponseLength = Stream.Length;
                                 StatusCode = (int)System.Net.HttpStatusCode.OK;
@@ -241,14 +242,13 @@ namespace FerretBrowser
                             StatusCode = (int)System.Net.HttpStatusCode.OK;
                             callback.Continue();
                         }
-                        catch (Exception) { }
+                        catch (Exception) { callback.Cancel(); }
                     }
+                    else
+                        callback.Cancel();
                 }
             });
-            if (StatusCode != (int)System.Net.HttpStatusCode.OK)
-                return CefReturnValue.Cancel;
-            else
-                return CefReturnValue.ContinueAsync;
+            return CefReturnValue.ContinueAsync;
         }
     }
     class SchemeHandlerFactory : ISchemeHandlerFactory
