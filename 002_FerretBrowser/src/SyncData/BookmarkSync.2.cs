@@ -60,7 +60,7 @@ namespace FerretBrowser.SyncData
                             bb.bookmarks.Add(lst[i]);
                             // Only the tracked entity changes here. This context is never saved,
                             // so the database row is marked by SetUploadFlag once the post
-                            // returns.
+                            // succeeds.
                             lst[i].isUpload = true;
                         }
                         var client = SyncUtil.CreateHttpClient();
@@ -70,6 +70,8 @@ namespace FerretBrowser.SyncData
                         // list bb holds when it runs.
                         Ferret.HttpLib.LxHttpClien.PostAsJsonAsyncExAsync(client, "api/CommonApi", param, (System.Net.Http.HttpResponseMessage ret, object bookmks) =>
                         {
+                            if (ret == null || !ret.IsSuccessStatusCode)
+                                return;
                             var items = bookmks as List<LxModals.Bookmark>;
                             SetUploadFlag(items);
                         }
