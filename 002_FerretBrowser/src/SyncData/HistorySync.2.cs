@@ -25,6 +25,7 @@ namespace FerretBrowser.SyncData
         {
             try
             {
+                AddGuid();
                 HistoryBean bb = new HistoryBean();
                 bb.City = Common.GlobalConfig.City;
                 bb.Version = Application.ProductVersion;
