@@ -258,6 +258,7 @@ namespace FerretBrowser.entity
                 // leaves nReturn at 0.
                 if (nReturn > 0)
                 {
+                    mEntity = null;
                     if (DeleteBookmarkEvent != null)
                         DeleteBookmarkEvent(ids);
                 }
@@ -285,6 +286,7 @@ namespace FerretBrowser.entity
                 {
                     lst.Add((long)reader["ID"]);
                 }
+                reader.Close();
             }
             return lst.ToArray();
         } 
@@ -621,6 +623,7 @@ namespace FerretBrowser.entity
                 nReturn = cmd.ExecuteNonQuery();
                 if (nReturn > 0)
                 {
+                    mEntity = null;
                     if (UpdateBookmarkEvent != null)
                         UpdateBookmarkEvent(IDs[0]);
                 }
