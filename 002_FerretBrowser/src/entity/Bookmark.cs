@@ -239,6 +239,7 @@ namespace FerretBrowser.entity
                 recordsAffected = cmd.ExecuteNonQuery();
                 if (recordsAffected > 0)
                 {
+                    mEntity = null;
                     DeleteBookmarkEvent?.Invoke(Ids);
                 }
             }
@@ -264,6 +265,7 @@ namespace FerretBrowser.entity
                 {
                     Ids.Add((long)reader["ID"]);
                 }
+                reader.Close();
             }
             return Ids.ToArray();
         }
@@ -344,7 +346,7 @@ namespace FerretBrowser.entity
             BookmarkEntity entity = null;
             SQLiteDataReader reader = null;
             // This returns the cached instance without reading the row again. The column-wise
-            // Update and the deletes leave mEntity as it was.
+            // Update and the deletes clear mEntity.
             if (mEntity != null && mEntity.ID == ID)
             {
                 return mEntity;
@@ -571,6 +573,7 @@ namespace FerretBrowser.entity
                 recordsAffected = cmd.ExecuteNonQuery();
                 if (recordsAffected > 0)
                 {
+                    mEntity = null;
                     // Only the first id is reported even when several rows changed.
                     UpdateBookmarkEvent?.Invoke(IDs[0]);
                 }
@@ -625,7 +628,7 @@ namespace FerretBrowser.entity
                 node1.SelectedImageKey = entity.IsFolder ? tvBookMark.SelectedImageKey : GetImageKey(entity, tvBookMark.ImageList);
             }
             list.Clear();
-            if (folderId == -1)
+            if (folderId == -1 && tvBookMark.Nodes.Count > 0)
             {
                 // Nodes[0] exists only if at least one folder was loaded.
                 tvBookMark.Nodes[0].Expand();
