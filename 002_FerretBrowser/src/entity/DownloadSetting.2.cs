@@ -19,7 +19,7 @@ namespace FerretBrowser.entity
 
         private DownloadSetting()
         {
-            // The column list is read from the table itself. Every column named here needs a
+            // The column list is read from the table itself. Every column but ID needs a
             // parameter of the same name in SetParametersByEntity, because the insert binds each
             // column as ":Column".
             Fields = SQLiteHelper.GetFieldsName(Name);
@@ -44,8 +44,10 @@ namespace FerretBrowser.entity
         private string GetInsertSqlByFieldsName()
         {
             // With Fields ["A","B"] this gives " (A,B)", and the next line gives " (:A,:B)".
-            var fieldString = " (" + string.Join(",", Fields) + ")";
-            var ValueString = " (:" + string.Join(",:", Fields) + ")";
+            // ID is left out so the database assigns it; SetParametersByEntity binds no ID.
+            var insertFields = Fields.FindAll(f => !string.Equals(f, "ID", StringComparison.OrdinalIgnoreCase));
+            var fieldString = " (" + string.Join(",", insertFields) + ")";
+            var ValueString = " (:" + string.Join(",:", insertFields) + ")";
             var sql = "INSERT INTO " + Name + fieldString + " VALUES " +
                              ValueString;
             return sql;
