@@ -385,7 +385,7 @@ namespace FerretBrowser.entity
 
         /// <summary>
         /// This always targets row ID 1. ColName is used as both the column and the parameter name.
-        /// mEntity is left as it was.
+        /// mEntity is cleared after a successful write, so the next Get reads the row again.
         /// </summary>
         public void Update(string ColName, string ColValue, DbType dbType)
         {
@@ -403,6 +403,7 @@ namespace FerretBrowser.entity
                 cmd.CommandText = strSql;
                 cmd.Parameters.Add(ColName, dbType).Value = ColValue;
                 cmd.ExecuteNonQuery();
+                mEntity = null;
 
             }
             catch (Exception) { }
