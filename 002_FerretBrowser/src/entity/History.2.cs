@@ -353,7 +353,7 @@ namespace FerretBrowser.entity
 
         public List<object> GetAll(string searchTitle = null, long startTime = 0, long endTime = 0, long maxResults = 0)
         {
-            string limit = null;
+            string limit = maxResults > 0 ? " limit " + maxResults + " " : null;
             var where = " where 1=1 ";
             var order = "  order by a.Createtime desc  ";
             SQLiteParameter pr = null;
