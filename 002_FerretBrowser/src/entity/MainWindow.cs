@@ -249,7 +249,7 @@ namespace FerretBrowser.entity
         public List<object> GetAll()
         {
             string where = $" where 1=1 ";
-            string order = "  order by a.Createtime desc  ";
+            string order = "  order by a.ID desc  ";
             SQLiteDataReader reader = null;
             reader = GetReader(where, order, null, null);
             List<object> all = GetList(reader);
@@ -259,8 +259,8 @@ namespace FerretBrowser.entity
 
         public List<object> GetMainWindowByFather(long FatherID)
         {
-            string where = $" where a.IsFolder=0 and a.FatherID={FatherID} ";
-            string order = "  order by a.Createtime desc  ";
+            string where = $" where 1=1 ";
+            string order = "  order by a.ID desc  ";
             SQLiteDataReader reader = null;
             reader = GetReader(where, order, null, null);
             List<object> all = GetList(reader);
@@ -270,8 +270,8 @@ namespace FerretBrowser.entity
 
         public List<object> GetFolders()
         {
-            string where = $" where a.IsFolder=1 ";
-            string order = "  order by a.FatherID,a.Createtime desc  ";
+            string where = $" where 1=0 ";
+            string order = "  order by a.ID desc  ";
             SQLiteDataReader reader = null;
             reader = GetReader(where, order, null, null);
             List<object> all = GetList(reader);
@@ -280,8 +280,8 @@ namespace FerretBrowser.entity
         }
         public List<object> GetMainWindows()
         {
-            string where = $" where a.IsFolder=0 ";
-            string order = "  order by a.Createtime desc  ";
+            string where = $" where 1=1 ";
+            string order = "  order by a.ID desc  ";
             SQLiteDataReader reader = null;
             reader = GetReader(where, order, null, null);
             List<object> all = GetList(reader);
