@@ -171,6 +171,7 @@ namespace FerretBrowser.entity
             SQLiteDataReader reader = null;
             string updatesql = null;
             int i = 0;
+            mEntity = null;
             try
             {
                 cmd = SQLiteHelper.GetDBConnection().CreateCommand();
@@ -391,6 +392,7 @@ namespace FerretBrowser.entity
         }
         public void Update(string ColName, string ColValue, DbType dbType, long[] IDs)
         {
+            mEntity = null;
             SQLiteHelper.UpdateCol(Name,ColName,ColValue,dbType,IDs);
         }
 
@@ -490,6 +492,10 @@ namespace FerretBrowser.entity
         public static void SaveFavIcon(long ID,byte[] img)
         {
             long[] IDs = { ID };
+            if (_Instance != null)
+            {
+                ((NaviStation)_Instance).mEntity = null;
+            }
             SQLiteHelper.UpdateCol("NaviStation","FavIcon",img,DbType.Binary,IDs);
         }
 
