@@ -106,6 +106,7 @@ namespace FerretBrowser.Tests
         [Theory]
         [InlineData("news.baidu.com", 1L)]
         [InlineData("baidu.com.cn", -1L)]
+        [InlineData("xbaidu.com", -1L)] // another site whose name only ends the same
         public void NaviStation_IconIdMatchesDomainSuffix(string domain, long expected)
         {
             Assert.Equal(expected, NaviStation.getIconID(domain));

@@ -137,6 +137,7 @@ namespace FerretBrowser.entity
             SQLiteDataReader reader = null;
             string sql = null;
             int result = 0;
+            mEntity = null;
             try
             {
                 cmd = SQLiteHelper.GetDBConnection().CreateCommand();
@@ -343,6 +344,7 @@ namespace FerretBrowser.entity
 
         public void Update(string ColName, string ColValue, DbType dbType, long[] IDs)
         {
+            mEntity = null;
             SQLiteHelper.UpdateCol(Name, ColName, ColValue, dbType, IDs);
         }
 
@@ -396,10 +398,11 @@ namespace FerretBrowser.entity
         {
             SQLiteDataReader reader = null;
             long ID = -1;
-            // The match runs in reverse: the stored domain must be a suffix of the given one. For
-            // "mail.abc.com", stored "abc.com" and "mail.abc.com" both match, and descending order
-            // picks "mail.abc.com". SQLite LIKE ignores ASCII case. With no match, -1 is returned.
-            string sql = @"select ID from  NaviStation where :domain like '%'||domain order by domain desc limit 1" ;
+            // The match runs in reverse: the stored domain must equal the given one or be a suffix
+            // of it after a dot. For "mail.abc.com", stored "abc.com" and "mail.abc.com" both
+            // match, and the longest match picks "mail.abc.com". SQLite LIKE ignores ASCII case.
+            // With no match, -1 is returned.
+            string sql = @"select ID from  NaviStation where (:domain like domain or :domain like '%.'||domain) order by length(domain) desc limit 1" ;
             SQLiteParameter p = new SQLiteParameter("domain", DbType.AnsiString) { Value=domain};
             reader = SQLiteHelper.GetReader(sql, p);
             if (reader.Read())
@@ -431,6 +434,10 @@ namespace FerretBrowser.entity
         public static void SaveFavIcon(long ID,byte[] img)
         {
             long[] IDs = new long[] { ID };
+            if (_Instance != null)
+            {
+                ((NaviStation)_Instance).mEntity = null;
+            }
             // Writes the bytes into FavIcon of this one row.
             SQLiteHelper.UpdateCol("NaviStation", "FavIcon", img, DbType.Binary, IDs);
         }
