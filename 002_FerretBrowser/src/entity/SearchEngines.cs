@@ -73,6 +73,11 @@ namespace FerretBrowser.entity
                 cmd = conn.CreateCommand();
                 cmd.CommandText = sql;
                 SetParametersByEntity(cmd, entity);
+                if (entity.ID == default(long))
+                {
+                    // A default ID is bound as NULL so the database assigns the row's ID.
+                    cmd.Parameters["ID"].Value = DBNull.Value;
+                }
                 cmd.ExecuteNonQuery();
                 // The returned ID comes from SQLiteHelper.GetMaxID after the insert, not from the
                 // insert statement itself.
