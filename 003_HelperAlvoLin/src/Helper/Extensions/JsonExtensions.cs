@@ -43,7 +43,8 @@ namespace Helper.Extensions
             if (root == null || path == null)
                 return default(T);
 
-            return root.SelectTokens(path).FirstOrDefault().Value<T>();
+            var token = root.SelectTokens(path).FirstOrDefault();
+            return token == null ? default(T) : token.Value<T>();
         }
 
         /// <summary>
