@@ -678,7 +678,7 @@ namespace Helper
         /// <param name="content">字符串.</param>
         public static void AppendText(string filePath, string content) {
             Encoding encoding = GetFileEncodeType(filePath);
-            File.AppendAllText(filePath, content);
+            File.AppendAllText(filePath, content, encoding);
         }
 
         /// <summary>
@@ -1377,7 +1377,7 @@ namespace Helper
             }
             // The name needs at least one dot with allowed characters on both sides. The part
             // after the dot also excludes the range 一-龥.
-            string strExplain = @"[^*|\:""<>?/]+\.[^*|\:""<>?/一-龥]+";
+            string strExplain = @"^[^*|\:""<>?/]+\.[^*|\:""<>?/一-龥]+$";
             return Regex.IsMatch(FileName, strExplain);
            
         }
