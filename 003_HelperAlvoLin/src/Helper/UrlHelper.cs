@@ -411,7 +411,12 @@ namespace Helper
             {
                 var stream = Url.HttpGetStream(Timeout, Referer, Cookie);
                 if (stream != null)
-                    img = Image.FromStream(stream);
+                {
+                    var ms = new MemoryStream();
+                    stream.CopyTo(ms);
+                    ms.Position = 0;
+                    img = Image.FromStream(ms);
+                }
                 if(stream!=null)
                 stream.Close();
             }
