@@ -147,13 +147,13 @@ namespace SoftWareWeb.Tests
         }
 
         [Fact]
-        public void AppInfoes_delete_removes_the_app()
+        public void AppInfoes_delete_is_refused_without_sign_in()
         {
             const string guid = "deleteme000000000000000000000001";
             Site.Sql("INSERT OR REPLACE INTO AppInfo (Guid, id, name, UpdateTime, CreateTime) VALUES (@p0, 990001, 'DeleteMe', '2024-01-01', '2024-01-01')", null, guid);
-            var res = web.PostForm("/appInfoes/Details/" + guid + ".html", "/AppInfoes/Delete/" + guid);
-            Assert.Equal(HttpStatusCode.Redirect, res.StatusCode);
-            web.Get("/appInfoes/Details/" + guid + ".html", HttpStatusCode.NotFound);
+            var res = web.PostForm("/Categoryinfoes/Create", "/AppInfoes/Delete/" + guid);
+            Assert.StartsWith("/login.aspx?", res.Headers.Location.OriginalString); // the host's sign-in page
+            Assert.Contains("DeleteMe", web.Get("/appInfoes/Details/" + guid + ".html"));
         }
     }
 }

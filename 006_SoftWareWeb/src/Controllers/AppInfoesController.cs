@@ -487,6 +487,7 @@ namespace SoftWareWeb.Controllers
 
         // POST: AppInfoes/Delete/5
         [HttpPost, ActionName("Delete")]
+        [Authorize]
         [ValidateAntiForgeryToken]
         public ActionResult DeleteConfirmed(string id)
         {
