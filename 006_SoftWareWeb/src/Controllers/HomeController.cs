@@ -17,7 +17,7 @@ namespace SoftWareWeb.Controllers
         {
             ApplicationDbContext swContext = new ApplicationDbContext();
             SoftWare sw = swContext.SoftWare.FirstOrDefault();
-            string sn = sw.Guid;
+            string sn = sw != null ? sw.Guid : string.Empty;
             ViewBag.Message = "Your application description page.guid="+sn;
             return View();
 
