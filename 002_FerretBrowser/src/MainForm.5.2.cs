@@ -698,7 +698,7 @@ namespace FerretBrowser
             {
                 lblDownAnimation.ImageAlign = ContentAlignment.MiddleLeft;
                 Point p = TabPages.SelectedTab.TabStrip.Location;
-                pt = TabPages.PointToScreen(p);
+                pt = PointToClient(TabPages.PointToScreen(p));
                 pt2 = new Point(this.btiDownload.Bounds.X, this.btiDownload.Bounds.Y);
             });
 
