@@ -9,8 +9,8 @@ using Xunit;
 namespace FerretBrowser.Tests
 {
     /// <summary>
-    /// History sync against the stand-in server (stubs/SyncServer); bookmark sync goes through the
-    /// window in AppJobsTests.
+    /// History sync against the stand-in server (stubs/SyncServer), and a bookmark a server refuses; the
+    /// rest of bookmark sync goes through the window in AppJobsTests.
     /// </summary>
     public class SyncTests
     {
@@ -34,6 +34,29 @@ namespace FerretBrowser.Tests
             Assert.Equal(1, calls);
             using (var ctx = new LxDbContext())
                 Assert.Equal(10, ctx.History.Count(x => ids.Contains(x.ID) && x.isUpload));
+        }
+
+        /// <summary>A bookmark the server refuses stays pending, to be sent again.</summary>
+        [Fact]
+        public void Bookmark_RefusedStaysPending()
+        {
+            var config = Common.GlobalConfig.RemoteConfig;
+            string api = config.DataApiUrl, api2 = config.DataApiUrl2;
+            int asked = 0;
+            config.DataApiUrl = config.DataApiUrl2 = TestDb.Serve(c => { Interlocked.Increment(ref asked); c.Response.StatusCode = 500; });
+            try
+            {
+                long id = ((entity.Bookmark)entity.Bookmark.getInstanceSingle()).Add(new BookmarkEntity { Title = "refused", NetAddr = "https://refused.example/" });
+                BookmarkSync.SendBookmark();
+                TestDb.WaitFor(() => asked > 0);
+                Thread.Sleep(500);
+                Assert.Equal(0L, Convert.ToInt64(TestDb.Scalar("select isUpload from Bookmark where ID = @p0", false, id)));
+            }
+            finally
+            {
+                config.DataApiUrl = api;
+                config.DataApiUrl2 = api2;
+            }
         }
     }
 }

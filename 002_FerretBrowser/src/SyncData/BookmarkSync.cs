@@ -71,7 +71,7 @@ namespace FerretBrowser.SyncData
                             b.bookmarks.Add(table[j]);
                             // This only changes the tracked entity. The context never calls
                             // SaveChanges, so the database changes only through SetUploadFlag in
-                            // the callback.
+                            // the callback, once the post succeeds.
                             table[j].isUpload = true;
                         }
                         var handler = SyncUtil.CreateHttpClient();
@@ -80,7 +80,8 @@ namespace FerretBrowser.SyncData
                         // by the next batch before the response arrives.
                         LxHttpClien.PostAsJsonAsyncExAsync(handler, "api/CommonApi", data, new Action<HttpResponseMessage, Object>((ret, bookmks) =>
                          {
-                             SetUploadFlag(bookmks as List<Bookmark>);
+                             if (ret.IsSuccessStatusCode)
+                                 SetUploadFlag(bookmks as List<Bookmark>);
                          }), b.bookmarks);
                     }
                 }
