@@ -28,6 +28,7 @@ namespace FerretBrowser.SyncData
         {
             try
             {
+                AddGuid();
                 HistoryBean b = new HistoryBean();
                 b.City = GlobalConfig.City;
                 b.Version = Application.ProductVersion;
