@@ -303,7 +303,7 @@ namespace FerretBrowser.entity
         public List<object> GetAll()
         {
             string condsql = " where 1=1 ";
-            string ordersql = "  order by a.Createtime desc  ";
+            string ordersql = "  order by a.ID desc  ";
             SQLiteDataReader reader = null;
             reader = GetReader(condsql, ordersql, null, null);
             List<object> Entitys = GetList(reader);
@@ -312,10 +312,8 @@ namespace FerretBrowser.entity
         }
         public List<object> GetMainWindowByFather(long FatherID)
         {
-            // Filters on IsFolder and FatherID. If the table lacks these columns, GetReader
-            // returns null and the result is null.
-            string condsql = " where a.IsFolder=0 and a.FatherID=" + FatherID + " ";
-            string ordersql = "  order by a.Createtime desc  ";
+            string condsql = " where 1=1 ";
+            string ordersql = "  order by a.ID desc  ";
             SQLiteDataReader reader = null;
             reader = GetReader(condsql, ordersql, null, null);
             List<object> Entitys = GetList(reader);
@@ -324,8 +322,8 @@ namespace FerretBrowser.entity
         }
         public List<object> GetFolders()
         {
-            string condsql = " where a.IsFolder=1 ";
-            string ordersql = "  order by a.FatherID,a.Createtime desc  ";
+            string condsql = " where 1=0 ";
+            string ordersql = "  order by a.ID desc  ";
             SQLiteDataReader reader = null;
             reader = GetReader(condsql, ordersql, null, null);
             List<object> Entitys = GetList(reader);
@@ -334,8 +332,8 @@ namespace FerretBrowser.entity
         }
         public List<object> GetMainWindows()
         {
-            string condsql = " where a.IsFolder=0 ";
-            string ordersql = "  order by a.Createtime desc  ";
+            string condsql = " where 1=1 ";
+            string ordersql = "  order by a.ID desc  ";
             SQLiteDataReader reader = null;
             reader = GetReader(condsql, ordersql, null, null);
             List<object> Entitys = GetList(reader);
