@@ -49,12 +49,14 @@ namespace FerretBrowser.entity
 
         /// <summary>
         /// With Fields {A,B} this gives "INSERT INTO DownloadSetting (A,B) VALUES (:A,:B)". Every
-        /// column in Fields needs a parameter of the same name from SetParametersByEntity.
+        /// column in Fields but ID, which the database assigns, needs a parameter of the same name
+        /// from SetParametersByEntity.
         /// </summary>
         private string GetInsertSqlByFieldsName()
         {
-            string columNames = " ("+ string.Join(",", Fields) + ")" ;
-            string Values    = " (:" + string.Join(",:", Fields) + ")";
+            var insertFields = Fields.FindAll(f => !string.Equals(f, "ID", StringComparison.OrdinalIgnoreCase));
+            string columNames = " ("+ string.Join(",", insertFields) + ")" ;
+            string Values    = " (:" + string.Join(",:", insertFields) + ")";
             string strSQL = "INSERT INTO " + Name + columNames + " VALUES " + Values;
             return strSQL;
 
