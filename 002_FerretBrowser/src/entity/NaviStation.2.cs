@@ -454,7 +454,7 @@ namespace FerretBrowser.entity
         {
             SQLiteDataReader reader = null;
             long ID = -1;
-            string sql = "select ID from  NaviStation where :domain like '%'||domain order by domain desc limit 1";
+            string sql = "select ID from  NaviStation where (:domain like domain or :domain like '%.'||domain) order by length(domain) desc limit 1";
             SQLiteParameter p=new SQLiteParameter("domain",DbType.AnsiString);
             p.Value=domain;
 
