@@ -701,7 +701,7 @@ namespace FerretBrowser
 
         private void SetDeskTopPaper(IFrame frame, IContextMenuParams state)
         {
-            if (state.SourceUrl.Contains("image/"))//base64转图片
+            if (state.SourceUrl.StartsWith("data:image/", StringComparison.OrdinalIgnoreCase))//base64转图片
             {
                 var img = Helper.ImgHelper.Base64StringToImage(state.SourceUrl);
                 if (img != null)
@@ -733,7 +733,7 @@ namespace FerretBrowser
 
         private void CopyPicAsync(IFrame frame, IContextMenuParams state)
         {
-            if (state.SourceUrl.Contains("image/"))//base64转图片
+            if (state.SourceUrl.StartsWith("data:image/", StringComparison.OrdinalIgnoreCase))//base64转图片
             {
                 var img = Helper.ImgHelper.Base64StringToImage(state.SourceUrl);
                 if (img != null)
