@@ -43,7 +43,7 @@ namespace FerretBrowser.Tests
             Assert.Empty(bm.GetChildrenByFather(other));
         }
 
-        static DateTime Day1 = new DateTime(2001, 2, 3);
+        static DateTime Day1 = new DateTime(2101, 2, 3); // later than the visits the other tests make: history's pages hold the newest 100
         static long Ms(DateTime t) => (long)(t - new DateTime(1970, 1, 1)).TotalMilliseconds;
 
         static List<long> AddHistories()
@@ -76,8 +76,8 @@ namespace FerretBrowser.Tests
         public void History_VisitedDaysAndPages()
         {
             var ids = AddHistories();
-            Assert.Contains("2001-02-03", Histories.getVisitedDays());
-            Assert.Contains("2001-02-04", Histories.getVisitedDays());
+            Assert.Contains("2101-02-03", Histories.getVisitedDays());
+            Assert.Contains("2101-02-04", Histories.getVisitedDays());
             var next = Histories.GetNextPage(ids[2]).Cast<HistoryEntity>().Select(e => e.ID).ToList();
             Assert.Contains(ids[0], next);
             Assert.DoesNotContain(ids[2], next);
