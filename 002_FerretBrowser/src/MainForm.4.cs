@@ -352,23 +352,23 @@ namespace FerretBrowser
                         repo.Register("metricsPrivate", this.metricsPrivate, true);
                     }
                     else
-                    if (e.ObjectName == "bookmarks")
+                    if (e.ObjectName == "bookmarks" && url.StartsWith(Constants.BookmarkUrl))
                     {
                         repo.Register("bookmarks", this.bookmarks, true);
                     }
                     else
-                    if (e.ObjectName == "jsHistory")
+                    if (e.ObjectName == "jsHistory" && url.StartsWith(Constants.HistoryUrl))
                     {
                         repo.Register("jsHistory", this.jsHistory, true);
                     }
                     else
-                    if (e.ObjectName == "jsSetting")
+                    if (e.ObjectName == "jsSetting" && url.StartsWith(Constants.SettingUrl))
                     {
                         repo.Register("jsSetting", this.jsSetting, true);
                         jsSetting.SetFrame(browser.GetMainFrame());
                     }
                     else
-                    if (e.ObjectName == "bookmarkManagerPrivate")
+                    if (e.ObjectName == "bookmarkManagerPrivate" && url.StartsWith(Constants.BookmarkUrl))
                     {
                         repo.Register("bookmarkManagerPrivate", this.bookmarkManagerPrivate, true);
                     }

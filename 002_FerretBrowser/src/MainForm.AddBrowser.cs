@@ -285,16 +285,16 @@ namespace FerretBrowser
                 browser.RegisterAsyncJsObject("host", host, true);
                 browser.RegisterAsyncJsObject("account", account, true); //具备关键字子集
                 browser.RegisterAsyncJsObject("metricsPrivate", metricsPrivate, true);
-                if (url.Contains(Constants.BookmarkUrl))
+                if (url.StartsWith(Constants.BookmarkUrl))
                 {
                     browser.RegisterAsyncJsObject("bookmarks", bookmarks, true);
                     browser.RegisterAsyncJsObject("bookmarkManagerPrivate", bookmarkManagerPrivate, true);
                 }
-                if (url.Contains(Constants.HistoryUrl))
+                if (url.StartsWith(Constants.HistoryUrl))
                 {
                     browser.RegisterAsyncJsObject("jsHistory", jsHistory, true);
                 }
-                if (url.Contains(Constants.SettingUrl))
+                if (url.StartsWith(Constants.SettingUrl))
                 {
                     browser.RegisterAsyncJsObject("jsSetting", jsSetting, true);
                     // 新开的设置页: 桥的回复不再送到先前(可能已关闭)的设置页, 改在其首次调用时取当前网页

@@ -142,7 +142,8 @@ namespace FerretBrowser.Tests
         [Fact]
         public void BookmarkManager_CtrlShiftO_ServedPage_BridgesEditTheTreeAndTheBar()
         {
-            Open(TestDb.Url + "/before-manager");
+            var before = Open(TestDb.Url + "/before-manager?" + Constants.BookmarkUrl);
+            Assert.False(before.BoundObjects.ContainsKey("bookmarks")); // an outside page, though its address holds the manager's
             Key(Keys.Control | Keys.Shift | Keys.O);
             TestDb.WaitFor(() => App.Ui(() => Form.CurTab.CurURL) == Constants.BookmarkUrl);
             var page = App.Ui(() => Form.CurWebBrowser);

@@ -150,6 +150,19 @@ namespace FerretBrowser.Tests
             Assert.Equal("dflt", GlobalConfig.ReadKey("T.Missing", "dflt"));
         }
 
+        /// <summary>Keys written on one thread while another flushes the pending ones all reach the database.</summary>
+        [Fact]
+        public void GlobalConfig_KeysWrittenDuringAFlushAreAllSaved()
+        {
+            var key = "T.Race." + Guid.NewGuid().ToString("N");
+            var writer = new System.Threading.Thread(() => { for (int i = 0; i < 2000; i++) GlobalConfig.WriteKey(key + "." + i, "v"); });
+            writer.Start();
+            while (writer.IsAlive)
+                GlobalConfig.WriteKey(key, "flush", true);
+            GlobalConfig.WriteKey(key, "flush", true);
+            Assert.Equal(2000L, Convert.ToInt64(TestDb.Scalar("select count(*) from GlobalConfig where KeyName like @p0", true, key + ".%")));
+        }
+
         [Fact]
         public void GlobalConfig_RemoteConfigIsReadEncrypted()
         {

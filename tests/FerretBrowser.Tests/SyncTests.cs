@@ -58,5 +58,30 @@ namespace FerretBrowser.Tests
                 config.DataApiUrl2 = api2;
             }
         }
+
+        /// <summary>A fetch answer that is not the server's data changes no bookmark, and its error stays in the fetch.</summary>
+        [Fact]
+        public void Bookmark_FetchMalformedAnswerIsDropped()
+        {
+            Common.GlobalConfig.AppUser = new HelperUser.ApplicationUser { Id = "fetch-" + Guid.NewGuid().ToString("N"), UserName = "13600000001" };
+            Common.GlobalConfig.IsLogin = true;
+            var config = Common.GlobalConfig.RemoteConfig;
+            string api = config.DataApiUrl, api2 = config.DataApiUrl2;
+            int asked = 0;
+            config.DataApiUrl = config.DataApiUrl2 = TestDb.Serve(c => { Interlocked.Increment(ref asked); var b = System.Text.Encoding.UTF8.GetBytes("not json"); c.Response.OutputStream.Write(b, 0, b.Length); });
+            try
+            {
+                var count = TestDb.Scalar("select count(*) from Bookmark");
+                BookmarkSync.FetchBookmark();
+                TestDb.WaitFor(() => asked > 0);
+                Thread.Sleep(500);
+                Assert.Equal(count, TestDb.Scalar("select count(*) from Bookmark"));
+            }
+            finally
+            {
+                config.DataApiUrl = api;
+                config.DataApiUrl2 = api2;
+            }
+        }
     }
 }

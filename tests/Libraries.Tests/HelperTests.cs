@@ -72,6 +72,15 @@ namespace Libraries.Tests
         }
 
         [Fact]
+        public void Utils_RandNum_CallsInTheSameMillisecondDiffer()
+        {
+            var values = new HashSet<int>();
+            for (int i = 0; i < 20; i++)
+                values.Add(utils.randNum(0, 1000000));
+            Assert.True(values.Count > 2, values.Count + " values");
+        }
+
+        [Fact]
         public void Utils_RunOnceAfter_RunsTheActionOnce()
         {
             int n = 0;

@@ -288,15 +288,19 @@ namespace FerretBrowser.Common
                 ret = m_dic[KeyName];
                 if (ret.isEmpty() && defaultVal.NoEmpty()) {
                     ret = defaultVal;
-                    m_dic[KeyName] = defaultVal;
-                    m_dicChange[KeyName] = ret;
+                    lock (m_dicChange) {
+                        m_dic[KeyName] = defaultVal;
+                        m_dicChange[KeyName] = ret;
+                    }
                 }
             }
             else
             {
                 if (defaultVal.NoEmpty()) {
-                    m_dic[KeyName] = defaultVal;
-                    m_dicChange[KeyName] = ret;
+                    lock (m_dicChange) {
+                        m_dic[KeyName] = defaultVal;
+                        m_dicChange[KeyName] = ret;
+                    }
                 }
                 ret = defaultVal;
             }
@@ -360,8 +364,10 @@ namespace FerretBrowser.Common
         /// </summary>
         public static void WriteKey(string KeyName, string KeyValue, bool bSaveNow = false) {
            
-            m_dic[KeyName] = KeyValue;
-            m_dicChange[KeyName] = KeyValue;
+            lock (m_dicChange) {
+                m_dic[KeyName] = KeyValue;
+                m_dicChange[KeyName] = KeyValue;
+            }
 
             if (!bSaveNow) {
                 Helper.utils.RunOnceAfter(1000 * 10, WriteKeyCallBack, true);

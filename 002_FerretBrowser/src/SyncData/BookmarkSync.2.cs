@@ -157,21 +157,28 @@ namespace FerretBrowser.SyncData
                         }
                     }
                     var param = SyncUtil.CreateCommonParamBean(HelperBean.ParamsType.Bookmark_Get, bb);
-                    // This handler runs after the post completes, outside the surrounding try.
+                    // This handler runs after the post completes, outside the surrounding try, so it has its own.
                     Ferret.HttpLib.LxHttpClien.PostAsJsonAsyncEx(SyncUtil.CreateHttpClient(), "api/CommonApi", param, async (ret) =>
                     {
-                        if (!ret.IsSuccessStatusCode)
-                            return;
-                        var str = await ret.Content.ReadAsStringAsync();
-                        param = Helper.JsJsonHelper.JSONToObject<HelperBean.CommonParamBean>(str);
-                        // The reply's data field holds encrypted JSON for the bookmark list.
-                        str = AesUtils.Decrypt(param.data, null);
-                        var bookmarks = Helper.JsJsonHelper.JSONToObject<List<LxModals.Bookmark>>(str);
-                        // 服务器返回的数据有
-                        if (bookmarks?.Count > 0)
+                        try
                         {
-                            // A null or empty list skips the merge.
-                            BookmarkOperator.addbookmark(bookmarks, true);
+                            if (!ret.IsSuccessStatusCode)
+                                return;
+                            var str = await ret.Content.ReadAsStringAsync();
+                            param = Helper.JsJsonHelper.JSONToObject<HelperBean.CommonParamBean>(str);
+                            // The reply's data field holds encrypted JSON for the bookmark list.
+                            str = AesUtils.Decrypt(param.data, null);
+                            var bookmarks = Helper.JsJsonHelper.JSONToObject<List<LxModals.Bookmark>>(str);
+                            // 服务器返回的数据有
+                            if (bookmarks?.Count > 0)
+                            {
+                                // A null or empty list skips the merge.
+                                BookmarkOperator.addbookmark(bookmarks, true);
+                            }
+                        }
+                        catch (Exception ex)
+                        {
+                            System.Diagnostics.Debug.WriteLine(ex.Message);
                         }
                     });
                 }

@@ -157,19 +157,25 @@ namespace FerretBrowser.SyncData
                     var data = SyncUtil.CreateCommonParamBean(ParamsType.FetchBookmark, b);
                     LxHttpClien.PostAsJsonAsyncEx(handler, "api/CommonApi", data, new Action<HttpResponseMessage>(async (ret) =>
                      {
-                         if (ret.IsSuccessStatusCode)
+                         try
                          {
-                             var json = await ret.Content.ReadAsStringAsync();
-                             // The response body is a CommonParamBean whose data field is
-                             // decrypted and then parsed as a JSON list of bookmarks.
-                             data = JsJsonHelper.JSONToObject<CommonParamBean>(json);
-                             var bookmarks = JsJsonHelper.JSONToObject<List<Bookmark>>(AesUtils.Decrypt(data.data));
-                             if (bookmarks?.Count > 0)
+                             if (ret.IsSuccessStatusCode)
                              {
-                                 // Incoming bookmarks are stored with isUpload true. Any whose
-                                 // Guid or ID already exists locally is skipped.
-                                 BookmarkOperator.addbookmark(bookmarks);
+                                 var json = await ret.Content.ReadAsStringAsync();
+                                 // The response body is a CommonParamBean whose data field is
+                                 // decrypted and then parsed as a JSON list of bookmarks.
+                                 data = JsJsonHelper.JSONToObject<CommonParamBean>(json);
+                                 var bookmarks = JsJsonHelper.JSONToObject<List<Bookmark>>(AesUtils.Decrypt(data.data));
+                                 if (bookmarks?.Count > 0)
+                                 {
+                                     // Incoming bookmarks are stored with isUpload true. Any whose
+                                     // Guid or ID already exists locally is skipped.
+                                     BookmarkOperator.addbookmark(bookmarks);
+                                 }
                              }
+                         }
+                         catch (Exception)
+                         {
                          }
                      }));
                 }

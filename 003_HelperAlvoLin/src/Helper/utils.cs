@@ -16,9 +16,8 @@ namespace Helper
         public static int randNum(int from = int.MaxValue, int to = int.MaxValue)
         {
             int r = 0;
-            // Seeding from the current millisecond means calls within the same millisecond return
-            // the same number.
-            Random r1 = new Random(DateTime.Now.Millisecond);
+            // Each call takes a new seed, so calls within the same millisecond differ too.
+            Random r1 = new Random(Guid.NewGuid().GetHashCode());
             // When both arguments are left at their defaults, the result is any non-negative int.
             if (from == Int32.MaxValue && to == Int32.MaxValue)
             {
